@@ -1,0 +1,10 @@
+using System.Runtime;
+using System.Runtime.CompilerServices;
+using System.Security;
+
+namespace ValvaVik.Media;
+
+public abstract class MIM3U8TargetConfigurator : MTargetConfigurator
+{
+	public abstract void destination_info(string folder_location, string basename);
+}

@@ -1,0 +1,8 @@
+namespace ElreRia.Model.Interfaces
+{
+    public enum StorageType
+    {
+        Generic,
+        Avid,
+    }
+}

@@ -1,0 +1,14 @@
+namespace ElreRia.Model.Interfaces
+{
+    /// <summary>
+    /// Time fields a naming element can output.
+    /// </summary>
+    public enum Time
+    {
+        HH,
+        MM,
+        SS,
+        HHMM,
+        HHMMSS
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace ElreRia.Utils
+{
+   [AttributeUsage(AttributeTargets.Interface, AllowMultiple = false)]
+   public class SingletonAttribute : Attribute
+   {
+   }
+}

@@ -9,6 +9,16 @@ namespace ValvaVik.IO
       private System.IO.BinaryReader binary_reader_;
       private ulong initial_position_;
       private ulong final_position_;
+
+      /// <summary>
+      /// Opens file_name for reading. FileShare.ReadWrite lets a file that is still being written
+      /// be read.
+      /// </summary>
+      public MBaseFileSource(string file_name)
+      {
+         file_stream_ = new System.IO.FileStream(file_name, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
+         binary_reader_ = new System.IO.BinaryReader(file_stream_);
+      }
       private void ReleaseManagedResources() {
          if (file_stream_ != null) {
             file_stream_.Close();

@@ -33,6 +33,17 @@ namespace ValvaVik
                 xml_creator_.reset(null);
             }
 
+            /// <summary>
+            /// Creates the native XML creator, which writes its metadata to file_name on save.
+            /// </summary>
+            public unsafe MXMLCreator(string file_name)
+            {
+                context_ = new marshal_context();
+
+                xml_creator_ = new ValvaVik.Memory.XmlCreatorHandle();
+                xml_creator_.reset(ValvaVik.Memory.NativeObject.New<XMLCreator>(new XMLCreatorState(file_name)));
+            }
+
             /// save
             public unsafe void save()
             {
@@ -203,7 +214,7 @@ namespace ValvaVik
 
             public override void destination_info(string folder_location, string basename, string aaf_folder)
             {
-                destination_info(folder_location, basename, aaf_folder);
+                destination_info(folder_location, basename, aaf_folder, false, 6.0F);
             }
 
             public override void destination_info(string folder_location, string basename, bool growing, float max_duration_in_hours)
@@ -234,6 +245,51 @@ namespace ValvaVik
                 // Returns null, not an empty array, so callers must check for null before indexing
                 // the mapping.
                 return null;
+            }
+
+            unsafe public override void audio_mapping(Int32[][] config)
+            {
+                ValvaVik.Memory.NativeObject.State<AudioConfiguratorState>(audio_configurator_).AudioMapping = config;
+                GC.KeepAlive(this);
+            }
+
+            unsafe public override void volume(int volume)
+            {
+                ValvaVik.Memory.NativeObject.State<AudioConfiguratorState>(audio_configurator_).Volume = volume;
+                GC.KeepAlive(this);
+            }
+
+            unsafe public override int volume()
+            {
+                int retval_ = ValvaVik.Memory.NativeObject.State<AudioConfiguratorState>(audio_configurator_).Volume;
+                GC.KeepAlive(this);
+                return retval_;
+            }
+
+            unsafe public override void bit_rate(int rate)
+            {
+                ValvaVik.Memory.NativeObject.State<AudioConfiguratorState>(audio_configurator_).BitRate = rate;
+                GC.KeepAlive(this);
+            }
+
+            unsafe public override int bit_rate()
+            {
+                int retval_ = ValvaVik.Memory.NativeObject.State<AudioConfiguratorState>(audio_configurator_).BitRate;
+                GC.KeepAlive(this);
+                return retval_;
+            }
+
+            unsafe public override void channel_layout(MAudioChannelLayout channel_layout)
+            {
+                ValvaVik.Memory.NativeObject.State<AudioConfiguratorState>(audio_configurator_).ChannelLayout = channel_layout;
+                GC.KeepAlive(this);
+            }
+
+            unsafe public override MAudioChannelLayout channel_layout()
+            {
+                MAudioChannelLayout retval_ = ValvaVik.Memory.NativeObject.State<AudioConfiguratorState>(audio_configurator_).ChannelLayout;
+                GC.KeepAlive(this);
+                return retval_;
             }
         }
     };

@@ -3,6 +3,7 @@
 using System.Windows.Forms;
 
 using msclr.interop;
+using System;
 
 namespace ValvaVik.Media
 {
@@ -29,6 +30,18 @@ namespace ValvaVik.Media
             // nor copies the native object.
             target_configurator_ = target_configurator;
         }
+
+        public override unsafe void destination_info(string folder_location, string basename)
+        {
+            Memory.NativeObject.State<TargetConfiguratorState>(target_configurator_).destination_info(folder_location, basename);
+            GC.KeepAlive(this);
+        }
+
+        public override unsafe void aspera_endpoint(string host, string port, string append_path, string clipname)
+        {
+            Memory.NativeObject.State<TargetConfiguratorState>(target_configurator_).aspera_endpoint(host, port, append_path, clipname);
+            GC.KeepAlive(this);
+        }
     }
 
     public class MXMLMIISMVTargetConfigurator : MIISMVTargetConfigurator
@@ -42,6 +55,30 @@ namespace ValvaVik.Media
         {
             context_ = new marshal_context();
             target_configurator_ = target_configurator;
+        }
+
+        public override unsafe void destination_info(string folder_location, string basename)
+        {
+            Memory.NativeObject.State<TargetConfiguratorState>(target_configurator_).destination_info(folder_location, basename);
+            GC.KeepAlive(this);
+        }
+
+        public override unsafe void publishing_point(string publishing_point)
+        {
+            Memory.NativeObject.State<TargetConfiguratorState>(target_configurator_).PublishingPoint = publishing_point;
+            GC.KeepAlive(this);
+        }
+
+        public override unsafe void multiple_channel_manifest(bool value)
+        {
+            Memory.NativeObject.State<TargetConfiguratorState>(target_configurator_).MultipleChannelManifest = value;
+            GC.KeepAlive(this);
+        }
+
+        public override unsafe void aspera_endpoint(string host, string port, string append_path, string clipname)
+        {
+            Memory.NativeObject.State<TargetConfiguratorState>(target_configurator_).aspera_endpoint(host, port, append_path, clipname);
+            GC.KeepAlive(this);
         }
     }
 
@@ -57,6 +94,18 @@ namespace ValvaVik.Media
             context_ = new marshal_context();
             target_configurator_ = target_configurator;
         }
+
+        public override unsafe void destination_info(string folder_location, string basename)
+        {
+            Memory.NativeObject.State<TargetConfiguratorState>(target_configurator_).destination_info(folder_location, basename);
+            GC.KeepAlive(this);
+        }
+
+        public override unsafe void aspera_endpoint(string host, string port, string append_path, string clipname)
+        {
+            Memory.NativeObject.State<TargetConfiguratorState>(target_configurator_).aspera_endpoint(host, port, append_path, clipname);
+            GC.KeepAlive(this);
+        }
     }
 
     public class MXMLMIFileWriterTargetConfigurator : MIFileWriterTargetConfigurator
@@ -70,6 +119,18 @@ namespace ValvaVik.Media
         {
             context_ = new marshal_context();
             target_configurator_ = target_configurator;
+        }
+
+        public override unsafe void destination_info(string folder_location, string basename)
+        {
+            Memory.NativeObject.State<TargetConfiguratorState>(target_configurator_).destination_info(folder_location, basename);
+            GC.KeepAlive(this);
+        }
+
+        public override unsafe void aspera_endpoint(string host, string port, string append_path, string clipname)
+        {
+            Memory.NativeObject.State<TargetConfiguratorState>(target_configurator_).aspera_endpoint(host, port, append_path, clipname);
+            GC.KeepAlive(this);
         }
     }
 
@@ -85,6 +146,24 @@ namespace ValvaVik.Media
             context_ = new marshal_context();
             target_configurator_ = target_configurator;
         }
+
+        public override unsafe void destination_info(string folder_location, string basename)
+        {
+            Memory.NativeObject.State<TargetConfiguratorState>(target_configurator_).destination_info(folder_location, basename);
+            GC.KeepAlive(this);
+        }
+
+        public override unsafe void destination_info(string filename)
+        {
+            Memory.NativeObject.State<TargetConfiguratorState>(target_configurator_).FileName = filename;
+            GC.KeepAlive(this);
+        }
+
+        public override unsafe void aspera_endpoint(string host, string port, string append_path, string clipname)
+        {
+            Memory.NativeObject.State<TargetConfiguratorState>(target_configurator_).aspera_endpoint(host, port, append_path, clipname);
+            GC.KeepAlive(this);
+        }
     }
 
     public class MXMLMIMOVTargetConfigurator : MIMOVTargetConfigurator
@@ -98,6 +177,29 @@ namespace ValvaVik.Media
         {
             context_ = new marshal_context();
             target_configurator_ = target_configurator;
+        }
+
+        /// <summary>
+        /// The two-argument overload below leaves growing as it was.
+        /// </summary>
+        public override unsafe void destination_info(string folder_location, string basename, bool growing)
+        {
+            TargetConfiguratorState target = Memory.NativeObject.State<TargetConfiguratorState>(target_configurator_);
+            target.destination_info(folder_location, basename);
+            target.Growing = growing;
+            GC.KeepAlive(this);
+        }
+
+        public override unsafe void destination_info(string folder_location, string basename)
+        {
+            Memory.NativeObject.State<TargetConfiguratorState>(target_configurator_).destination_info(folder_location, basename);
+            GC.KeepAlive(this);
+        }
+
+        public override unsafe void aspera_endpoint(string host, string port, string append_path, string clipname)
+        {
+            Memory.NativeObject.State<TargetConfiguratorState>(target_configurator_).aspera_endpoint(host, port, append_path, clipname);
+            GC.KeepAlive(this);
         }
     }
 
@@ -113,6 +215,18 @@ namespace ValvaVik.Media
             context_ = new marshal_context();
             target_configurator_ = target_configurator;
         }
+
+        public override unsafe void destination_info(string folder_location, string basename)
+        {
+            Memory.NativeObject.State<TargetConfiguratorState>(target_configurator_).destination_info(folder_location, basename);
+            GC.KeepAlive(this);
+        }
+
+        public override unsafe void aspera_endpoint(string host, string port, string append_path, string clipname)
+        {
+            Memory.NativeObject.State<TargetConfiguratorState>(target_configurator_).aspera_endpoint(host, port, append_path, clipname);
+            GC.KeepAlive(this);
+        }
     }
 
     public class MXMLMIF4VTargetConfigurator : MIF4VTargetConfigurator
@@ -126,6 +240,18 @@ namespace ValvaVik.Media
         {
             context_ = new marshal_context();
             target_configurator_ = target_configurator;
+        }
+
+        public override unsafe void destination_info(string folder_location, string basename)
+        {
+            Memory.NativeObject.State<TargetConfiguratorState>(target_configurator_).destination_info(folder_location, basename);
+            GC.KeepAlive(this);
+        }
+
+        public override unsafe void aspera_endpoint(string host, string port, string append_path, string clipname)
+        {
+            Memory.NativeObject.State<TargetConfiguratorState>(target_configurator_).aspera_endpoint(host, port, append_path, clipname);
+            GC.KeepAlive(this);
         }
     }
 
@@ -141,6 +267,18 @@ namespace ValvaVik.Media
             context_ = new marshal_context();
             target_configurator_ = target_configurator;
         }
+
+        public override unsafe void destination_info(string folder_location, string basename)
+        {
+            Memory.NativeObject.State<TargetConfiguratorState>(target_configurator_).destination_info(folder_location, basename);
+            GC.KeepAlive(this);
+        }
+
+        public override unsafe void aspera_endpoint(string host, string port, string append_path, string clipname)
+        {
+            Memory.NativeObject.State<TargetConfiguratorState>(target_configurator_).aspera_endpoint(host, port, append_path, clipname);
+            GC.KeepAlive(this);
+        }
     }
 
     public class MXMLMIMPEGTSTargetConfigurator : MIMPEGTSTargetConfigurator
@@ -154,6 +292,18 @@ namespace ValvaVik.Media
         {
             context_ = new marshal_context();
             target_configurator_ = target_configurator;
+        }
+
+        public override unsafe void destination_info(string folder_location, string basename)
+        {
+            Memory.NativeObject.State<TargetConfiguratorState>(target_configurator_).destination_info(folder_location, basename);
+            GC.KeepAlive(this);
+        }
+
+        public override unsafe void aspera_endpoint(string host, string port, string append_path, string clipname)
+        {
+            Memory.NativeObject.State<TargetConfiguratorState>(target_configurator_).aspera_endpoint(host, port, append_path, clipname);
+            GC.KeepAlive(this);
         }
     }
 
@@ -171,6 +321,93 @@ namespace ValvaVik.Media
         {
             // Stored unchecked, so a null pointer is accepted here.
             video_configurator_ = video_configurator;
+        }
+
+        public override unsafe void bit_rate(uint bit_rate)
+        {
+            Memory.NativeObject.State<VideoConfiguratorState>(video_configurator_).BitRate = bit_rate;
+            GC.KeepAlive(this);
+        }
+
+        public override unsafe uint bit_rate()
+        {
+            uint retval_ = Memory.NativeObject.State<VideoConfiguratorState>(video_configurator_).BitRate;
+            GC.KeepAlive(this);
+            return retval_;
+        }
+
+        public override unsafe void component_depth(uint component_depth)
+        {
+            Memory.NativeObject.State<VideoConfiguratorState>(video_configurator_).ComponentDepth = component_depth;
+            GC.KeepAlive(this);
+        }
+
+        public override unsafe uint component_depth()
+        {
+            uint retval_ = Memory.NativeObject.State<VideoConfiguratorState>(video_configurator_).ComponentDepth;
+            GC.KeepAlive(this);
+            return retval_;
+        }
+
+        public override unsafe void gop_size(uint gop_size)
+        {
+            Memory.NativeObject.State<VideoConfiguratorState>(video_configurator_).GopSize = gop_size;
+            GC.KeepAlive(this);
+        }
+
+        public override unsafe uint gop_size()
+        {
+            uint retval_ = Memory.NativeObject.State<VideoConfiguratorState>(video_configurator_).GopSize;
+            GC.KeepAlive(this);
+            return retval_;
+        }
+
+        public override unsafe uint width()
+        {
+            uint retval_ = Memory.NativeObject.State<VideoConfiguratorState>(video_configurator_).Width;
+            GC.KeepAlive(this);
+            return retval_;
+        }
+
+        public override unsafe uint height()
+        {
+            uint retval_ = Memory.NativeObject.State<VideoConfiguratorState>(video_configurator_).Height;
+            GC.KeepAlive(this);
+            return retval_;
+        }
+
+        public override unsafe void resolution(uint width, uint height)
+        {
+            VideoConfiguratorState video = Memory.NativeObject.State<VideoConfiguratorState>(video_configurator_);
+            video.Width = width;
+            video.Height = height;
+            GC.KeepAlive(this);
+        }
+
+        public override unsafe MVideoEncodingProfile profile()
+        {
+            MVideoEncodingProfile retval_ = Memory.NativeObject.State<VideoConfiguratorState>(video_configurator_).Profile;
+            GC.KeepAlive(this);
+            return retval_;
+        }
+
+        public override unsafe void profile(MVideoEncodingProfile profile)
+        {
+            Memory.NativeObject.State<VideoConfiguratorState>(video_configurator_).Profile = profile;
+            GC.KeepAlive(this);
+        }
+
+        public override unsafe MBurnInTimecode burn_in_timecode()
+        {
+            MBurnInTimecode retval_ = Memory.NativeObject.State<VideoConfiguratorState>(video_configurator_).BurnInTimecode;
+            GC.KeepAlive(this);
+            return retval_;
+        }
+
+        public override unsafe void burn_in_timecode(MBurnInTimecode value)
+        {
+            Memory.NativeObject.State<VideoConfiguratorState>(video_configurator_).BurnInTimecode = value;
+            GC.KeepAlive(this);
         }
     }
 

@@ -1,0 +1,16 @@
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace ValvaVik.Media
+{
+    /// <summary>
+    /// Opaque native type behind XmlCreatorHandle. The declared Size must stay equal to the native
+    /// object's size.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    [NativeCppClass]
+    public struct XMLCreator
+    {
+        private long __CLR_VERSION__inner;
+    }
+} // namespace ValvaVik.Media

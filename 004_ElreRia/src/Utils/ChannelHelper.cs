@@ -45,7 +45,7 @@ namespace ElreRia.Utils
             }
         }
 
-        public static string GetSoapAddress(string serverAddress, string channelNumber)
+        public static string GetSoapAddress(this string serverAddress, string channelNumber)
         {
             string port = GetPortFromChannelNumber(channelNumber);
 

@@ -78,7 +78,7 @@ namespace ElreRia.Utils
 
       public static bool IsBaseResponseOk(Response response)
       {
-         return response.code == ResponseCode.OK && string.IsNullOrEmpty(response.message);
+         return response.code == ResponseCode.ResponseCodeOk && string.IsNullOrEmpty(response.message);
       }
 
       public static Server CreatemResControllerServer()
@@ -90,7 +90,7 @@ namespace ElreRia.Utils
          };
       }
 
-      public static bool IsMresControllerServerObject(Server server)
+      public static bool IsMresControllerServerObject(IServer server)
       {
          return server.Name == MresControllerServerName && server.ServerAddress == MresControllerDomain;
       }

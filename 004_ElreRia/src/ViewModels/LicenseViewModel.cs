@@ -32,12 +32,12 @@ namespace ElreRia.ViewModels
 		/// </summary>
 		public void Accept()
         {
-            TryClose(true);
+            TryCloseAsync(true);
         }
 
         public void Cancel()
         {
-            TryClose(false);
+            TryCloseAsync(false);
         }
     }
 }

@@ -16,14 +16,14 @@ namespace ElreRia.ViewModels
         {
             _eventAggregator = eventAggregator;
 
-            ActivateItem(mainChannelViewModel);
+            ActivateItemAsync(mainChannelViewModel);
             DisplayName = Properties.Resources.ApplicationTitle_Label;
         }
 
         protected override void OnViewLoaded(object view)
         {
             // Let everyone know that the ShellViewModel has finished initializing.
-            _eventAggregator.PublishOnUIThread(new ShellIsActiveEvent());
+            _eventAggregator.PublishOnUIThreadAsync(new ShellIsActiveEvent());
             // Relays every main window resize as an event, so listeners need no reference to the
             // window itself.
             Application.Current.MainWindow.SizeChanged += OnMainWindowSizeChanged;
@@ -32,7 +32,7 @@ namespace ElreRia.ViewModels
 
         private void OnMainWindowSizeChanged(object sender, SizeChangedEventArgs sizeChangedEventArgs)
         {
-            _eventAggregator.PublishOnUIThread(new MainWindowSizeChangedEvent());
+            _eventAggregator.PublishOnUIThreadAsync(new MainWindowSizeChangedEvent());
         }
     }
 }

@@ -1,3 +1,5 @@
+using System.Threading;
+using System.Threading.Tasks;
 using Caliburn.Micro;
 using ElreRia.Events;
 
@@ -18,9 +20,10 @@ namespace ElreRia.ViewModels
             DisplayName = Properties.Resources.ApplicationTitle_Label;
         }
 
-        public void Handle(ShellIsActiveEvent message)
+        public Task HandleAsync(ShellIsActiveEvent message, CancellationToken cancellationToken)
         {
-            TryClose();
+            TryCloseAsync();
+            return Task.CompletedTask;
         }
     }
 }

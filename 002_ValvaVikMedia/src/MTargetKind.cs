@@ -22,5 +22,6 @@ public enum MTargetKind
     TargetKind_MPEGTS,
     TargetKind_MOVReferenceFiles,
     TargetKind_MPEGDash,
-    TargetKind_MPEGDashLive
+    TargetKind_MPEGDashLive,
+    TargetKind_Nexis
 }

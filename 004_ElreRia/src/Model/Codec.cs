@@ -25,7 +25,7 @@ namespace ElreRia.Model
     /// </summary>
     public class WebProxyCodec : Codec
     {
-        public WebProxyCodec() : base(MEncodingKind.Dnxhd36, MEncodingKind.Dnxhd36.ToFriendlyString())
+        public WebProxyCodec() : base(MEncodingKind.EncodingKind_H264Streaming, MEncodingKind.EncodingKind_H264Streaming.ToFriendlyString())
         {
         }
 
@@ -39,35 +39,35 @@ namespace ElreRia.Model
 
     public class Dnxhr444Codec : Codec
     {
-        public Dnxhr444Codec() : base(MEncodingKind.Dnxhr444, MEncodingKind.Dnxhr444.ToFriendlyString())
+        public Dnxhr444Codec() : base(MEncodingKind.EncodingKind_DNxHR_444, MEncodingKind.EncodingKind_DNxHR_444.ToFriendlyString())
         {
         }
     }
 
     public class DnxhrHqxCodec : Codec
     {
-        public DnxhrHqxCodec() : base(MEncodingKind.DnxhrHqx, MEncodingKind.DnxhrHqx.ToFriendlyString())
+        public DnxhrHqxCodec() : base(MEncodingKind.EncodingKind_DNxHR_HQX, MEncodingKind.EncodingKind_DNxHR_HQX.ToFriendlyString())
         {
         }
     }
 
     public class DnxhrHqCodec : Codec
     {
-        public DnxhrHqCodec() : base(MEncodingKind.DnxhrHq, MEncodingKind.DnxhrHq.ToFriendlyString())
+        public DnxhrHqCodec() : base(MEncodingKind.EncodingKind_DNxHR_HQ, MEncodingKind.EncodingKind_DNxHR_HQ.ToFriendlyString())
         {
         }
     }
 
     public class DnxhrSqCodec : Codec
     {
-        public DnxhrSqCodec() : base(MEncodingKind.DnxhrSq, MEncodingKind.DnxhrSq.ToFriendlyString())
+        public DnxhrSqCodec() : base(MEncodingKind.EncodingKind_DNxHR_SQ, MEncodingKind.EncodingKind_DNxHR_SQ.ToFriendlyString())
         {
         }
     }
 
     public class DnxhrLbCodec : Codec
     {
-        public DnxhrLbCodec() : base(MEncodingKind.DnxhrLb, MEncodingKind.DnxhrLb.ToFriendlyString())
+        public DnxhrLbCodec() : base(MEncodingKind.EncodingKind_DNxHR_LB, MEncodingKind.EncodingKind_DNxHR_LB.ToFriendlyString())
         {
         }
 
@@ -84,7 +84,7 @@ namespace ElreRia.Model
     /// </summary>
     public class DnxhrLbCustomCodec : Codec
     {
-        public DnxhrLbCustomCodec() : base(MEncodingKind.DnxhrLb, MEncodingKind.DnxhrLb.ToFriendlyString() + " Custom")
+        public DnxhrLbCustomCodec() : base(MEncodingKind.EncodingKind_DNxHR_LB, MEncodingKind.EncodingKind_DNxHR_LB.ToFriendlyString() + " Custom")
         {
         }
 
@@ -97,19 +97,19 @@ namespace ElreRia.Model
     /// </summary>
     public class RewrapCodec : Codec
     {
-        public RewrapCodec() : base(MEncodingKind.Invalid, "Rewrap")
+        public RewrapCodec() : base(MEncodingKind.EncodingKind_Invalid, "Rewrap")
         {
         }
     }
 
     /// <summary>
-    /// Several DNXHD entries share the Dnxhd145 kind; the bit rate and component depth below are
+    /// Several DNXHD entries share the DNxHD kind; the bit rate and component depth below are
     /// what set them apart.
     /// </summary>
     public class Dnxhd220XCodec : Codec
     {
         public Dnxhd220XCodec()
-            : base(MEncodingKind.Dnxhd145, "DNXHD 220X (440X) (175X)")
+            : base(MEncodingKind.EncodingKind_DNxHD, "DNXHD 220X (440X) (175X)")
         {
         }
 
@@ -123,7 +123,7 @@ namespace ElreRia.Model
     public class Dnxhd_444_440XCodec : Codec
     {
         public Dnxhd_444_440XCodec()
-            : base(MEncodingKind.Dnxhd145, "DNXHD 444 440X (880X) (350X)")
+            : base(MEncodingKind.EncodingKind_DNxHD, "DNXHD 444 440X (880X) (350X)")
         {
         }
 
@@ -136,7 +136,7 @@ namespace ElreRia.Model
 
     public class Dnxhd220Codec : Codec
     {
-        public Dnxhd220Codec() : base(MEncodingKind.Dnxhd145, "DNXHD 220 (440) (175)")
+        public Dnxhd220Codec() : base(MEncodingKind.EncodingKind_DNxHD, "DNXHD 220 (440) (175)")
         {
         }
 
@@ -146,28 +146,28 @@ namespace ElreRia.Model
 
     public class ProRes422 : Codec
     {
-        public ProRes422() : base(MEncodingKind.ProRes422, MEncodingKind.ProRes422.ToFriendlyString())
+        public ProRes422() : base(MEncodingKind.EncodingKind_ProRes422, MEncodingKind.EncodingKind_ProRes422.ToFriendlyString())
         {
 
         }
     }
     public class ProRes422HQ : Codec
     {
-        public ProRes422HQ() : base(MEncodingKind.ProRes422HQ, MEncodingKind.ProRes422HQ.ToFriendlyString())
+        public ProRes422HQ() : base(MEncodingKind.EncodingKind_ProRes422HQ, MEncodingKind.EncodingKind_ProRes422HQ.ToFriendlyString())
         {
 
         }
     }
     public class ProRes422LT : Codec
     {
-        public ProRes422LT() : base(MEncodingKind.ProRes422LT, MEncodingKind.ProRes422LT.ToFriendlyString()) { }
+        public ProRes422LT() : base(MEncodingKind.EncodingKind_ProRes422LT, MEncodingKind.EncodingKind_ProRes422LT.ToFriendlyString()) { }
     }
     /// <summary>
     /// Same kind as ProRes422LT, with the name suffix and a fixed 1920x1080 frame size added.
     /// </summary>
     public class ProRes422LT_1920x1080 : Codec
     {
-        public ProRes422LT_1920x1080() : base(MEncodingKind.ProRes422LT, MEncodingKind.ProRes422LT.ToFriendlyString() + "_1920x1080") { }
+        public ProRes422LT_1920x1080() : base(MEncodingKind.EncodingKind_ProRes422LT, MEncodingKind.EncodingKind_ProRes422LT.ToFriendlyString() + "_1920x1080") { }
 
         public static string Width => "1920";
         public static string Height => "1080";
@@ -179,32 +179,32 @@ namespace ElreRia.Model
         /// keeps the plain name and supplies the frame size, so the name and the frame size do not
         /// match between the two.
         /// </summary>
-        public ProRes422Proxy() : base(MEncodingKind.ProRes422Proxy, MEncodingKind.ProRes422Proxy.ToFriendlyString() + "1920x1080") { }
+        public ProRes422Proxy() : base(MEncodingKind.EncodingKind_ProRes422Proxy, MEncodingKind.EncodingKind_ProRes422Proxy.ToFriendlyString() + "1920x1080") { }
     }
     public class ProRes422Proxy_1920x1080: Codec
     {
-        public ProRes422Proxy_1920x1080() : base(MEncodingKind.ProRes422Proxy, MEncodingKind.ProRes422Proxy.ToFriendlyString()) { }
+        public ProRes422Proxy_1920x1080() : base(MEncodingKind.EncodingKind_ProRes422Proxy, MEncodingKind.EncodingKind_ProRes422Proxy.ToFriendlyString()) { }
         public static string Width => "1920";
         public static string Height => "1080";
     }
     public class ProRes4444 : Codec
     {
-        public ProRes4444() : base(MEncodingKind.ProRes4444, MEncodingKind.ProRes4444.ToFriendlyString()) { }
+        public ProRes4444() : base(MEncodingKind.EncodingKind_ProRes4444, MEncodingKind.EncodingKind_ProRes4444.ToFriendlyString()) { }
     }
     public class ProRes4444XQ : Codec
     {
-        public ProRes4444XQ() : base(MEncodingKind.ProRes4444XQ, MEncodingKind.ProRes4444XQ.ToFriendlyString()) { }
+        public ProRes4444XQ() : base(MEncodingKind.EncodingKind_ProRes4444XQ, MEncodingKind.EncodingKind_ProRes4444XQ.ToFriendlyString()) { }
     }
 
     public class Dnxhd145Codec : Codec
     {
         public Dnxhd145Codec()
-            : base(MEncodingKind.Dnxhd145, "DNXHD 145 (290) (115)")
+            : base(MEncodingKind.EncodingKind_DNxHD, "DNXHD 145 (290) (115)")
         {
         }
 
         /// <summary>
-        /// 145000000 is 145 Mbit/s at 8 bits, also under the Dnxhd145 kind.
+        /// 145000000 is 145 Mbit/s at 8 bits, also under the DNxHD kind.
         /// </summary>
         public static string VideoBitRate => "145000000";
         public static string VideoComponentDepth => "8";
@@ -213,12 +213,12 @@ namespace ElreRia.Model
     public class Dnxhd36Codec : Codec
     {
         public Dnxhd36Codec()
-            : base(MEncodingKind.Dnxhd145, "DNXHD 36-45")
+            : base(MEncodingKind.EncodingKind_DNxHD, "DNXHD 36-45")
         {
         }
 
         /// <summary>
-        /// 36000000 is 36 Mbit/s at 8 bits, still under the Dnxhd145 kind.
+        /// 36000000 is 36 Mbit/s at 8 bits, still under the DNxHD kind.
         /// </summary>
         public static string VideoBitRate => "36000000";
         public static string VideoComponentDepth => "8";
@@ -227,13 +227,13 @@ namespace ElreRia.Model
 
 
     /// <summary>
-    /// The three XDCAM entries share the Xdcamhd422 kind and differ only by bit rate: 50, 35 and
+    /// The three XDCAM entries share the XDCAM HD kind and differ only by bit rate: 50, 35 and
     /// 17.5 Mbit/s.
     /// </summary>
     public class Xdcamhd422Codec : Codec
     {
         public Xdcamhd422Codec()
-            : base(MEncodingKind.Xdcamhd422, "XDCAM HD 422")
+            : base(MEncodingKind.EncodingKind_XDCAM_HD, "XDCAM HD 422")
         {
         }
 
@@ -243,7 +243,7 @@ namespace ElreRia.Model
     public class Xdcam35Codec : Codec
     {
         public Xdcam35Codec()
-            : base(MEncodingKind.Xdcamhd422, "XDCAM 35")
+            : base(MEncodingKind.EncodingKind_XDCAM_HD, "XDCAM 35")
         {
         }
 
@@ -253,7 +253,7 @@ namespace ElreRia.Model
     public class Xdcam17Codec : Codec
     {
         public Xdcam17Codec()
-            : base(MEncodingKind.Xdcamhd422, "XDCAM 17.5")
+            : base(MEncodingKind.EncodingKind_XDCAM_HD, "XDCAM 17.5")
         {
         }
 
@@ -272,7 +272,7 @@ namespace ElreRia.Model
     public class AvcIntra100Codec : Codec
     {
         public AvcIntra100Codec()
-            : base(MEncodingKind.AVCIntra, "AVC-Intra 100")
+            : base(MEncodingKind.EncodingKind_AVCIntra, "AVC-Intra 100")
         {
         }
 
@@ -282,7 +282,7 @@ namespace ElreRia.Model
     public class AvcIntra50Codec : Codec
     {
         public AvcIntra50Codec()
-            : base(MEncodingKind.AVCIntra, "AVC-Intra 50")
+            : base(MEncodingKind.EncodingKind_AVCIntra, "AVC-Intra 50")
         {
         }
 
@@ -291,34 +291,34 @@ namespace ElreRia.Model
 
     public class XavcLgopCodec : Codec
     {
-        public XavcLgopCodec() : base(MEncodingKind.XAVC_Lgop, "XAVC Lgop") { }
+        public XavcLgopCodec() : base(MEncodingKind.EncodingKind_XAVC_LGOP, "XAVC Lgop") { }
     }
     public class XavcIntra300CBG : Codec
     {
-        public XavcIntra300CBG() : base(MEncodingKind.XAVCIntra300CBG, "XAVCIntra 300 CBG") { }
+        public XavcIntra300CBG() : base(MEncodingKind.EncodingKind_XAVCIntra_300_CBG, "XAVCIntra 300 CBG") { }
     }
     public class XavcIntra480CBG : Codec
     {
-        public XavcIntra480CBG() : base(MEncodingKind.XAVCIntra480CBG, "XAVCIntra 480 CBG") { }
+        public XavcIntra480CBG() : base(MEncodingKind.EncodingKind_XAVCIntra_480_CBG, "XAVCIntra 480 CBG") { }
     }
     public class XavcIntra300VBR : Codec
     {
-        public XavcIntra300VBR() : base(MEncodingKind.XAVCIntra300VBR, "XAVCIntra 300 VBR") { }
+        public XavcIntra300VBR() : base(MEncodingKind.EncodingKind_XAVCIntra_300_VBR, "XAVCIntra 300 VBR") { }
     }
     public class XavcIntra480VBR : Codec
     {
-        public XavcIntra480VBR() : base(MEncodingKind.XAVCIntra480VBR, "XAVCIntra 480 VBR") { }
+        public XavcIntra480VBR() : base(MEncodingKind.EncodingKind_XAVCIntra_480_VBR, "XAVCIntra 480 VBR") { }
     }
 
     public class XavcIntra100HD : Codec
     {
-        public XavcIntra100HD() : base(MEncodingKind.XAVCIntra100HD, "XAVCIntra 100 HD") { }
+        public XavcIntra100HD() : base(MEncodingKind.EncodingKind_XAVCIntra_100_HD, "XAVCIntra 100 HD") { }
     }
 
     public class Imx30 : Codec
     {
         public Imx30()
-            : base(MEncodingKind.IMX30, "IMX 30")
+            : base(MEncodingKind.EncodingKind_IMX_30, "IMX 30")
         {
         }
     }
@@ -326,7 +326,7 @@ namespace ElreRia.Model
     public class Imx40 : Codec
     {
         public Imx40()
-            : base(MEncodingKind.IMX40, "IMX 40")
+            : base(MEncodingKind.EncodingKind_IMX_40, "IMX 40")
         {
         }
     }
@@ -334,7 +334,7 @@ namespace ElreRia.Model
     public class Imx50 : Codec
     {
         public Imx50()
-            : base(MEncodingKind.IMX50, "IMX 50")
+            : base(MEncodingKind.EncodingKind_IMX_50, "IMX 50")
         {
         }
     }
@@ -342,18 +342,18 @@ namespace ElreRia.Model
     public class UncompressedCodec : Codec
     {
         public UncompressedCodec()
-            : base(MEncodingKind.Uncompressed, "Uncompressed")
+            : base(MEncodingKind.EncodingKind_Uncompressed, "Uncompressed")
         {
         }
 
     }
 
     /// <summary>
-    /// Uses the Ffv1 kind under a tier name instead of its friendly string.
+    /// Uses the compressed tier 1 kind under its tier name.
     /// </summary>
     public class CompressedTier1 : Codec
     {
-        public CompressedTier1() : base(MEncodingKind.Ffv1, "Compressed Tier 1") { }
+        public CompressedTier1() : base(MEncodingKind.EncodingKind_CompressedTier1, "Compressed Tier 1") { }
     }
 
 

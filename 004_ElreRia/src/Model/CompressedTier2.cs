@@ -5,7 +5,7 @@ namespace ElreRia.Model
     /// </summary>
     public class CompressedTier2 : Codec
     {
-        public CompressedTier2() : base(ValvaVik.Media.MEncodingKind.H264_COMPRESSED_TIER2, "Compressed Tier 2")
+        public CompressedTier2() : base(ValvaVik.Media.MEncodingKind.EncodingKind_CompressedTier2, "Compressed Tier 2")
         {
             
         }

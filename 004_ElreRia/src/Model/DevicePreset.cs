@@ -307,4 +307,27 @@ namespace ElreRia.Model
         {
         }
     }
+
+    /// <summary>
+    /// A named set of encoding values that a tier of the Devices codec starts from. Each preset
+    /// gives its own size and bit rates; GOP size, volume, encoding profile and burn-in are the
+    /// same for all of them, as for the web proxy codec.
+    /// </summary>
+    public abstract class DevicePreset : Interfaces.IDevicePreset
+    {
+        protected DevicePreset(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; }
+        public abstract string Width { get; }
+        public abstract string Height { get; }
+        public abstract string AudioBitRate { get; }
+        public abstract string VideoBitRate { get; }
+        public virtual string GopSize => "50";
+        public virtual string Volume => "9";
+        public virtual ValvaVik.Media.MVideoEncodingProfile VideoEncodingProfile => ValvaVik.Media.MVideoEncodingProfile.Baseline;
+        public virtual ValvaVik.Media.MBurnInTimecode BurnInTimecodeOption => ValvaVik.Media.MBurnInTimecode.None;
+    }
 }

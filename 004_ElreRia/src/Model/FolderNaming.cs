@@ -31,7 +31,7 @@ namespace ElreRia.Model
         /// "&lt;AppendPath&gt;/&lt;target name&gt;". Every placeholder needs a non-null Tier or
         /// RecordProfile on the target, or the lookup throws.
         /// </summary>
-        public string GetExamplePath(ITarget target, bool isAaf)
+        public string GetExamplePath(ITarget target, bool isAaf = false)
         {
             var templateCollection = GetTemplateCollection();
             for (var index = 0; index < templateCollection.Count; index++)

@@ -23,17 +23,19 @@ namespace ElreRia.Services
             // Must run once before any mapping is used, since every CreateMap here registers on
             // the static Mapper.
             Logger.Info("Initializing Auto Mapper");
+            Mapper.Initialize(cfg =>
+            {
             // Ignore applies to the forward map, so a Storage copied out carries no Targets;
             // ReverseMap then builds the way back.
-            Mapper.CreateMap<Storage, StorageDto>()
+            cfg.CreateMap<Storage, StorageDto>()
                 .Ignore(x => x.Targets).ReverseMap();
 
-            Mapper.CreateMap<Server, ServerDto>()
+            cfg.CreateMap<Server, ServerDto>()
                 .Ignore(x => x.Channels).ReverseMap();
 
             // Linked records are left out so that one channel copy does not pull in its server,
             // profile and naming rules, and through them further links.
-            Mapper.CreateMap<Channel, ChannelDto>()
+            cfg.CreateMap<Channel, ChannelDto>()
                 .Ignore(x => x.Clipnaming)
                 .Ignore(x => x.Server)
                 .Ignore(x => x.RecordProfile)
@@ -42,29 +44,29 @@ namespace ElreRia.Services
 
             // IsValid is skipped along with the link collections, so it is never filled from the
             // stored record by this map.
-            Mapper.CreateMap<Clipnaming, ClipNamingDto>()
+            cfg.CreateMap<Clipnaming, ClipNamingDto>()
                 .Ignore(x => x.IsValid)
                 .Ignore(x => x.MetadataElements)
                 .Ignore(x => x.Channels)
                 .ReverseMap();
 
-            Mapper.CreateMap<ClipnamingElement, ClipNamingElementDto>()
+            cfg.CreateMap<ClipnamingElement, ClipNamingElementDto>()
                 .Ignore(x => x.Clipnaming)
                 .Ignore(x => x.KeyValueMetadata)
                 .ReverseMap();
 
-            Mapper.CreateMap<FolderNaming, FolderNamingDto>()
+            cfg.CreateMap<FolderNaming, FolderNamingDto>()
                 .Ignore(x => x.IsValid)
                 .Ignore(x => x.MetadataElements)
                 .Ignore(x => x.Targets)
                 .ReverseMap();
 
-            Mapper.CreateMap<FolderElement, FolderElementDto>()
+            cfg.CreateMap<FolderElement, FolderElementDto>()
                 .Ignore(x => x.FolderNaming)
                 .Ignore(x => x.KeyValueMetadata)
                 .ReverseMap();
 
-            Mapper.CreateMap<KeyValueMetadata, KeyValueMetadataDto>()
+            cfg.CreateMap<KeyValueMetadata, KeyValueMetadataDto>()
                 .Ignore(x => x.Channels)
                 .Ignore(x => x.ClipnamingElements)
                 .Ignore(x => x.FolderElements)
@@ -72,23 +74,23 @@ namespace ElreRia.Services
                 .Ignore(x => x.WildRecordElements)
                 .ReverseMap();
 
-            Mapper.CreateMap<MetadataProfile, MetadataProfileDto>()
+            cfg.CreateMap<MetadataProfile, MetadataProfileDto>()
                 .Ignore(x => x.MetadataCollection).ReverseMap();
 
-            Mapper.CreateMap<RecordProfile, RecordProfileDto>()
+            cfg.CreateMap<RecordProfile, RecordProfileDto>()
                 .Ignore(x => x.IsValid)
                 .Ignore(x => x.Channels)
                 .Ignore(x => x.Tiers)
                 .ReverseMap();
 
-            Mapper.CreateMap<Tier, TierDto>()
+            cfg.CreateMap<Tier, TierDto>()
                 .Ignore(x => x.Targets)
                 .Ignore(x => x.RecordProfile)
                 .ReverseMap();
 
             // Every navigation to storage, servers, namings and tier is skipped; only the target's
             // own plain members are copied.
-            Mapper.CreateMap<Target, TargetDto>()
+            cfg.CreateMap<Target, TargetDto>()
                 .Ignore(x => x.Storage)
                 .Ignore(x => x.AafFolderNaming)
                 .Ignore(x => x.StorageFolderNaming)
@@ -99,29 +101,30 @@ namespace ElreRia.Services
                 .Ignore(x => x.Tier)
                 .ReverseMap();
 
-            Mapper.CreateMap<WildRecordNaming, WildRecordNamingDto>()
+            cfg.CreateMap<WildRecordNaming, WildRecordNamingDto>()
                 .Ignore(x => x.IsValid)
                 .Ignore(x => x.MetadataElements)
                 .ReverseMap();
 
-            Mapper.CreateMap<WildRecordElement, WildRecordElementDto>()
+            cfg.CreateMap<WildRecordElement, WildRecordElementDto>()
                 .Ignore(x => x.WildRecordNaming)
                 .Ignore(x => x.KeyValueMetadata)
                 .ReverseMap();
 
             // No members are ignored here, so every matching member is copied both ways.
-            Mapper.CreateMap<PersonalNote, PersonalNoteDto>()
+            cfg.CreateMap<PersonalNote, PersonalNoteDto>()
                 .ReverseMap();
 
-            Mapper.CreateMap<InterplayServer, InterplayServerDto>()
+            cfg.CreateMap<InterplayServer, InterplayServerDto>()
                 .Ignore(x => x.Targets)
                 .ReverseMap();
 
-            Mapper.CreateMap<FileAccelerationServer, FileAccelerationServerDto>()
+            cfg.CreateMap<FileAccelerationServer, FileAccelerationServerDto>()
                 .Ignore(x => x.Targets)
                 .ReverseMap();
 
-            Mapper.CreateMap<Group, GroupDto>().ReverseMap();
+            cfg.CreateMap<Group, GroupDto>().ReverseMap();
+            });
         }
 
 

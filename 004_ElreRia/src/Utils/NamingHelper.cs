@@ -439,7 +439,7 @@ namespace ElreRia.Utils
                 case MetadataType.Act:
                     return 4;
                 case MetadataType.UserAssigned:
-                case MetadataType.OriginalCameraClipName:
+                case MetadataType.CameraClipName:
                     return 2;
                 case MetadataType.UserCreated:
                     if (metadataValueType == MetadataValueType.Counter)

@@ -1,9 +1,9 @@
 using System;
 using System.IO;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using PdfSharp.Pdf;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
+using PdfSharpCore.Pdf;
 using ElreRia.Model.Interfaces;
 
 namespace ElreRia.Utils
@@ -68,7 +68,7 @@ public class PdfCreator : IPdfCreator
       {
          try
          {
-            var renderer = new PdfDocumentRenderer(true, PdfFontEmbedding.Default) { Document = _document };
+            var renderer = new PdfDocumentRenderer(true) { Document = _document };
             renderer.RenderDocument();
             renderer.PdfDocument.Save(path);
          }

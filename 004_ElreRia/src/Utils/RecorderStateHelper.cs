@@ -24,13 +24,13 @@ namespace ElreRia.Utils
       private const string LabelStarting = "Starting";
       private const string LabelWaitingForInput = "Waiting for input";
 
-      public static SolidColorBrush ConvertStateToSolidColorBrush(nsCoreState state, bool isRecording)
+      public static SolidColorBrush ConvertStateToSolidColorBrush(nsCoreState state, bool isRecording = false)
       {
          var colorRepresentation = GetCoreStateColorRepresentation(state, isRecording);
          return new SolidColorBrush(Color.FromRgb(colorRepresentation[0], colorRepresentation[1], colorRepresentation[2]));
       }
 
-      public static string GetCoreStateString(nsCoreState coreState, bool isRecording, bool isWaitingForClipToStart)
+      public static string GetCoreStateString(nsCoreState coreState, bool isRecording = false, bool isWaitingForClipToStart = false)
       {
          switch (coreState)
          {

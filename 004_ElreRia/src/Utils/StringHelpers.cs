@@ -392,22 +392,22 @@ namespace ElreRia.Utils
          }
       }
 
-      public static string RemoveLastCharsFromString(string value, int numberOfCharsToBeRemoved)
+      public static string RemoveLastCharsFromString(this string value, int numberOfCharsToBeRemoved)
       {
          return value.Remove(value.Length - numberOfCharsToBeRemoved);
       }
 
-      public static string AddDotBetweenTimecode(string timecode)
+      public static string AddDotBetweenTimecode(this string timecode)
       {
          return AddCharBetweenNumbers(timecode, '.');
       }
 
-      public static string AddHyphenBetweenTimecode(string timecode)
+      public static string AddHyphenBetweenTimecode(this string timecode)
       {
          return AddCharBetweenNumbers(timecode, '-');
       }
 
-      public static string AddUnderscoreBetweenTimecode(string timecode)
+      public static string AddUnderscoreBetweenTimecode(this string timecode)
       {
          return AddCharBetweenNumbers(timecode, '_');
       }
@@ -427,7 +427,7 @@ namespace ElreRia.Utils
          return formattedTimecode;
       }
 
-      public static string GetTimecodeNumbersOnly(MresTimecode timecode)
+      public static string GetTimecodeNumbersOnly(this MresTimecode timecode)
       {
          return new string(timecode.Text.Where(char.IsDigit).ToArray());
       }

@@ -19,98 +19,98 @@ namespace ElreRia.Utils
 
             switch (mEncodingKind)
             {
-                case MEncodingKind.AvcIntra100Pn1080Vbr20:
-                case MEncodingKind.AvcIntra100Pn1080Vbr20CBG:
-                    resultTargetKinds.Add(MTargetKind.Avid);
-                    resultTargetKinds.Add(MTargetKind.Mxf);
-                    resultTargetKinds.Add(MTargetKind.Mov);
+                case MEncodingKind.EncodingKind_AvcIntra100Pn1080Vbr20:
+                case MEncodingKind.EncodingKind_AvcIntra100Pn1080Vbr20CBG:
+                    resultTargetKinds.Add(MTargetKind.TargetKind_AvidOPAtom);
+                    resultTargetKinds.Add(MTargetKind.TargetKind_MXFOP1a);
+                    resultTargetKinds.Add(MTargetKind.TargetKind_MOV);
                     break;
-                case MEncodingKind.AvcIntra50Pn720Vbr15:
-                    resultTargetKinds.Add(MTargetKind.Avid);
-                    resultTargetKinds.Add(MTargetKind.Mxf);
+                case MEncodingKind.EncodingKind_AvcIntra50Pn720Vbr15:
+                    resultTargetKinds.Add(MTargetKind.TargetKind_AvidOPAtom);
+                    resultTargetKinds.Add(MTargetKind.TargetKind_MXFOP1a);
                     break;
-                case MEncodingKind.UML4222b:
-                    resultTargetKinds.Add(MTargetKind.MpdDash);
-                    resultTargetKinds.Add(MTargetKind.MpdDashLive);
-                    resultTargetKinds.Add(MTargetKind.F4v);
-                    resultTargetKinds.Add(MTargetKind.Ismv);
-                    resultTargetKinds.Add(MTargetKind.M3u8Ts);
-                    resultTargetKinds.Add(MTargetKind.Mov);
-                    resultTargetKinds.Add(MTargetKind.Mp4);
+                case MEncodingKind.EncodingKind_H264Streaming:
+                    resultTargetKinds.Add(MTargetKind.TargetKind_MPEGDash);
+                    resultTargetKinds.Add(MTargetKind.TargetKind_MPEGDashLive);
+                    resultTargetKinds.Add(MTargetKind.TargetKind_F4V);
+                    resultTargetKinds.Add(MTargetKind.TargetKind_ISMV);
+                    resultTargetKinds.Add(MTargetKind.TargetKind_M3U8);
+                    resultTargetKinds.Add(MTargetKind.TargetKind_MOV);
+                    resultTargetKinds.Add(MTargetKind.TargetKind_MP4);
                     break;
-                case MEncodingKind.DnxhdHr422LbvbrXq446_9_24192000bps3840x2160p50:
-                case MEncodingKind.DnxhdHr422LbvbrXq442_1920x1080i59Pn4Channel:
-                case MEncodingKind.DnxhdHr422LbvbrXq444_1920x1080i59Pn4Channel:
-                case MEncodingKind.DnxhdHr422Lb1920x1080i59Audio4Channel:
-                case MEncodingKind.DnxhdHr422MbvbrHq1920x1080i50Pn4Channel:
-                case MEncodingKind.Dnxhd_ProxyHr422LowBvbrHq1920x1080p50:
-                    resultTargetKinds.Add(MTargetKind.Avid);
+                case MEncodingKind.EncodingKind_DnxhdHr422LbvbrXq446_9_24192000bps3840x2160p50:
+                case MEncodingKind.EncodingKind_DnxhdHr422LbvbrXq442_1920x1080i59Pn4Channel:
+                case MEncodingKind.EncodingKind_DnxhdHr422LbvbrXq444_1920x1080i59Pn4Channel:
+                case MEncodingKind.EncodingKind_DnxhdHr422Lb1920x1080i59Audio4Channel:
+                case MEncodingKind.EncodingKind_DnxhdHr422MbvbrHq1920x1080i50Pn4Channel:
+                case MEncodingKind.EncodingKind_Dnxhd_ProxyHr422LowBvbrHq1920x1080p50:
+                    resultTargetKinds.Add(MTargetKind.TargetKind_AvidOPAtom);
                     break;
                 // This is the only case whose result depends on kindName rather than on the
                 // encoding kind alone.
-                case MEncodingKind.Dv100QTxdcam720:
+                case MEncodingKind.EncodingKind_Dv100QTxdcam720:
                     {
                         // Exact, case-sensitive match, so "thumbnail" or null falls through to the
                         // MOV targets.
                         if (kindName == "Thumbnail")
                         {
-                            resultTargetKinds.Add(MTargetKind.Jpeg);
+                            resultTargetKinds.Add(MTargetKind.TargetKind_JPEG);
                         }
                         else
                         {
-                            resultTargetKinds.Add(MTargetKind.Mov);
-                            resultTargetKinds.Add(MTargetKind.MovReferenceFiles);
+                            resultTargetKinds.Add(MTargetKind.TargetKind_MOV);
+                            resultTargetKinds.Add(MTargetKind.TargetKind_MOVReferenceFiles);
                         }
                     }
                     break;
-                case MEncodingKind.CfhddDvcproHdQt:
-                    resultTargetKinds.Add(MTargetKind.Avid);
-                    resultTargetKinds.Add(MTargetKind.Mxf);
-                    resultTargetKinds.Add(MTargetKind.Mov);
-                    resultTargetKinds.Add(MTargetKind.MovReferenceFiles);
+                case MEncodingKind.EncodingKind_CfhddDvcproHdQt:
+                    resultTargetKinds.Add(MTargetKind.TargetKind_AvidOPAtom);
+                    resultTargetKinds.Add(MTargetKind.TargetKind_MXFOP1a);
+                    resultTargetKinds.Add(MTargetKind.TargetKind_MOV);
+                    resultTargetKinds.Add(MTargetKind.TargetKind_MOVReferenceFiles);
                     break;
-                case MEncodingKind.DnxhdHr444BvbrXq1920x1080p29Vbr1920Lossless:
-                case MEncodingKind.DnxhdHr444BvbrXq1920x1080p50Vbr1920Lossless:
-                case MEncodingKind.DnxhdHr444Bvbr1920x1080p29Vbr1920Lossless:
-                case MEncodingKind.DnxhdHr444Bvbr1920x1080p50Vbr1920Lossless:
-                case MEncodingKind.DnxhdHr444BvbrXq1920x1080p23976Vbr1920Lossless:
-                case MEncodingKind.Oxf:
-                    resultTargetKinds.Add(MTargetKind.Mov);
-                    resultTargetKinds.Add(MTargetKind.MovReferenceFiles);
-                    resultTargetKinds.Add(MTargetKind.Mxf);
+                case MEncodingKind.EncodingKind_DnxhdHr444BvbrXq1920x1080p29Vbr1920Lossless:
+                case MEncodingKind.EncodingKind_DnxhdHr444BvbrXq1920x1080p50Vbr1920Lossless:
+                case MEncodingKind.EncodingKind_DnxhdHr444Bvbr1920x1080p29Vbr1920Lossless:
+                case MEncodingKind.EncodingKind_DnxhdHr444Bvbr1920x1080p50Vbr1920Lossless:
+                case MEncodingKind.EncodingKind_DnxhdHr444BvbrXq1920x1080p23976Vbr1920Lossless:
+                case MEncodingKind.EncodingKind_Oxf:
+                    resultTargetKinds.Add(MTargetKind.TargetKind_MOV);
+                    resultTargetKinds.Add(MTargetKind.TargetKind_MOVReferenceFiles);
+                    resultTargetKinds.Add(MTargetKind.TargetKind_MXFOP1a);
                     break;
-                case MEncodingKind.DnxhrSq:
-                case MEncodingKind.DNxHD:
-                case MEncodingKind.ProResHqQT:
-                case MEncodingKind.Jpeg:
-                case MEncodingKind.DaviDv:
-                    resultTargetKinds.Add(MTargetKind.Avid);
-                    resultTargetKinds.Add(MTargetKind.Mov);
-                    resultTargetKinds.Add(MTargetKind.Mxf);
+                case MEncodingKind.EncodingKind_DNxHR_SQ:
+                case MEncodingKind.EncodingKind_DNxHD:
+                case MEncodingKind.EncodingKind_ProRes422HQ:
+                case MEncodingKind.EncodingKind_Jpeg:
+                case MEncodingKind.EncodingKind_DaviDv:
+                    resultTargetKinds.Add(MTargetKind.TargetKind_AvidOPAtom);
+                    resultTargetKinds.Add(MTargetKind.TargetKind_MOV);
+                    resultTargetKinds.Add(MTargetKind.TargetKind_MXFOP1a);
                     break;
                 // These kinds list MXF before Avid, unlike most other cases, so callers that take
                 // the first entry get MXF here.
-                case MEncodingKind.MpegDash:
-                case MEncodingKind.MpegDashViaHls:
-                case MEncodingKind.Rewrap:
-                case MEncodingKind.OP1A:
-                case MEncodingKind.DNxHDHR_LB:
-                case MEncodingKind.DNxHDHR_LBxBVBRCustomWithCustomBandwidthEncodingSettings:
-                    resultTargetKinds.Add(MTargetKind.Mxf);
-                    resultTargetKinds.Add(MTargetKind.Avid);
+                case MEncodingKind.EncodingKind_MpegDash:
+                case MEncodingKind.EncodingKind_MpegDashViaHls:
+                case MEncodingKind.EncodingKind_Rewrap:
+                case MEncodingKind.EncodingKind_OP1A:
+                case MEncodingKind.EncodingKind_DNxHR_LB:
+                case MEncodingKind.EncodingKind_DNxHDHR_LBxBVBRCustomWithCustomBandwidthEncodingSettings:
+                    resultTargetKinds.Add(MTargetKind.TargetKind_MXFOP1a);
+                    resultTargetKinds.Add(MTargetKind.TargetKind_AvidOPAtom);
                     break;
-                case MEncodingKind.AvcIntra50Pn720Vbr15CBG:
-                case MEncodingKind.Dv100NTSC:
-                case MEncodingKind.Dv100PAL:
-                    resultTargetKinds.Add(MTargetKind.Avid);
-                    resultTargetKinds.Add(MTargetKind.Mxf);
+                case MEncodingKind.EncodingKind_AvcIntra50Pn720Vbr15CBG:
+                case MEncodingKind.EncodingKind_Dv100NTSC:
+                case MEncodingKind.EncodingKind_Dv100PAL:
+                    resultTargetKinds.Add(MTargetKind.TargetKind_AvidOPAtom);
+                    resultTargetKinds.Add(MTargetKind.TargetKind_MXFOP1a);
                     break;
-                case MEncodingKind.Dv25NTSC:
-                case MEncodingKind.Dv25PAL:
-                    resultTargetKinds.Add(MTargetKind.Avid);
-                    resultTargetKinds.Add(MTargetKind.Mxf);
-                    resultTargetKinds.Add(MTargetKind.Mov);
-                    resultTargetKinds.Add(MTargetKind.MovReferenceFiles);
+                case MEncodingKind.EncodingKind_Dv25NTSC:
+                case MEncodingKind.EncodingKind_Dv25PAL:
+                    resultTargetKinds.Add(MTargetKind.TargetKind_AvidOPAtom);
+                    resultTargetKinds.Add(MTargetKind.TargetKind_MXFOP1a);
+                    resultTargetKinds.Add(MTargetKind.TargetKind_MOV);
+                    resultTargetKinds.Add(MTargetKind.TargetKind_MOVReferenceFiles);
                     break;
             }
 

@@ -50,27 +50,27 @@ namespace ElreRia.Utils
         {
             switch (me)
             {
-                case MTargetKind.MovReferenceFiles:
+                case MTargetKind.TargetKind_MOVReferenceFiles:
                     return LabelMovReferenceFiles;
-                case MTargetKind.F4v:
+                case MTargetKind.TargetKind_F4V:
                     return LabelF4V;
-                case MTargetKind.Avid:
+                case MTargetKind.TargetKind_AvidOPAtom:
                     return LabelAvidOpAtom;
-                case MTargetKind.Ismv:
+                case MTargetKind.TargetKind_ISMV:
                     return LabelIsmv;
-                case MTargetKind.Jpeg:
+                case MTargetKind.TargetKind_JPEG:
                     return LabelJpeg;
-                case MTargetKind.Mxf:
+                case MTargetKind.TargetKind_MXFOP1a:
                     return LabelMxfOp1A;
-                case MTargetKind.M3u8Ts:
+                case MTargetKind.TargetKind_M3U8:
                     return LabelM3U8;
-                case MTargetKind.Mov:
+                case MTargetKind.TargetKind_MOV:
                     return LabelMov;
-                case MTargetKind.Mp4:
+                case MTargetKind.TargetKind_MP4:
                     return LabelMp4;
-                case MTargetKind.MpdDash:
+                case MTargetKind.TargetKind_MPEGDash:
                     return LabelMpegDash;
-                case MTargetKind.MpdDashLive:
+                case MTargetKind.TargetKind_MPEGDashLive:
                     return LabelMpegDashLive;
                 default:
                     return LabelInvalid;
@@ -87,30 +87,30 @@ namespace ElreRia.Utils
             switch (state)
             {
                 case LabelMovReferenceFiles:
-                    return MTargetKind.MovReferenceFiles;
+                    return MTargetKind.TargetKind_MOVReferenceFiles;
                 case LabelMov:
-                    return MTargetKind.Mov;
+                    return MTargetKind.TargetKind_MOV;
                 case LabelAvidOpAtom:
-                    return MTargetKind.Avid;
+                    return MTargetKind.TargetKind_AvidOPAtom;
                 case LabelF4V:
-                    return MTargetKind.F4v;
+                    return MTargetKind.TargetKind_F4V;
                 case LabelIsmv:
                 case LabelLiveStream:
-                    return MTargetKind.Ismv;
+                    return MTargetKind.TargetKind_ISMV;
                 case LabelJpeg:
-                    return MTargetKind.Jpeg;
+                    return MTargetKind.TargetKind_JPEG;
                 case LabelM3U8:
-                    return MTargetKind.M3u8Ts;
+                    return MTargetKind.TargetKind_M3U8;
                 case LabelMp4:
-                    return MTargetKind.Mp4;
+                    return MTargetKind.TargetKind_MP4;
                 case LabelMxfOp1A:
-                    return MTargetKind.Mxf;
+                    return MTargetKind.TargetKind_MXFOP1a;
                 case LabelMpegDash:
-                    return MTargetKind.MpdDash;
+                    return MTargetKind.TargetKind_MPEGDash;
                 case LabelMpegDashLive:
-                    return MTargetKind.MpdDashLive;
+                    return MTargetKind.TargetKind_MPEGDashLive;
                 default:
-                    return MTargetKind.Avid;
+                    return MTargetKind.TargetKind_AvidOPAtom;
             }
         }
     }

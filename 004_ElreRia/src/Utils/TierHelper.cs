@@ -82,8 +82,8 @@ namespace ElreRia.Utils
             // Avid proxy entries are built from the generic Codec with an encoding kind and its
             // friendly name, rather than from a dedicated codec class. Both kinds also map to
             // Avid-only targets in TargetHelper.
-            avidProxyMenu.Items.Add(new ChildCodecMenuItem(new Codec(ValvaVik.Media.MEncodingKind.DnxhdHr422LbvbrXq446_9_24192000bps3840x2160p50, ValvaVik.Media.MEncodingKind.DnxhdHr422LbvbrXq446_9_24192000bps3840x2160p50.ToFriendlyString())));
-            avidProxyMenu.Items.Add(new ChildCodecMenuItem(new Codec(ValvaVik.Media.MEncodingKind.Dnxhd_ProxyHr422LowBvbrHq1920x1080p50, ValvaVik.Media.MEncodingKind.Dnxhd_ProxyHr422LowBvbrHq1920x1080p50.ToFriendlyString())));
+            avidProxyMenu.Items.Add(new ChildCodecMenuItem(new Codec(ValvaVik.Media.MEncodingKind.EncodingKind_DnxhdHr422LbvbrXq446_9_24192000bps3840x2160p50, ValvaVik.Media.MEncodingKind.EncodingKind_DnxhdHr422LbvbrXq446_9_24192000bps3840x2160p50.ToFriendlyString())));
+            avidProxyMenu.Items.Add(new ChildCodecMenuItem(new Codec(ValvaVik.Media.MEncodingKind.EncodingKind_Dnxhd_ProxyHr422LowBvbrHq1920x1080p50, ValvaVik.Media.MEncodingKind.EncodingKind_Dnxhd_ProxyHr422LowBvbrHq1920x1080p50.ToFriendlyString())));
             return avidProxyMenu;
         }
 

@@ -8,7 +8,6 @@ using ElreRia.Events;
 using ElreRia.Events.Repository;
 using ElreRia.Exceptions;
 using ElreRia.Extensions;
-using ElreRia.FileStorage;
 using ElreRia.LoopRecorderSOAP;
 using ElreRia.Logic.Action;
 using ElreRia.Logic.Repositories;

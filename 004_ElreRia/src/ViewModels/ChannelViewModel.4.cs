@@ -6,9 +6,7 @@ using System.Threading;
 using System.Windows.Threading;
 using Caliburn.Micro;
 using mResPlayerClient;
-using mResPlayerClient.Enum;
 using mResUILibrary;
-using mResAPI;
 using mResUILibrary.ContextMenu.Interfaces;
 using mResUILibrary.Helpers;
 using ElreRia.Events;
@@ -26,7 +24,6 @@ using ElreRia.Model;
 using ElreRia.ViewModels.ContextMenu;
 using mResUILibrary.ContextMenu;
 using mResUILibrary.ContextMenu.Interfaces.Collections;
-using TimeCode = mResAPI.TimeCode;
 using Clipnaming = ElreRia.Model.Clipnaming;
 using ElreRia.Utils.Comparers;
 using ElreRia.Model.Interfaces;
@@ -505,7 +502,7 @@ namespace ElreRia.ViewModels
                 CurrentRecordingClipId = response.clipId;
                 CurrentRecordingClipName = clipName;
                 
-                if (response.@base.code != ErrorCode.Success)
+                if (response.@base.code != ResponseCode.ResponseCodeOk)
                 {
                     Logger.LogErrorWhileStartingClip(CurrentRecordingClipId,"Error while creating clip with Id", response.@base);
                     ResetStateAfterFailedRecording();
@@ -518,7 +515,7 @@ namespace ElreRia.ViewModels
                 var creationStart = GetClipCreationStart(CurrentRecordingClipId, startClipFramePosition);
                 var clipCreationStartResponse = _loopRecorderSoap.ClipCreationStart(creationStart);
 
-                if (clipCreationStartResponse.@base.code != ErrorCode.Success)
+                if (clipCreationStartResponse.@base.code != ResponseCode.ResponseCodeOk)
                 {
                     Logger.LogErrorWhileStartingClip(CurrentRecordingClipId, "Error starting clip with Id", clipCreationStartResponse.@base);
                     ResetStateAfterFailedRecording();
@@ -530,7 +527,7 @@ namespace ElreRia.ViewModels
                     clipId = CurrentRecordingClipId
                 };
                 var getClipInfoResponse = _loopRecorderSoap.ClipCreationClipInfo2(clipInfo2);
-                if (getClipInfoResponse.clipErrorCode != ConfigQueryErrorCode.Success)
+                if (getClipInfoResponse.clipErrorCode != ClipError.ClipErrorNoError)
                 {
                     Logger.LogErrorWhileStartingClip(CurrentRecordingClipId, "Error getting clip info with Id", getClipInfoResponse.clipErrorCode, getClipInfoResponse.clipErrorMsg);
                     ResetStateAfterFailedRecording();
@@ -687,7 +684,7 @@ namespace ElreRia.ViewModels
                 };
 
                 var responseClipCreationStopWithSeamlessDelay =_loopRecorderSoap.ClipCreationStopWithSeamlessDelay(clipCreationStopWithSeamlessDelay);
-                if (responseClipCreationStopWithSeamlessDelay.@base.code != ErrorCode.Success)
+                if (responseClipCreationStopWithSeamlessDelay.@base.code != ResponseCode.ResponseCodeOk)
                 {
                     Logger.LogErrorWhileStartingClip(CurrentRecordingClipId, "Error stopping seamless clip info with Id", responseClipCreationStopWithSeamlessDelay.@base);
                     IsRecording = false;
@@ -695,7 +692,7 @@ namespace ElreRia.ViewModels
                     return;
                 }
 
-                if (responseSeamlessClip.@base.code != ErrorCode.Success)
+                if (responseSeamlessClip.@base.code != ResponseCode.ResponseCodeOk)
                 {
                     Logger.LogErrorWhileStartingClip(CurrentRecordingClipId, "Error getting clip info with Id", responseSeamlessClip.@base);
                     IsRecording = false;
@@ -761,7 +758,7 @@ namespace ElreRia.ViewModels
                 CurrentRecordingClipId = response.clipId;
                 CurrentRecordingClipName = clipName;
 
-                if (response.@base.code != ErrorCode.Success)
+                if (response.@base.code != ResponseCode.ResponseCodeOk)
                 {
                     Logger.LogErrorWhileStartingClip(CurrentRecordingClipId, "Error while creating clip with Id", response.@base);
                     IsRecording = false;
@@ -772,7 +769,7 @@ namespace ElreRia.ViewModels
                 var creationStart = GetClipCreationStart(CurrentRecordingClipId, startClipFramePosition);
                 var clipCreationStartResponse = _loopRecorderSoap.ClipCreationStart(creationStart);
                 
-                if (clipCreationStartResponse.@base.code != ErrorCode.Success)
+                if (clipCreationStartResponse.@base.code != ResponseCode.ResponseCodeOk)
                 {
                     Logger.LogErrorWhileStartingClip(CurrentRecordingClipId, "Error starting clip with Id", clipCreationStartResponse.@base);
                     IsRecording = false;
@@ -785,7 +782,7 @@ namespace ElreRia.ViewModels
                     clipId = CurrentRecordingClipId
                 };
                 var getClipInfoResponse = _loopRecorderSoap.ClipCreationClipInfo2(clipInfo2);
-                if (getClipInfoResponse.clipErrorCode != ConfigQueryErrorCode.Success)
+                if (getClipInfoResponse.clipErrorCode != ClipError.ClipErrorNoError)
                 {
                     Logger.LogErrorWhileStartingClip(CurrentRecordingClipId, "Error getting clip info with Id", getClipInfoResponse.clipErrorCode, getClipInfoResponse.clipErrorMsg);
                     IsRecording = false;

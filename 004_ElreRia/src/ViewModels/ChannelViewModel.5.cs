@@ -10,21 +10,17 @@ namespace ElreRia.ViewModels
     using Caliburn.Micro;
     using Microsoft.WindowsAPICodePack.Dialogs;
     using mResUILibrary.UserControls.Calendar;
-    using MTranscoderEngineNETClient;
     using ElreRia.DataAccess;
     using ElreRia.Events;
     using ElreRia.Events.Repository;
     using ElreRia.Exceptions;
     using ElreRia.LoopRecorderSOAP;
-    using ElreRia.mResPlayerClientFactory;
     using ElreRia.Model;
     using ElreRia.Model.Interfaces;
-    using ElreRia.PlayerMonitoring.ViewModels;
     using ElreRia.Properties;
     using ElreRia.Utils;
     using ElreRia.ViewModels.Interfaces;
     using ToastNotifications.Messages;
-    using InvalidInfo = ElreRia.LoopRecorderSOAP.InvalidInfo;
 
     public partial class ChannelViewModel : Screen, IChannelViewModel, IDisposable, IDataErrorInfo,
         IHandle<EntityAddedEvent<RecordProfile>>, IHandle<EntityUpdatedEvent<RecordProfile>>,
@@ -691,7 +687,7 @@ namespace ElreRia.ViewModels
                 CurrentRecordingClipId = response.clipId;
                 CurrentRecordingClipName = clipName;
                 _currentRecordingCameraClip = clip;
-                if (response.@base.code != BaseStatusCode.BS_SUCCESS)
+                if (response.@base.code != ResponseCode.ResponseCodeOk)
                 {
                     Logger.LogErrorWhileStartingClip(CurrentRecordingClipId, "Error while creating camera clip with Id", response.@base);
                     ResetStateAfterFailedRecording();
@@ -709,7 +705,7 @@ namespace ElreRia.ViewModels
 
 
                 var actionResult = _loopRecorderSoap.ClipCreationStartCamera(notification);
-                if (actionResult.@base.code != BaseStatusCode.BS_SUCCESS)
+                if (actionResult.@base.code != ResponseCode.ResponseCodeOk)
                 {
                     Logger.LogErrorWhileStartingClip(CurrentRecordingClipId, "Error starting camera clip with Id", actionResult.@base);
                     ResetStateAfterFailedRecording();
@@ -721,7 +717,7 @@ namespace ElreRia.ViewModels
                     clipId = CurrentRecordingClipId
                 };
                 var infoResponse = _loopRecorderSoap.ClipCreationClipInfo2(infoRequest);
-                if (infoResponse.clipErrorCode != ClipErrorCode.CEC_OK)
+                if (infoResponse.clipErrorCode != ClipError.ClipErrorNoError)
                 {
                     Logger.LogErrorWhileStartingClip(CurrentRecordingClipId, "Error getting camera clip info with Id", infoResponse.clipErrorCode, infoResponse.clipErrorMsg);
                     ResetStateAfterFailedRecording();
@@ -767,7 +763,7 @@ namespace ElreRia.ViewModels
             string clipNamePattern = recordAgainViewModel.SelectedClipName;
             // When the regular clip option is chosen, the name comes from the channel's clip
             // naming pattern instead of the name picked in the dialog.
-            if (recordAgainViewModel.ClipnameType == ClipOption.RegularClip)
+            if (recordAgainViewModel.ClipnameType == ClipnameType.FromClipnaming)
             {
                 clipNamePattern = GetClipnamingFilename();
             }
@@ -777,7 +773,7 @@ namespace ElreRia.ViewModels
             var clipName = NamingHelper.GetHumanReadableClipName(clipNamePattern);
             var response = _loopRecorderSoap.ClipCreationRecordAgainWithNamePattern(new ClipCreationRecordAgainWithNamePattern { clipId = clip.Id, clipName = clipName, clipNamePattern = clipNamePattern });
 
-            if (response.@base.code != BaseStatusCode.BS_SUCCESS)
+            if (response.@base.code != ResponseCode.ResponseCodeOk)
             {
                 mResUILibrary.Helpers.MessageBoxHelper.ShowError($"Error while trying to record clip {clip.Name} again in channel {Name}: {response.@base.message}");
                 Logger.Error($"Error while trying to record clip {clip.Name} again: {response.@base.message}");
@@ -786,7 +782,7 @@ namespace ElreRia.ViewModels
 
             // Only a regular-named clip schedules the counter update, because only that path
             // consumes a naming counter.
-            if (recordAgainViewModel.ClipnameType == ClipOption.RegularClip)
+            if (recordAgainViewModel.ClipnameType == ClipnameType.FromClipnaming)
             {
                 _clipIdToBeUpdated = response.clipId;
                 IsUpdateCounterTypesNeeded = true;

@@ -9,17 +9,13 @@ using System.Xml.Serialization;
 using Caliburn.Micro;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
-using mResPlayer;
 using ValvaVik;
-using mResController.NotificationManagement;
 using ElreRia.DataAccess;
-using ElreRia.Encoder;
 using ElreRia.Events;
 using ElreRia.Events.Repository;
 using ElreRia.LoopRecorderSOAP;
 using ElreRia.Messages;
 using ElreRia.Model;
-using ElreRia.Player;
 using ElreRia.Properties;
 using ElreRia.Utils;
 using ElreRia.ViewModels.Interfaces;
@@ -259,7 +255,7 @@ namespace ElreRia.ViewModels
 
                 // Each failed lookup waits two seconds and then returns without recording; it does
                 // not loop on its own, so retries depend on this method being called again.
-                if(getNextCameraInfoResponse.@base.code != ReturnCode.RcSuccess)
+                if(getNextCameraInfoResponse.@base.code != ResponseCode.ResponseCodeOk)
                 {
                     // Just logs on the first time until a new clip is found
                     if (_repeatedErrorLog == false)
@@ -401,12 +397,12 @@ namespace ElreRia.ViewModels
 
         private bool GetIsCurrentRecordingSpeedVisible()
         {
-            if (Settings.Default.ShowRecordingSpeedMode == (int) ShowRecordingSpeedMode.AlwaysShow)
+            if (Settings.Default.ShowRecordingSpeedMode == (int) ShowRecordingSpeedMode.Always)
             {
                 return true;
             }
 
-            if (Settings.Default.ShowRecordingSpeedMode == (int) ShowRecordingSpeedMode.NeverShow)
+            if (Settings.Default.ShowRecordingSpeedMode == (int) ShowRecordingSpeedMode.Never)
             {
                 return false;
             }
@@ -768,7 +764,7 @@ namespace ElreRia.ViewModels
                 });
 
             // A failed call or an empty page both give null, so callers must check for null.
-            if (response.@base.code != ReturnCode.RcSuccess || response.rangeArray == null ||
+            if (response.@base.code != ResponseCode.ResponseCodeOk || response.rangeArray == null ||
                 !response.rangeArray.Any())
             {
                 return null;
@@ -791,7 +787,7 @@ namespace ElreRia.ViewModels
 
             var response = _loopRecorderSoap.GetTimecodeBreakForFrame(new GetTimecodeBreakForFrame{frame = frame});
 
-            if (response.@base.code != ReturnCode.RcSuccess || response.timecodeBreak?.@in == null || response.timecodeBreak.@out == null)
+            if (response.@base.code != ResponseCode.ResponseCodeOk || response.timecodeBreak?.@in == null || response.timecodeBreak.@out == null)
             {
                 return null;
             }
@@ -814,7 +810,7 @@ namespace ElreRia.ViewModels
                 }
             });
 
-            if (response.@base.code != ReturnCode.RcSuccess || response.timecodeBreak?.@in == null || response.timecodeBreak.@out == null)
+            if (response.@base.code != ResponseCode.ResponseCodeOk || response.timecodeBreak?.@in == null || response.timecodeBreak.@out == null)
             {
                 return null;
             }

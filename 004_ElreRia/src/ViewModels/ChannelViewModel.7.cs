@@ -10,11 +10,9 @@ using System.Windows.Input;
 using AutoMapper;
 using Caliburn.Micro;
 using MahApps.Metro.Controls.Dialogs;
-using ValvaVik.Components;
 using ElreRia.Events;
 using ElreRia.Events.Repository;
 using ElreRia.LoopRecorderSOAP;
-using ElreRia.LoopRecorderSOAP.DataContracts;
 using ElreRia.Model;
 using ElreRia.Properties;
 using ElreRia.Utils;
@@ -580,7 +578,7 @@ namespace ElreRia.ViewModels
 
                     // CurrentFrameInfo is refreshed only when the server reports success.
                     // Otherwise the previous frame stays in use.
-                    if (recorderInfoResponse.@base.code == ok)
+                    if (recorderInfoResponse.@base.code == ResponseCode.ResponseCodeOk)
                     {
                         IsSoapCommunicationWithError = false;
                         CurrentFrameInfo = recorderInfoResponse.lastFrame;
@@ -714,7 +712,7 @@ namespace ElreRia.ViewModels
                 GetEstimatedRecordedAndTotalFramesResponse estimatedRecordedAndTotalFramesResponse =  _loopRecorderSoap.GetEstimatedRecordedAndTotalFrames(getEstimatedRecordedAndTotalFramesRequest);
                 // Nothing is updated without a good response and a current frame with a timecode
                 // and a timestamp. The previous durations stay on screen.
-                if (estimatedRecordedAndTotalFramesResponse.@base.code != ok || CurrentFrameInfo.timecode == null || CurrentFrameInfo.timestamp == 0)
+                if (estimatedRecordedAndTotalFramesResponse.@base.code != ResponseCode.ResponseCodeOk || CurrentFrameInfo.timecode == null || CurrentFrameInfo.timestamp == 0)
                 {
                     return;
                 }

@@ -16,8 +16,6 @@ using log4net.Config;
 using mResUILibrary.Helpers;
 using mResUILibrary.Resources;
 using AutoMapper;
-using ElreRia.CameraRecordingEvents;
-using ElreRia.CameraSOAP;
 using ElreRia.Comparers;
 using ElreRia.Model;
 using ElreRia.Utils;
@@ -25,7 +23,6 @@ using ElreRia.ViewModels.Interfaces;
 using ElreRia.Events;
 using ElreRia.Events.Clipnaming;
 using ElreRia.Events.Repository;
-using ElreRia.Fx.Communication;
 using ElreRia.LoopRecorderSOAP;
 using ElreRia.Properties;
 using ElreRia.Repository;
@@ -122,7 +119,7 @@ namespace ElreRia.ViewModels
 
             // Any response code other than OK returns null. Callers must handle null, and with
             // ignoreErrors no message box is shown.
-            if (response.@base.code != ResponseCode.ResponseOk)
+            if (response.@base.code != ResponseCode.ResponseCodeOk)
             {
                 if (!ignoreErrors)
                 {
@@ -357,7 +354,7 @@ namespace ElreRia.ViewModels
                         clipId = CurrentRecordingClipId,
                     });
 
-                if (clipInfoResponse.@base.code == ResponseCode.ResponseOk)
+                if (clipInfoResponse.@base.code == ResponseCode.ResponseCodeOk)
                 {
                     CurrentRecordingClipName = clipInfoResponse.name;
 

@@ -18,14 +18,11 @@ using ElreRia.Model.Interfaces;
 using ElreRia.Services;
 using ElreRia.Services.Repository;
 using ElreRia.Services.Repository.Interfaces;
-using ElreRia.Services.WebSocketCommunication;
-using ElreRia.Services.WebSocketCommunication.Interfaces;
 using ElreRia.Utils;
 using ElreRia.ViewModels.Interfaces;
 using ElreRia.ViewModels.Player;
 using ElreRia.Views;
 
-using RecorderStatusMonitor.Utils;
 
 using log4net;
 
@@ -423,7 +420,7 @@ namespace ElreRia.ViewModels
         {
             get
             {
-                if (_cameraState != CameraState.CameraStateDisabled)
+                if (_cameraState != CameraState.CameraStateNotConfigured)
                 {
                     return true;
                 }

@@ -551,7 +551,7 @@ namespace ElreRia.ViewModels
 				currentError = "Metadata Name already exists";
 				UserMetadataNameError = true;
 			}
-			else if ((IsUserMetadataCounter || UserMetadataValueType == MetadataValueType.String) && string.IsNullOrEmpty(UserMetadataValue) && !string.IsNullOrEmpty(UserMetadataName))
+			else if ((IsUserMetadataCounter || UserMetadataValueType == MetadataValueType.Fixed) && string.IsNullOrEmpty(UserMetadataValue) && !string.IsNullOrEmpty(UserMetadataName))
 			{
 				UserMetadataValueError = true;
 				currentError = "Please fill Value";

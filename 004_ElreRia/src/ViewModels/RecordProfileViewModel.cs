@@ -348,7 +348,7 @@ namespace ElreRia.ViewModels
 		{
 			// New tiers start as H265. The view model is not added here;
 			// Handle(EntityAddedEvent<Tier>) adds it.
-			Tier tier = new Tier { Kind = MEncodingKind.H265, KindName = MEncodingKind.H265.ToFriendlyString() };
+			Tier tier = new Tier { Kind = MEncodingKind.EncodingKind_H264Streaming, KindName = MEncodingKind.EncodingKind_H264Streaming.ToFriendlyString() };
 			((IRecordProfileRepository)EntityRepository).AddTierToRecordProfile(Entity, tier);
 		}
 
@@ -477,7 +477,7 @@ namespace ElreRia.ViewModels
 		/// </summary>
 		private bool AnyAvidTargetWithoutAafStorage()
 		{
-			return Entity.Tiers.Any(x => x.Targets.Any(target => target.TargetKind == MTargetKind.Avid && target.AafStorage == null && target.AafInterplayServer == null && !target.UseAvidFilesDestinationToAafFiles));
+			return Entity.Tiers.Any(x => x.Targets.Any(target => target.TargetKind == MTargetKind.TargetKind_AvidOPAtom && target.AafStorage == null && target.AafInterplayServer == null && !target.UseAvidFilesDestinationToAafFiles));
 		}
 
         private bool IsPublishingPointEmpty()
@@ -521,7 +521,7 @@ namespace ElreRia.ViewModels
 
 		private bool AnyAvidTargetWithoutSelectedAafAppendPathType()
 		{
-			return Entity.Tiers.Any(tier => tier.Targets.Any(target => target.TargetKind == MTargetKind.Avid && 
+			return Entity.Tiers.Any(tier => tier.Targets.Any(target => target.TargetKind == MTargetKind.TargetKind_AvidOPAtom && 
 				!target.IsAafAppendPathOnlySelected && target.AafFolderNaming == null));
 		}
 

@@ -190,17 +190,17 @@ namespace ElreRia.ViewModels
         {
             // The growing option applies only to the Avid, File and Nexis kinds, and only while
             // the storage list is shown.
-            get { return (TargetKind == MTargetKind.Avid || TargetKind == MTargetKind.File || TargetKind == MTargetKind.Nexis) && IsStorageCollectionVisible; }
+            get { return (TargetKind == MTargetKind.TargetKind_AvidOPAtom || TargetKind == MTargetKind.TargetKind_FileWriter || TargetKind == MTargetKind.TargetKind_Nexis) && IsStorageCollectionVisible; }
         }
         public bool IsMaxFrameChaseDurationVisible
         {
             // Also depends on IsGrowing, which is why the IsGrowing setter re-raises it.
-            get { return TargetKind == MTargetKind.Avid && IsGrowing && IsStorageCollectionVisible; }
+            get { return TargetKind == MTargetKind.TargetKind_AvidOPAtom && IsGrowing && IsStorageCollectionVisible; }
         }
         //Disables the Avid Opatom settings in the GUI when Avid option isn't selected
         public bool IsAvidOpatomSelected
         {
-            get { return TargetKind == MTargetKind.Avid && IsStorageCollectionVisible; }
+            get { return TargetKind == MTargetKind.TargetKind_AvidOPAtom && IsStorageCollectionVisible; }
         }
 
         public bool IsLiveStreamSelected
@@ -210,7 +210,7 @@ namespace ElreRia.ViewModels
                 // Both tests are needed. TargetKindName must be exactly the raw "LiveStream" entry
                 // that CreateTargetKindCollection appends; any other name that maps to the
                 // LiveStream kind does not count.
-                return TargetKind == MTargetKind.LiveStream &&
+                return TargetKind == MTargetKind.TargetKind_ISMV &&
                        TargetKindName == "LiveStream";
             }
         }
@@ -825,7 +825,7 @@ namespace ElreRia.ViewModels
             var sequence = targetKinds.Select(x => x.ToFriendlyString());
             TargetKindCollection = new BindableCollection<string>(sequence);
             // This raw entry must stay spelled exactly as IsLiveStreamSelected compares it.
-            if (targetKinds.Contains(MTargetKind.LiveStream))
+            if (targetKinds.Contains(MTargetKind.TargetKind_ISMV))
                 TargetKindCollection.Add("LiveStream");
         }
         public void GoToFolderNamingSettings()

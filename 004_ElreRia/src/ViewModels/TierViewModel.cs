@@ -105,7 +105,7 @@ namespace ElreRia.ViewModels
             }
         }
 
-        public bool IsDevicesCodecSelected { get { return Kind == MEncodingKind.Devices; } }
+        public bool IsDevicesCodecSelected { get { return Kind == MEncodingKind.EncodingKind_H264Streaming; } }
         /// <summary>
         /// Depends on both Kind and Codec, so a change to either must notify it.
         /// </summary>
@@ -839,9 +839,9 @@ namespace ElreRia.ViewModels
         private void UpdateCodecMenuItemSelected()
         {
             var menuItem = CodecMenuCollection.First();
-            // "Devices" is shown as the friendly name of MEncodingKind.Devices; any other codec
+            // "Devices" is shown as the friendly name of MEncodingKind.EncodingKind_H264Streaming; any other codec
             // shows its own name.
-            menuItem.Header = KindName == "Devices" ? MEncodingKind.Devices.ToFriendlyString() : KindName;
+            menuItem.Header = KindName == "Devices" ? MEncodingKind.EncodingKind_H264Streaming.ToFriendlyString() : KindName;
         }
 
         private void RemoveCodecMenuClickHandlers()
@@ -870,7 +870,7 @@ namespace ElreRia.ViewModels
         private void CreateMultiLevelCodecCollection()
         {
             CodecMenuCollection = new BindableCollection<MenuItem>();
-            ParentMenuItem videoResolutionMenuItem = new ParentMenuItem(KindName == "Devices" ? MEncodingKind.Devices.ToFriendlyString() : KindName);
+            ParentMenuItem videoResolutionMenuItem = new ParentMenuItem(KindName == "Devices" ? MEncodingKind.EncodingKind_H264Streaming.ToFriendlyString() : KindName);
 
             ParentMenuItem avcIntraMenuItem = TierHelper.CreateAvcIntraCodecOptions();
             videoResolutionMenuItem.Items.Add(avcIntraMenuItem);
@@ -988,8 +988,8 @@ namespace ElreRia.ViewModels
                     }
 
                     // A stored KindName of "Devices" matches the codec whose name is the friendly
-                    // string of MEncodingKind.Devices, the same mapping the menu header uses.
-                    if (childMenuItem.Codec.Name != KindName && !(KindName == "Devices" && childMenuItem.Codec.Name == MEncodingKind.Devices.ToFriendlyString()))
+                    // string of MEncodingKind.EncodingKind_H264Streaming, the same mapping the menu header uses.
+                    if (childMenuItem.Codec.Name != KindName && !(KindName == "Devices" && childMenuItem.Codec.Name == MEncodingKind.EncodingKind_H264Streaming.ToFriendlyString()))
                     {
                         continue;
                     }
@@ -1061,7 +1061,7 @@ namespace ElreRia.ViewModels
         private void UpdateTargetKinds()
         {
             var kinds = ElreRia.Utils.TargetHelper.GetTargetKinds(Tier.Kind, Tier.KindName);
-            var firstTargetKind = Codec is WebProxyCodec ? kinds.First(x => x == MTargetKind.WebProxy) : kinds.First();
+            var firstTargetKind = Codec is WebProxyCodec ? kinds.First(x => x == MTargetKind.TargetKind_MP4) : kinds.First();
 
             var target = new Target(firstTargetKind, firstTargetKind.ToFriendlyString(), true);
 

@@ -24,6 +24,7 @@ namespace ElreRia.Model.Interfaces
         Uuid,
         Separator,
         ClipStartTimecode,
-        CameraClipName
+        CameraClipName,
+        UserAssigned
     };
 }

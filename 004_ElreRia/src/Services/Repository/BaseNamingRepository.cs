@@ -25,7 +25,7 @@ namespace ElreRia.Services.Repository
             // Marking the naming modified saves it together with the element removal.
             ContextManager.Entry(naming).State = System.Data.Entity.EntityState.Modified;
             ContextManager.SaveChanges();
-            EventAggregator.PublishOnUIThread(new EntityUpdatedEvent<TBaseNaming>(naming));
+            EventAggregator.PublishOnUIThreadAsync(new EntityUpdatedEvent<TBaseNaming>(naming));
         }
 
         public void UpdateMetadataElement(TBaseNaming naming, TMetadataElement metadataElement)
@@ -33,7 +33,7 @@ namespace ElreRia.Services.Repository
             var element = ContextManager.Set<TMetadataElement>().First(x => x.Id == metadataElement.Id);
             ContextManager.Entry(element).State = System.Data.Entity.EntityState.Modified;
             ContextManager.SaveChanges();
-            EventAggregator.PublishOnUIThread(new EntityUpdatedEvent<TBaseNaming>(naming));
+            EventAggregator.PublishOnUIThreadAsync(new EntityUpdatedEvent<TBaseNaming>(naming));
         }
 
         public IEnumerable<TMetadataElement> GetAllMetadataElements()

@@ -54,7 +54,7 @@ namespace ElreRia.Services.Repository
             ContextManager.SaveChanges();
             // Events are queued to the UI thread without waiting, so handlers run after this
             // method has returned.
-            EventAggregator.BeginPublishOnUIThread(new EntityAddedEvent<TEntity>(entity));
+            EventAggregator.PublishOnUIThreadAsync(new EntityAddedEvent<TEntity>(entity));
 
         }
 
@@ -62,7 +62,7 @@ namespace ElreRia.Services.Repository
         {
             ContextManager.Entry(entity).State = EntityState.Modified;
             ContextManager.SaveChanges();
-            EventAggregator.BeginPublishOnUIThread(new EntityUpdatedEvent<TEntity>(entity));
+            EventAggregator.PublishOnUIThreadAsync(new EntityUpdatedEvent<TEntity>(entity));
 
         }
 
@@ -70,7 +70,7 @@ namespace ElreRia.Services.Repository
         {
             ContextManager.Set<TEntity>().Remove(entity);
             ContextManager.SaveChanges();
-            EventAggregator.BeginPublishOnUIThread(new EntityDeletedEvent<TEntity>(entity));
+            EventAggregator.PublishOnUIThreadAsync(new EntityDeletedEvent<TEntity>(entity));
 
         }
 

@@ -67,7 +67,7 @@ namespace ElreRia.Services.Repository
             }
             // Published after the using block, so listeners only hear of the reset once the save
             // has completed.
-            EventAggregator.PublishOnUIThread(new ResetAllChannelCountersByKeyValueMetadata(keyValueMetadata.Id));
+            EventAggregator.PublishOnUIThreadAsync(new ResetAllChannelCountersByKeyValueMetadata(keyValueMetadata.Id));
         }
 
         public void DeleteAllChannelCountersFor(IKeyValueMetadata keyValueMetadata)
@@ -96,7 +96,7 @@ namespace ElreRia.Services.Repository
                 Logger.Info("Channel counters incremented");
                 authContext.SaveChanges();
             }
-            EventAggregator.PublishOnUIThread(new ChannelCountersIncrementedEvent(channel));
+            EventAggregator.PublishOnUIThreadAsync(new ChannelCountersIncrementedEvent(channel));
         }
 
         /// <summary>

@@ -31,7 +31,7 @@ namespace ElreRia.Services.Repository
                 authContext.Channels.AddOrUpdate(channel);
                 authContext.SaveChanges();
             }
-            EventAggregator.PublishOnUIThread(new EntityUpdatedEvent<Channel>(channel));
+            EventAggregator.PublishOnUIThreadAsync(new EntityUpdatedEvent<Channel>(channel));
         }
 
         public override IEnumerable<Channel> GetEntities()

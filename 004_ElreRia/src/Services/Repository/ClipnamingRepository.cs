@@ -26,7 +26,7 @@ namespace ElreRia.Services.Repository
         {
             ContextManager.Entry(clipnamingElement).State = EntityState.Modified;
             ContextManager.SaveChanges();
-            EventAggregator.PublishOnUIThread(new EntityUpdatedEvent<ClipnamingElement>(clipnamingElement));
+            EventAggregator.PublishOnUIThreadAsync(new EntityUpdatedEvent<ClipnamingElement>(clipnamingElement));
         }
     }
 }

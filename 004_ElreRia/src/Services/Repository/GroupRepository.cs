@@ -40,7 +40,7 @@ namespace ElreRia.Services.Repository
         {
             ContextManager.Entry(entity).State = EntityState.Added;
             ContextManager.SaveChanges();
-            EventAggregator.PublishOnUIThread(new EntityAddedEvent<Group>(entity));
+            EventAggregator.PublishOnUIThreadAsync(new EntityAddedEvent<Group>(entity));
         }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace ElreRia.Services.Repository
             metadataProfile.MetadataCollection.Add(keyValueMetadata);
             ContextManager.Entry(metadataProfile).State = EntityState.Modified;
             ContextManager.SaveChanges();
-            EventAggregator.BeginPublishOnUIThread(new EntityAddedEvent<KeyValueMetadata>(keyValueMetadata));
+            EventAggregator.PublishOnUIThreadAsync(new EntityAddedEvent<KeyValueMetadata>(keyValueMetadata));
         }
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace ElreRia.Services.Repository
             ContextManager.Entry(dbKeyValueMetadata).State = EntityState.Deleted;
             ContextManager.Entry(metadataProfile).State = EntityState.Modified;
             ContextManager.SaveChanges();
-            EventAggregator.BeginPublishOnUIThread(new EntityDeletedEvent<KeyValueMetadata>(keyValueMetadata));
+            EventAggregator.PublishOnUIThreadAsync(new EntityDeletedEvent<KeyValueMetadata>(keyValueMetadata));
         }
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace ElreRia.Services.Repository
             }
 
             ContextManager.SaveChanges();
-            EventAggregator.BeginPublishOnUIThread(new EntityPropertyChanged<KeyValueMetadata>(keyValueMetadata, "Value"));
+            EventAggregator.PublishOnUIThreadAsync(new EntityPropertyChanged<KeyValueMetadata>(keyValueMetadata, "Value"));
         }
 
         /// <summary>
@@ -95,7 +95,7 @@ namespace ElreRia.Services.Repository
             var dbKeyValueMetadata = ContextManager.KeyValueMetadatas.First(x => x.Id == keyValueMetadata.Id);
             ContextManager.Entry(dbKeyValueMetadata).State = EntityState.Modified;
             ContextManager.SaveChanges();
-            EventAggregator.BeginPublishOnUIThread(new EntityPropertyChanged<KeyValueMetadata>(keyValueMetadata, "IsReadOnly"));
+            EventAggregator.PublishOnUIThreadAsync(new EntityPropertyChanged<KeyValueMetadata>(keyValueMetadata, "IsReadOnly"));
         }
 
         public void UpdateBackgroundColor(KeyValueMetadata keyValueMetadata)
@@ -103,7 +103,7 @@ namespace ElreRia.Services.Repository
             var dbKeyValueMetadata = ContextManager.KeyValueMetadatas.First(x => x.Id == keyValueMetadata.Id);
             ContextManager.Entry(dbKeyValueMetadata).State = EntityState.Modified;
             ContextManager.SaveChanges();
-            EventAggregator.BeginPublishOnUIThread(new EntityPropertyChanged<KeyValueMetadata>(keyValueMetadata, "BackgroundColor"));
+            EventAggregator.PublishOnUIThreadAsync(new EntityPropertyChanged<KeyValueMetadata>(keyValueMetadata, "BackgroundColor"));
         }
 
         /// <summary>

@@ -39,7 +39,7 @@ namespace ElreRia.Services.Repository
             ContextManager.Tiers.Add(tier);
             recordProfile.Tiers.Add(tier);
             UpdateEntity(recordProfile);
-            EventAggregator.PublishOnUIThread(new EntityAddedEvent<Tier>(tier));
+            EventAggregator.PublishOnUIThreadAsync(new EntityAddedEvent<Tier>(tier));
         }
 
         public void AddTargetToRecordProfile(Tier tier, Target target)
@@ -50,7 +50,7 @@ namespace ElreRia.Services.Repository
             // saved profile's collection.
             RecordProfile recordProfile = GetRecordProfileForTier(tier.Id);
             UpdateEntity(recordProfile);
-            EventAggregator.PublishOnUIThread(new EntityAddedEvent<Target>(target));
+            EventAggregator.PublishOnUIThreadAsync(new EntityAddedEvent<Target>(target));
         }
 
         public void UpdateTier(Tier tier)
@@ -77,14 +77,14 @@ namespace ElreRia.Services.Repository
             // save.
             ExecuteDeleteTier(tier);
             ContextManager.SaveChanges();
-            EventAggregator.PublishOnUIThread(new EntityDeletedEvent<Tier>(tier));
+            EventAggregator.PublishOnUIThreadAsync(new EntityDeletedEvent<Tier>(tier));
         }
 
         public void DeleteTarget(Target target)
         {
             ExecuteDeleteTarget(target);
             ContextManager.SaveChanges();
-            EventAggregator.PublishOnUIThread(new EntityDeletedEvent<Target>(target));
+            EventAggregator.PublishOnUIThreadAsync(new EntityDeletedEvent<Target>(target));
         }
 
         public RecordProfile GetRecordProfileForTier(System.Guid tierId)
@@ -129,14 +129,14 @@ namespace ElreRia.Services.Repository
             foreach (Tier tier in recordProfile.Tiers.ToList())
             {
                 ExecuteDeleteTier(tier);
-                EventAggregator.PublishOnUIThread(new EntityDeletedEvent<Tier>(tier));
+                EventAggregator.PublishOnUIThreadAsync(new EntityDeletedEvent<Tier>(tier));
             }
 
             // The passed entity is removed, not the instance looked up above, so the two must be
             // the same tracked object.
             ContextManager.RecordProfiles.Remove(entity);
             ContextManager.SaveChanges();
-            EventAggregator.PublishOnUIThread(new EntityDeletedEvent<RecordProfile>(entity));
+            EventAggregator.PublishOnUIThreadAsync(new EntityDeletedEvent<RecordProfile>(entity));
         }
 
         public override void ImportEntityCollection(IEnumerable<RecordProfile> entities, bool deletePreviousEntities)
@@ -180,7 +180,7 @@ namespace ElreRia.Services.Repository
             foreach (Target target in tierToRemove.Targets.ToList())
             {
                 ExecuteDeleteTarget(target);
-                EventAggregator.PublishOnUIThread(new EntityDeletedEvent<Target>(target));
+                EventAggregator.PublishOnUIThreadAsync(new EntityDeletedEvent<Target>(target));
             }
 
             ContextManager.Tiers.Remove(tier);

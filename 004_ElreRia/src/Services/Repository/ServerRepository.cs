@@ -54,7 +54,7 @@ namespace ElreRia.Services.Repository
             // Create server storage connection for the new server.
             ServerStorageConnectionRepository.InitializeServerConnections(entity);
 
-            EventAggregator.PublishOnUIThread(new EntityAddedEvent<Server>(entity));
+            EventAggregator.PublishOnUIThreadAsync(new EntityAddedEvent<Server>(entity));
         }
 
         public IEnumerable<Server> GetEntitiesNotPersisted()
@@ -144,7 +144,7 @@ namespace ElreRia.Services.Repository
             Mouse.OverrideCursor = Cursors.Wait;
             try
             {
-                EventAggregator.PublishOnUIThread(new AddedChannelsToExistingServerEvent(server, addedChannels));
+                EventAggregator.PublishOnUIThreadAsync(new AddedChannelsToExistingServerEvent(server, addedChannels));
             }
             finally
             {
@@ -170,7 +170,7 @@ namespace ElreRia.Services.Repository
             Mouse.OverrideCursor = Cursors.Wait;
             try
             {
-                EventAggregator.PublishOnUIThread(new DeletedChannelsFromExistingServerEvent(server, deletedChannels));
+                EventAggregator.PublishOnUIThreadAsync(new DeletedChannelsFromExistingServerEvent(server, deletedChannels));
             }
             finally
             {
@@ -280,11 +280,11 @@ namespace ElreRia.Services.Repository
             {
                 if (isDeletingChannels)
                 {
-                    EventAggregator.PublishOnUIThread(new DeletedChannelsFromExistingServerEvent(server, affectedChannels));
+                    EventAggregator.PublishOnUIThreadAsync(new DeletedChannelsFromExistingServerEvent(server, affectedChannels));
                 }
                 else
                 {
-                    EventAggregator.PublishOnUIThread(new AddedChannelsToExistingServerEvent(server, affectedChannels));
+                    EventAggregator.PublishOnUIThreadAsync(new AddedChannelsToExistingServerEvent(server, affectedChannels));
                 }
             }
             finally

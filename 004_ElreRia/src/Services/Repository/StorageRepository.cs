@@ -39,7 +39,7 @@ namespace ElreRia.Services.Repository
 
             ServerStorageConnectionRepository.InitializeStorageConnections(entity);
 
-            EventAggregator.PublishOnUIThread(new EntityAddedEvent<Storage>(entity));
+            EventAggregator.PublishOnUIThreadAsync(new EntityAddedEvent<Storage>(entity));
         }
 
         public override void ImportEntityCollection(IEnumerable<Storage> entities, bool deletePreviousEntities)

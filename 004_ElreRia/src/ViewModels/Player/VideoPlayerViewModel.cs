@@ -11,7 +11,6 @@ using mResPlayerClient.LoopRecorderPlayerSOAP;
 using NewTek.NDI;
 using ElreRia.Model;
 using ElreRia.Model.Interfaces;
-using ElreRia.Model.Players;
 using ElreRia.Utils;
 using ElreRia.Views.Player;
 using NDIUtils = ElreRia.Utils.NDIUtils;

@@ -1,0 +1,76 @@
+using System;
+using System.Text;
+using ElreRia.Model;
+using ElreRia.Utils;
+using Xunit;
+
+namespace ElreRia.Tests.Utils
+{
+    public class StringHelpersTests
+    {
+        [Theory]
+        [InlineData("12345", '.', "12.34.5")]
+        [InlineData("1", '_', "1")]
+        [InlineData("", '_', "")]
+        public void AddCharBetweenNumbers_SeparatesEveryPairOfDigits_EvenAnOddOrEmptyOne(string digits, char separator, string expected)
+        {
+            Assert.Equal(expected, StringHelpers.AddCharBetweenNumbers(digits, separator));
+        }
+
+        [Theory]
+        [InlineData("abcdef", 3, "abc", "def", "abc", "def")]
+        [InlineData("ab", 5, "ab", "ab", "ab", "ab")]
+        [InlineData(null, 2, "", "", "", "")]
+        [InlineData("abc", 0, "", "", "", "")]
+        public void LeftRightAndTruncate_KeepAtMostTheGivenLength(string value, int length, string left, string right, string truncated, string truncatedRight)
+        {
+            Assert.Equal(left, value.Left(length));
+            Assert.Equal(right, value.Right(length));
+            Assert.Equal(truncated, value.Truncate(length));
+            Assert.Equal(truncatedRight, value.TruncateRight(length));
+        }
+
+        [Fact]
+        public void Base64_RoundTripsTextAndPassesNullThrough()
+        {
+            Assert.Equal("Zm9vIMOk", "foo ä".Base64Encode());
+            Assert.Equal("foo ä", "Zm9vIMOk".Base64Decode());
+            Assert.Null(((string)null).Base64Encode());
+        }
+
+        [Fact]
+        public void ToBytesAndBack_PadsToTheRequestedLength_AndTrimsTheNullChars()
+        {
+            var bytes = "abc".ToBytes(5, Encoding.ASCII);
+
+            Assert.Equal(new byte[] { 97, 98, 99, 0, 0 }, bytes);
+            Assert.Equal("abc", StringHelpers.ToString(bytes, Encoding.ASCII));
+            Assert.Equal("bc", StringHelpers.ToString(bytes, 1, 100, Encoding.ASCII));
+        }
+
+        [Theory]
+        [InlineData("10:20:30:04", "10:20:30:04")]
+        [InlineData("10:20:30:04.1 extra", "10:20:30:04")]
+        public void StandardTimecodeFormat_CutsTheTextAfterTheFrames(string text, string expected)
+        {
+            Assert.Equal(expected, StringHelpers.GetStandardTimecodeFormat(text));
+        }
+
+        [Fact]
+        public void PersonalNoteCreationDate_IsWrittenInUsFormat()
+        {
+            var note = new PersonalNote { CreationDate = new DateTime(2024, 3, 7, 15, 4, 0) };
+
+            Assert.Equal("Creation Date: 03/07/24 03:04 PM", StringHelpers.GetPersonalNoteCreationDateString(note));
+        }
+
+        [Fact]
+        public void RemoveNewLine_RemovesCarriageReturnsAndLineFeeds_AndIsGuidRejectsEmptyText()
+        {
+            Assert.Equal("ab", StringHelpers.RemoveNewLineFromString("a\r\nb"));
+            Assert.Null(StringHelpers.RemoveNewLineFromString(null));
+            Assert.True(Guid.NewGuid().ToString().IsGuid());
+            Assert.Throws<ArgumentNullException>(() => " ".IsGuid());
+        }
+    }
+}

@@ -7,6 +7,7 @@ using System.Windows;
 using Caliburn.Micro;
 using ElreRia.Events;
 using ElreRia.Properties;
+using ElreRia.Services;
 using ElreRia.Utils;
 using ElreRia.ViewModels;
 using ElreRia.ViewModels.Interfaces;
@@ -101,6 +102,7 @@ namespace ElreRia
         protected override void Configure()
         {
             XmlConfigurator.Configure();
+            AutoMapperConfiguration.RegisterMappings();
 
             _container.Singleton<IEventAggregator, EventAggregator>();
             _container.Singleton<IWindowManager, WindowManager>();

@@ -95,7 +95,7 @@ public sealed class NotificationManager : INotificationManager
         AddNotificationToInternalList(message, GetCleanLocalDateString(), NotificationType.Error,source,sender);
     }
 
-    public void ShowWarningNotification(string message,NotificationSource source,string sender,string dateString = "")
+    public void ShowWarningNotification(string message,NotificationSource source,string sender = "",string dateString = "")
     {
         if (!Settings.Default.ShowNotifications) return;
         Logger.Warn("Warning Notification: " + message);
@@ -108,22 +108,22 @@ public sealed class NotificationManager : INotificationManager
         AddNotificationToInternalList(message, dateString,NotificationType.Warning,source,sender);
     }
 
-    public void ShowSuccessNotification(string message, NotificationSource source, string sender)
+    public void ShowSuccessNotification(string message, NotificationSource source, string sender = "")
     {
         if (!Settings.Default.ShowNotifications) return;
         Logger.Info("Success Notification: " + message);
-        // The toast text includes the time, but the list stores the plain message.
+        // The toast text includes the time; the list stores the plain message.
         var messageWithDate = message + GetLocalDateString();
         Execute.BeginOnUIThread(() => _notifier.ShowSuccess(messageWithDate, GetMessageOptions()));
         AddNotificationToInternalList(message, GetCleanLocalDateString(), NotificationType.Success,source,sender);
 
-        // A dedicated thread waits ten seconds, then removes the toast whose text matches exactly,
-        // on the UI thread.
+        // A dedicated thread waits ten seconds, then removes the toast and its list entry, on the UI
+        // thread.
         new Thread(() => {
             Thread.Sleep(10000);
             Execute.BeginOnUIThread(() => {
                 _notifier.ClearMessages(messageWithDate);
-                _notificationList.Remove(GetNotificationFromMessage(messageWithDate));
+                _notificationList.Remove(GetNotificationFromMessage(message));
                 PublishNotificationChangedEvent();
             });
             
@@ -284,6 +284,6 @@ public sealed class NotificationManager : INotificationManager
 
     private void PublishNotificationChangedEvent()
     {
-        IoC.Get<IEventAggregator>().BeginPublishOnUIThread(new NotificationsChangedEvent());
+        IoC.Get<IEventAggregator>().PublishOnUIThreadAsync(new NotificationsChangedEvent());
     }
 }

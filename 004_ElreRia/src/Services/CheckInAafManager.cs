@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.ServiceModel;
 using System.Threading;
+using System.Threading.Tasks;
 using Caliburn.Micro;
 using InterplayWebServicesClient;
 using ElreRia.LoopRecorderSOAP;
@@ -49,6 +50,7 @@ namespace ElreRia.Services
                 Execute.OnUIThreadAsync(() =>
                 {
                     CheckInAafActionRepository.AddRange(checkInAafActions);
+                    return Task.CompletedTask;
                 });
                 
                 Logger.Info($"Added aaf action to database...");
@@ -75,7 +77,7 @@ namespace ElreRia.Services
 
                         // A clip in error is reported with growing set to false, so even a growing
                         // job is queued for deletion.
-                        if (clipInfoResponse.@base.code != ClipCreationError.ClipCreationNoError || clipInfoResponse.clipErrorCode != ClipError.ClipErrorNoError)
+                        if (clipInfoResponse.@base.code != ResponseCode.ResponseCodeOk || clipInfoResponse.clipErrorCode != ClipError.ClipErrorNoError)
                         {
                             var notificationMessage = $"{Path.GetFileName(checkInAafAction.AafLocation)} failed to checkin to Interplay, because clip has errors: {clipInfoResponse.clipErrorMsg ?? clipInfoResponse.@base.message}";
                             var clipInfoResponseLogMessage = $"(CheckInAAF) Clip with Id {checkInAafAction.ClipId} - Clip has errors: {clipInfoResponse.clipErrorMsg ?? clipInfoResponse.@base.message}";
@@ -201,7 +203,7 @@ namespace ElreRia.Services
                         _checkInAafActionsToBeDeleted.Clear();
                         Logger.Info($"Deleted aaf actions...");
 						_checkInGrowingAafActionsCheckedIn.Clear();
-						
+						return Task.CompletedTask;
                     });
 				}
 			}
@@ -317,7 +319,7 @@ namespace ElreRia.Services
                 stringToParse = checkInAafAction.InterplayDestinationUri
             });
 
-            if (response.@base.code != ClipCreationError.ClipCreationNoError)
+            if (response.@base.code != ResponseCode.ResponseCodeOk)
             {
                 MessageBoxHelper.ShowError($"Error trying to update Interplay URI for AAF checkin: {response.@base.message}");
                 Logger.Warn($"(CheckInAAF) Clip with Id {checkInAafAction.ClipId} - Error trying to parse Interplay URI {checkInAafAction.InterplayDestinationUri} for AAF checkin: {response.@base.message}");
@@ -400,7 +402,7 @@ namespace ElreRia.Services
 				clipId = checkInAafAction.ClipId
 			});
 
-			if (clipDetailsResponse.@base.code != ClipCreationError.ClipCreationNoError)
+			if (clipDetailsResponse.@base.code != ResponseCode.ResponseCodeOk)
 			{
 				MessageBoxHelper.ShowError($"Error requesting clip details to get AAF location: {clipDetailsResponse.@base.message}");
 				Logger.Warn($"(CheckInAAF) Clip with Id {checkInAafAction.ClipId} - Error requesting clip details to get AAF location {checkInAafAction.AafLocation}: {clipDetailsResponse.@base.message}");
@@ -414,7 +416,7 @@ namespace ElreRia.Services
 		/// </summary>
 		private bool IsInterplayClientValid(InterplayWSClient interplayWsClient)
 		{
-			return interplayWsClient.LastErrors() == null || !interplayWsClient.LastErrors().Any();
+			return interplayWsClient.LastErrorTypeList() == null || !interplayWsClient.LastErrorTypeList().Any();
 		}
 
 		private static InterplayWSClient CreateInterplayClient(ICheckInAafAction checkInAafAction)

@@ -28,6 +28,11 @@ namespace ElreRia
         private readonly SimpleContainer _container = new SimpleContainer();
 
         /// <summary>
+        /// Set once the shell is shown; before that (terms declined) there are no channels to dispose.
+        /// </summary>
+        private bool _isShellDisplayed;
+
+        /// <summary>
         /// Created by the application's resources (App.xaml).
         /// </summary>
         public AppBootstrapper()
@@ -149,11 +154,21 @@ namespace ElreRia
             }
 
             await DisplayRootViewForAsync<IShell>();
+            _isShellDisplayed = true;
         }
 
         protected override void OnExit(object sender, EventArgs e)
         {
             _container.GetInstance<IEventAggregator>().PublishOnCurrentThreadAsync(new AppClosingEvent());
+
+            // The channel view models run polling threads until they are disposed.
+            if (_isShellDisplayed && _container.HasHandler(typeof(IChannelManagerViewModel), null))
+            {
+                foreach (var channelViewModel in _container.GetInstance<IChannelManagerViewModel>().ChannelCollection)
+                {
+                    channelViewModel.Dispose();
+                }
+            }
         }
 
         private static string ReadControllerGuid()

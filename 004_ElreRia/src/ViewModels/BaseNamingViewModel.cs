@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using Caliburn.Micro;
 using mResUILibrary;
@@ -26,7 +28,8 @@ namespace ElreRia.ViewModels
         IHandle<EntityDeletedEvent<KeyValueMetadata>>,
         IHandle<AddNamingElementEvent>,
         IHandle<DeleteTemplateElementEvent>,
-        IHandle<UpdatedTemplateElementEvent>
+        IHandle<UpdatedTemplateElementEvent>,
+        IDropTarget
         where TBaseNaming : BaseNaming<TMetadataElement> 
         where TMetadataElement : IMetadataElement
     {
@@ -167,22 +170,23 @@ namespace ElreRia.ViewModels
             }
         }
 
-        public void Handle(AddNamingElementEvent message)
+        public Task HandleAsync(AddNamingElementEvent message, CancellationToken cancellationToken)
         {
             // Every naming view model receives this event, so only the one whose id and kind match
             // adds the element.
             if (message.NamingElement.NamingId != Entity.Id || 
-                message.NamingElement.NamingKind != NamingKind) return;
+                message.NamingElement.NamingKind != NamingKind) return Task.CompletedTask;
             
             // Appending uses the current count as the index, which keeps indexes contiguous when
             // they already run 0..n-1.
             AddMetadataElementToEntity(CreateMetadataElement(Entity.MetadataElements.Count, (IHaveNamingElement) message));
+            return Task.CompletedTask;
         }
 
-        public void Handle(DeleteTemplateElementEvent message)
+        public Task HandleAsync(DeleteTemplateElementEvent message, CancellationToken cancellationToken)
         {
             var metadataElement = Entity.MetadataElements.FirstOrDefault(x => x.Id == message.MetadataElement.Id);
-            if (metadataElement == null) return;
+            if (metadataElement == null) return Task.CompletedTask;
 
             // The element is removed both in memory and in the repository; the remaining indexes
             // are then closed up so template positions stay paired.
@@ -191,23 +195,26 @@ namespace ElreRia.ViewModels
 
             ReorderMetadataElementsIndexes();
             CreateTemplateItemViewModels();
+            return Task.CompletedTask;
         }
 
-        public void Handle(UpdatedTemplateElementEvent message)
+        public Task HandleAsync(UpdatedTemplateElementEvent message, CancellationToken cancellationToken)
         {
             var metadataElement = Entity.MetadataElements.FirstOrDefault(x => x.Id == message.MetadataElement.Id);
-            if (metadataElement == null) return;
+            if (metadataElement == null) return Task.CompletedTask;
 
             metadataElement.Value = message.MetadataElement.Value;
             ((INamingRepository<TBaseNaming, TMetadataElement>) EntityRepository).UpdateMetadataElement(Entity, metadataElement);
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityAddedEvent<KeyValueMetadata> message)
+        public Task HandleAsync(EntityAddedEvent<KeyValueMetadata> message, CancellationToken cancellationToken)
         {
             KeyValueMetadataNamingElementViewModels.Add(CreateViewModelForKeyValueMetadata(message.Entity));
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityDeletedEvent<KeyValueMetadata> message)
+        public Task HandleAsync(EntityDeletedEvent<KeyValueMetadata> message, CancellationToken cancellationToken)
         {
             // Aggregator events may arrive off the UI thread, so collection changes are marshalled
             // to the dispatcher.
@@ -217,9 +224,10 @@ namespace ElreRia.ViewModels
                                         ReorderMetadataElementsIndexes();
                                         CreateTemplateItemViewModels();
                                     });
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityPropertyChanged<KeyValueMetadata> message)
+        public Task HandleAsync(EntityPropertyChanged<KeyValueMetadata> message, CancellationToken cancellationToken)
         {
             // We need to refresh the TemplateItemViewModels whenever a related KeyValueMetadata Value changes
             Execute.BeginOnUIThread(() =>
@@ -240,15 +248,17 @@ namespace ElreRia.ViewModels
                                                 break;
                                         }
                                     });
+            return Task.CompletedTask;
         }
 
-        public virtual void Handle(EntityUpdatedEvent<MetadataProfile> message)
+        public virtual Task HandleAsync(EntityUpdatedEvent<MetadataProfile> message, CancellationToken cancellationToken)
         {
             Execute.BeginOnUIThread(() =>
                                     {
                                         CreateTemplateItemViewModels();
                                         CreateKeyValueMetadataNamingElementViewModels();
                                     });
+            return Task.CompletedTask;
         }
 
         public BindableCollection<IKeyValueMetadataNamingElementViewModel> KeyValueMetadataNamingElementViewModels

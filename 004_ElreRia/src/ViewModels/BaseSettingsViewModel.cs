@@ -2,19 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using Caliburn.Micro;
 using ElreRia.Events.Repository;
-using ElreRia.Localization;
 using ElreRia.Model;
 using ElreRia.Model.Interfaces;
 using ElreRia.Properties;
 using ElreRia.Services.Factory.Interfaces;
 using ElreRia.Services.Repository.Interfaces;
 using ElreRia.Utils;
-using ElreRia.ViewModels.Factory;
-using ElreRia.ViewModels.GeneralPrompt;
 using ElreRia.ViewModels.Interfaces;
 
 namespace ElreRia.ViewModels
@@ -61,13 +60,14 @@ namespace ElreRia.ViewModels
 
     #region IHandle implementation
 
-    public virtual void Handle(EntityAddedEvent<TEntity> message)
+    public virtual Task HandleAsync(EntityAddedEvent<TEntity> message, CancellationToken cancellationToken)
     {
       var entityViewModel = ViewModelFactory.CreateViewModel(message.Entity);
       ViewModelCollection.Add(entityViewModel);
+      return Task.CompletedTask;
     }
 
-    public virtual void Handle(EntityDeletedEvent<TEntity> message)
+    public virtual Task HandleAsync(EntityDeletedEvent<TEntity> message, CancellationToken cancellationToken)
     {
       // First throws InvalidOperationException when no entry has the deleted Id, so a delete for
       // an entity never added fails here rather than being ignored.
@@ -77,9 +77,10 @@ namespace ElreRia.ViewModels
       entityViewModel.Dispose();
 
       ViewModelCollection.Remove(entityViewModel);
+      return Task.CompletedTask;
     }
 
-    public virtual void Handle(EntityUpdatedEvent<TEntity> message)
+    public virtual Task HandleAsync(EntityUpdatedEvent<TEntity> message, CancellationToken cancellationToken)
     {
       // Only record profile updates are checked. Updates to other entity types leave the list as
       // it is.
@@ -105,7 +106,7 @@ namespace ElreRia.ViewModels
 
         if (valueInOrder)
         {
-          return;
+          return Task.CompletedTask;
         }
 
         //Order
@@ -119,6 +120,7 @@ namespace ElreRia.ViewModels
           ViewModelCollection.Add(ViewModelFactory.CreateViewModel(entity));
         }
       }
+      return Task.CompletedTask;
     }
 
     #endregion

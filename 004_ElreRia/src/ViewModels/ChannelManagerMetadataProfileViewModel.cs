@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using Caliburn.Micro;
 using ElreRia.Events.Repository;
 using ElreRia.Model;
@@ -43,17 +45,19 @@ namespace ElreRia.ViewModels
 
         public BindableCollection<IChannelManagerKeyValueMetadataViewModel> KeyValueMetadataCollection { get; set; }
 
-        public void Handle(EntityAddedEvent<KeyValueMetadata> message)
+        public Task HandleAsync(EntityAddedEvent<KeyValueMetadata> message, CancellationToken cancellationToken)
         {
             KeyValueMetadataCollection.Add(CreateChannelManagerKeyValueMetadataViewModel(message.Entity));
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityDeletedEvent<KeyValueMetadata> message)
+        public Task HandleAsync(EntityDeletedEvent<KeyValueMetadata> message, CancellationToken cancellationToken)
         {
             KeyValueMetadataCollection.Remove(x => x.KeyValueMetadata == message.Entity);
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityPropertyChanged<KeyValueMetadata> message)
+        public Task HandleAsync(EntityPropertyChanged<KeyValueMetadata> message, CancellationToken cancellationToken)
         {
             // A change to IsReadOnly can move an entry into or out of the list, so only that
             // change rebuilds the whole list. BackgroundColor and Value changes only re-notify the
@@ -68,12 +72,14 @@ namespace ElreRia.ViewModels
                 else if (message.PropertyName == "IsReadOnly")
                     CreateKeyValueMetadataCollection();
             });
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityUpdatedEvent<MetadataProfile> message)
+        public Task HandleAsync(EntityUpdatedEvent<MetadataProfile> message, CancellationToken cancellationToken)
         {
             // Any profile update discards and rebuilds every item view model on the UI thread.
             Execute.BeginOnUIThread(CreateKeyValueMetadataCollection);
+            return Task.CompletedTask;
         }
 
         /// <summary>

@@ -14,6 +14,7 @@ namespace ElreRia.ViewModels
     using System.Collections.ObjectModel;
     using System.Linq;
     using System.Threading;
+    using System.Threading.Tasks;
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Media;
@@ -23,7 +24,12 @@ namespace ElreRia.ViewModels
     /// Provides properties and methods that represent the logic behind a server and its functionalities.
     /// Input validation and channel state is handled in this view.
     /// </summary>
-    public class ChannelServerViewModel : Screen, IChannelServerViewModel
+    public class ChannelServerViewModel : Screen, IChannelServerViewModel, System.ComponentModel.IDataErrorInfo,
+        IHandle<ChannelCountersIncrementedEvent>, IHandle<ChannelManagerIsActiveEvent>, IHandle<SettingsIsActiveEvent>,
+        IHandle<EntityAddedEvent<Clipnaming>>, IHandle<EntityDeletedEvent<Clipnaming>>,
+        IHandle<EntityAddedEvent<KeyValueMetadata>>, IHandle<EntityDeletedEvent<KeyValueMetadata>>,
+        IHandle<EntityUpdatedEvent<Channel>>, IHandle<EntityUpdatedEvent<MetadataProfile>>, IHandle<EntityUpdatedEvent<Server>>,
+        IHandle<ResetAllChannelCountersByKeyValueMetadata>
     {
         #region Fields
 
@@ -185,7 +191,7 @@ namespace ElreRia.ViewModels
                 NotifyOfPropertyChange(() => HasValidationErrors);
                 // The event is published only when the flag actually changes. HasValidationErrors
                 // is the OR of the three error flags.
-                EventAggregator.PublishOnUIThread(new ChannelHasValidationErrorsUpdatedEvent(Channel));
+                EventAggregator.PublishOnUIThreadAsync(new ChannelHasValidationErrorsUpdatedEvent(Channel));
             }
         }
 
@@ -203,7 +209,7 @@ namespace ElreRia.ViewModels
                 _hasClipnamingError = value;
                 NotifyOfPropertyChange(() => HasClipnamingError);
                 NotifyOfPropertyChange(() => HasValidationErrors);
-                EventAggregator.PublishOnUIThread(new ChannelHasValidationErrorsUpdatedEvent(Channel));
+                EventAggregator.PublishOnUIThreadAsync(new ChannelHasValidationErrorsUpdatedEvent(Channel));
             }
         }
 
@@ -221,7 +227,7 @@ namespace ElreRia.ViewModels
                 _hasTapeNameError = value;
                 NotifyOfPropertyChange(() => HasTapeNameError);
                 NotifyOfPropertyChange(() => HasValidationErrors);
-                EventAggregator.PublishOnUIThread(new ChannelHasValidationErrorsUpdatedEvent(Channel));
+                EventAggregator.PublishOnUIThreadAsync(new ChannelHasValidationErrorsUpdatedEvent(Channel));
             }
         }
 
@@ -411,7 +417,7 @@ namespace ElreRia.ViewModels
                 Channel.TapeName = value;
                 // The change event is published before bindings are notified and before the
                 // database write.
-                EventAggregator.PublishOnUIThread(new ChannelHasTapeNameChangesUpdatedEvent(Channel));
+                EventAggregator.PublishOnUIThreadAsync(new ChannelHasTapeNameChangesUpdatedEvent(Channel));
                 NotifyOfPropertyChange(() => TapeName);
                 UpdateEntityOnDatabase();
             }
@@ -569,10 +575,11 @@ namespace ElreRia.ViewModels
 
         #region IHandle ChannelCountersIncrementedEvent
 
-        public void Handle(ChannelCountersIncrementedEvent message)
+        public Task HandleAsync(ChannelCountersIncrementedEvent message, CancellationToken cancellationToken)
         {
             // Just update the tape name
             NotifyOfPropertyChange(() => TapeName);
+            return Task.CompletedTask;
         }
 
         #endregion
@@ -583,10 +590,11 @@ namespace ElreRia.ViewModels
         /// Handles the specified message.
         /// </summary>
         /// <param name="message">The message.</param>
-        public void Handle(ChannelManagerIsActiveEvent message)
+        public Task HandleAsync(ChannelManagerIsActiveEvent message, CancellationToken cancellationToken)
         {
             // Leaving settings stops recorder polling. Name syncing goes on.
             _isSettingsOpen = false;
+            return Task.CompletedTask;
         }
 
         #endregion
@@ -597,19 +605,20 @@ namespace ElreRia.ViewModels
         /// Handles the specified message.
         /// </summary>
         /// <param name="message">The message.</param>
-        public void Handle(EntityAddedEvent<Clipnaming> message)
+        public Task HandleAsync(EntityAddedEvent<Clipnaming> message, CancellationToken cancellationToken)
         {
             ClipnamingCollection.Add(message.Entity);
             // The computed emptiness flag does not notify itself, so every add and remove must
             // raise it here.
             NotifyOfPropertyChange(() => IsClipnamingCollectionEmpty);
+            return Task.CompletedTask;
         }
 
         /// <summary>
         /// Handles the specified message.
         /// </summary>
         /// <param name="message">The message.</param>
-        public void Handle(EntityAddedEvent<KeyValueMetadata> message)
+        public Task HandleAsync(EntityAddedEvent<KeyValueMetadata> message, CancellationToken cancellationToken)
         {
             // FreeLabel entries are never offered as tape name elements.
             if (message.Entity.MetadataValueType != MetadataValueType.FreeLabel)
@@ -617,75 +626,83 @@ namespace ElreRia.ViewModels
                 TapeNameKeyValueMetadataCollection.Add(message.Entity);
                 CreateTapeNameMetadataCollection();
             }
+            return Task.CompletedTask;
         }
 
         /// <summary>
         /// Handles the specified message.
         /// </summary>
         /// <param name="message">The message.</param>
-        public void Handle(EntityDeletedEvent<Clipnaming> message)
+        public Task HandleAsync(EntityDeletedEvent<Clipnaming> message, CancellationToken cancellationToken)
         {
             ClipnamingCollection.Remove(message.Entity);
             NotifyOfPropertyChange(() => IsClipnamingCollectionEmpty);
+            return Task.CompletedTask;
         }
 
         /// <summary>
         /// Handles the specified message.
         /// </summary>
         /// <param name="message">The message.</param>
-        public void Handle(EntityDeletedEvent<KeyValueMetadata> message)
+        public Task HandleAsync(EntityDeletedEvent<KeyValueMetadata> message, CancellationToken cancellationToken)
         {
             TapeNameKeyValueMetadataCollection.Remove(x => x.Id == message.Entity.Id);
             // The fallback to index 0 requires at least one remaining entry.
             if (TapeNameKeyValueMetadata == null)
                 TapeNameKeyValueMetadata = TapeNameKeyValueMetadataCollection[0];
             CreateTapeNameMetadataCollection();
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityUpdatedEvent<Channel> message)
+        public Task HandleAsync(EntityUpdatedEvent<Channel> message, CancellationToken cancellationToken)
         {
             // Events for other channels are ignored.
             if (message.Entity.Id != Channel.Id)
-                return;
+                return Task.CompletedTask;
 
             // This will internally run the Clipnaming converter
             NotifyOfPropertyChange(() => ChannelClipnaming);
             // Notify the channel name has changed
             NotifyOfPropertyChange(() => Name);
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityUpdatedEvent<MetadataProfile> message)
+        public Task HandleAsync(EntityUpdatedEvent<MetadataProfile> message, CancellationToken cancellationToken)
         {
             NotifyOfPropertyChange(() => TapeName);
+            return Task.CompletedTask;
         }
 
         /// <summary>
         /// Called when [entity updated].
         /// </summary>
         /// <param name="message">The <see cref="EntityUpdatedEvent{TEntity}"/> instance containing the event data.</param>
-        public void Handle(EntityUpdatedEvent<Server> message)
+        public Task HandleAsync(EntityUpdatedEvent<Server> message, CancellationToken cancellationToken)
         {
             // The client is rebuilt with the server's current address, but only for this channel's
             // server.
             if (Channel.Server != null && message.Entity.Id == Channel.Server.Id)
                 ValidateChannelConfiguration();
+            return Task.CompletedTask;
         }
 
         #endregion
 
         #region Handle ResetAllChannelCountersByKeyValueMetadataEvent
 
-        public void Handle(ResetAllChannelCountersByKeyValueMetadata message)
+        public Task HandleAsync(ResetAllChannelCountersByKeyValueMetadata message, CancellationToken cancellationToken)
         {
             NotifyOfPropertyChange(() => TapeName);
+            return Task.CompletedTask;
         }
 
         #endregion
 
         #region Handle SettingsIsActiveEvent
-        public void Handle(SettingsIsActiveEvent message)
+        public Task HandleAsync(SettingsIsActiveEvent message, CancellationToken cancellationToken)
         {
             _isSettingsOpen = true;
+            return Task.CompletedTask;
         }
         #endregion
 
@@ -721,7 +738,7 @@ namespace ElreRia.ViewModels
 
         public void GoToClipnamingSettings()
         {
-            EventAggregator.PublishOnUIThread(new GoToClipnamingSettingsEvent());
+            EventAggregator.PublishOnUIThreadAsync(new GoToClipnamingSettingsEvent());
         }
 
         #endregion

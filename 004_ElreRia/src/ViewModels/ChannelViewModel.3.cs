@@ -12,14 +12,12 @@ using ElreRia.Services;
 using ElreRia.Services.Repository.Interfaces;
 using ElreRia.Utils;
 using ElreRia.ViewModels.Player;
-using ElreRia.Views.Channel;
 
 namespace ElreRia.ViewModels
 {
-    public partial class ChannelViewModel : Screen, Interfaces.IChannelViewModel, IDisposable, IDataErrorInfo, IHandle<EntityAddedEvent<RecordProfile>>, IHandle, IHandle<EntityUpdatedEvent<RecordProfile>>, IHandle<EntityDeletedEvent<RecordProfile>>, IHandle<EntityUpdatedEvent<Channel>>, IHandle<EntityAddedEvent<WildRecordNaming>>, IHandle<EntityUpdatedEvent<WildRecordNaming>>, IHandle<EntityDeletedEvent<WildRecordNaming>>, IHandle<EntityDeletedEvent<Clipnaming>>, IHandle<ClipNamingIsValidUpdatedEvent>, IHandle<EntityAddedEvent<Server>>, IHandle<EntityUpdatedEvent<Server>>, IHandle<EntityDeletedEvent<Server>>, IHandle<MresPLayerMonitorOpenedEvent>
+    public partial class ChannelViewModel : Screen, Interfaces.IChannelViewModel, IDisposable, IDataErrorInfo, IHandle<EntityAddedEvent<RecordProfile>>, IHandle<EntityUpdatedEvent<RecordProfile>>, IHandle<EntityDeletedEvent<RecordProfile>>, IHandle<EntityUpdatedEvent<Channel>>, IHandle<EntityAddedEvent<WildRecordNaming>>, IHandle<EntityUpdatedEvent<WildRecordNaming>>, IHandle<EntityDeletedEvent<WildRecordNaming>>, IHandle<EntityDeletedEvent<Clipnaming>>, IHandle<ClipNamingIsValidUpdatedEvent>, IHandle<EntityAddedEvent<Server>>, IHandle<EntityUpdatedEvent<Server>>, IHandle<EntityDeletedEvent<Server>>, IHandle<MresPLayerMonitorOpenedEvent>
     {
         private readonly BackgroundWorker _convertServerAddressToIpAddressBackgroundWorker;
-        private readonly Normal _normalView = new Normal();
         private readonly BackgroundWorker _updateTimecodeHistoryBackgroundWorker = new BackgroundWorker();
         private readonly int _outputNumber = 8;
         /// <summary>
@@ -106,6 +104,9 @@ namespace ElreRia.ViewModels
             this.EventAggregator.Subscribe(this);
             this.ChannelRepository = channelRepository;
             this.ChannelCriticalErrorsService = new ChannelCriticalErrorsService();
+            this._convertServerAddressToIpAddressBackgroundWorker = new BackgroundWorker();
+            this._convertServerAddressToIpAddressBackgroundWorker.DoWork += OnConvertServerAddressToIpAddressBackgroundWorkerDoWork;
+            this._convertServerAddressToIpAddressBackgroundWorker.RunWorkerCompleted += OnConvertServerAddressToIpAddressBackgroundWorkerOnRunWorkerCompleted;
             this.Channel = channel;
             // The polling thread is created before the repositories, collections and player models
             // below are assigned, so polling code must not rely on them being ready at this point.
@@ -153,10 +154,6 @@ namespace ElreRia.ViewModels
 
             this._updateTimecodeHistoryBackgroundWorker.DoWork += this.OnUpdateTimecodeHistoryDoWork;
             this._updateTimecodeHistoryBackgroundWorker.RunWorkerCompleted += this.OnUpdateTimecodeHistoryCompleted;
-
-            this._convertServerAddressToIpAddressBackgroundWorker = new BackgroundWorker();
-            this._convertServerAddressToIpAddressBackgroundWorker.DoWork += OnConvertServerAddressToIpAddressBackgroundWorkerDoWork;
-            this._convertServerAddressToIpAddressBackgroundWorker.RunWorkerCompleted += OnConvertServerAddressToIpAddressBackgroundWorkerOnRunWorkerCompleted;
 
             this._validateProfileBackgroundWorker = new BackgroundWorker();
             this._validateProfileBackgroundWorker.DoWork += OnValidateProfileBackgroundWorkerDoWork;
@@ -373,7 +370,7 @@ namespace ElreRia.ViewModels
                     {
                         // Other channels handle this event, so opening one monitor can react on
                         // the rest before this player starts.
-                        this.EventAggregator.PublishOnUIThread(new MresPLayerMonitorOpenedEvent(this.Channel));
+                        this.EventAggregator.PublishOnUIThreadAsync(new MresPLayerMonitorOpenedEvent(this.Channel));
                         this.VideoPlayerViewModel.StartRemotePlayer();
                     }
                 }

@@ -3,31 +3,23 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Threading;
 using Caliburn.Micro;
 using mResPlayerClient;
 using mResUILibrary;
-using mResUILibrary.ContextMenu.Interfaces;
 using mResUILibrary.Helpers;
 using ElreRia.Events;
 using ElreRia.Events.Repository;
-using ElreRia.Factories;
 using ElreRia.LoopRecorderSOAP;
-using mResUILibrary.Model;
-using ElreRia.Model.Repository;
 using ElreRia.Utils;
 using ElreRia.ViewModels.Interfaces;
 using System.Windows.Media;
 using System.ComponentModel;
 using ElreRia.Properties;
 using ElreRia.Model;
-using ElreRia.ViewModels.ContextMenu;
-using mResUILibrary.ContextMenu;
-using mResUILibrary.ContextMenu.Interfaces.Collections;
 using Clipnaming = ElreRia.Model.Clipnaming;
-using ElreRia.Utils.Comparers;
 using ElreRia.Model.Interfaces;
-using PC = ElreRia.Model.PropertyClasses;
 using System.Security.Cryptography;
 
 
@@ -185,7 +177,6 @@ namespace ElreRia.ViewModels
             get { return IsRecording; }
         }
 
-        private string _clipWarnings;
         public string ClipWarnings
         {
             get { return _clipWarnings; }
@@ -823,81 +814,90 @@ namespace ElreRia.ViewModels
             GC.SuppressFinalize(this);
         }
 
-        public void Handle(MresPLayerMonitorOpenedEvent message)
+        public Task HandleAsync(MresPLayerMonitorOpenedEvent message, CancellationToken cancellationToken)
         {
             //Do nothing for the current channel because this would cause an infinite loop.
             if (Channel.Id == message.Channel.Id)
-                return;
+                return Task.CompletedTask;
             
             //Hide monitor if it's active and another MonitorOpenedEvent was raised, as you can only have one monitor on, at all times.
             if (ShowDetails && DetailsList == DetailsList.Monitor)
                 ShowDetails = false;
+            return Task.CompletedTask;
         }
 
         /// <summary>
         /// Only the clip naming of this channel affects its start guards.
         /// </summary>
-        public void Handle(ClipNamingIsValidUpdatedEvent message)
+        public Task HandleAsync(ClipNamingIsValidUpdatedEvent message, CancellationToken cancellationToken)
         {
             if (Channel.Clipnaming == null || Channel.Clipnaming.Id != message.ClipNaming.Id)
-                return;
+                return Task.CompletedTask;
 
             NotifyOfPropertyChange(()=>RecordProfile);
             NotifyOfPropertyChange(()=>CanStartRecording);
             NotifyOfPropertyChange(()=>CanStartSeamlessRecording);
+            return Task.CompletedTask;
         }
 
         /// <summary>
         /// Keeps the profile list in step with the repository. Deletion matches by id.
         /// </summary>
-        public void Handle(EntityAddedEvent<RecordProfile> message)
+        public Task HandleAsync(EntityAddedEvent<RecordProfile> message, CancellationToken cancellationToken)
         {
             RecordProfiles.Add(message.Entity);
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityAddedEvent<Server> message)
+        public Task HandleAsync(EntityAddedEvent<Server> message, CancellationToken cancellationToken)
         {
             NotifyOfPropertyChange(() => ServerChannelIdentificationLabel);
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityAddedEvent<WildRecordNaming> message)
+        public Task HandleAsync(EntityAddedEvent<WildRecordNaming> message, CancellationToken cancellationToken)
         {
             NotifyOfPropertyChange(() => CanStartWildRecording);
+            return Task.CompletedTask;
         }
 
         /// <summary>
         /// Refreshes for any deleted naming, because the channel may have lost its own.
         /// </summary>
-        public void Handle(EntityDeletedEvent<Clipnaming> message)
+        public Task HandleAsync(EntityDeletedEvent<Clipnaming> message, CancellationToken cancellationToken)
         {
             NotifyOfPropertyChange(() => RecordProfile);
             NotifyOfPropertyChange(() => CanStartRecording);
             NotifyOfPropertyChange(() => CanStartSeamlessRecording);
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityDeletedEvent<RecordProfile> message)
+        public Task HandleAsync(EntityDeletedEvent<RecordProfile> message, CancellationToken cancellationToken)
         {
             RecordProfiles.Remove(x => x.Id == message.Entity.Id);
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityDeletedEvent<Server> message)
+        public Task HandleAsync(EntityDeletedEvent<Server> message, CancellationToken cancellationToken)
         {
             NotifyOfPropertyChange(() => ServerChannelIdentificationLabel);
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityDeletedEvent<WildRecordNaming> message)
+        public Task HandleAsync(EntityDeletedEvent<WildRecordNaming> message, CancellationToken cancellationToken)
         {
             NotifyOfPropertyChange(() => CanStartWildRecording);
+            return Task.CompletedTask;
         }
 
         /// <summary>
         /// Events for other channels are ignored. When the channel is hidden it is also deselected,
         /// so a hidden channel cannot stay selected.
         /// </summary>
-        public void Handle(EntityUpdatedEvent<Channel> message)
+        public Task HandleAsync(EntityUpdatedEvent<Channel> message, CancellationToken cancellationToken)
         {
             if (_channel.Id != message.Entity.Id)
-                return;
+                return Task.CompletedTask;
 
             NotifyOfPropertyChange(() => Name);
             NotifyOfPropertyChange(() => IsVisible);
@@ -910,6 +910,7 @@ namespace ElreRia.ViewModels
             NotifyOfPropertyChange(() => CanStartSeamlessRecording);
             NotifyOfPropertyChange(() => GradientBackgroundColor); 
             
+            return Task.CompletedTask;
         }
 
 

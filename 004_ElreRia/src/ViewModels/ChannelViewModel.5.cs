@@ -4,16 +4,15 @@ namespace ElreRia.ViewModels
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Linq;
+    using System.Threading;
+    using System.Threading.Tasks;
     using System.Windows;
     using System.Windows.Threading;
     using System.Xml.Serialization;
     using Caliburn.Micro;
     using Microsoft.WindowsAPICodePack.Dialogs;
-    using mResUILibrary.UserControls.Calendar;
-    using ElreRia.DataAccess;
     using ElreRia.Events;
     using ElreRia.Events.Repository;
-    using ElreRia.Exceptions;
     using ElreRia.LoopRecorderSOAP;
     using ElreRia.Model;
     using ElreRia.Model.Interfaces;
@@ -35,7 +34,7 @@ namespace ElreRia.ViewModels
         /// Raises change notices only when the updated profile is the one this channel uses. The
         /// Can* flags are re-raised because their values depend on the profile's contents.
         /// </summary>
-        public void Handle(EntityUpdatedEvent<RecordProfile> message)
+        public Task HandleAsync(EntityUpdatedEvent<RecordProfile> message, CancellationToken cancellationToken)
         {
             if (RecordProfile != null && RecordProfile.Id == message.Entity.Id)
             {
@@ -44,24 +43,27 @@ namespace ElreRia.ViewModels
                 this.NotifyOfPropertyChange(() => this.CanStartWildRecording);
                 this.NotifyOfPropertyChange(() => this.CanStartSeamlessRecording);
             }
+            return Task.CompletedTask;
         }
 
         /// <summary>
         /// The server's address may have changed, so the cached IPv4 form is recomputed. This only
         /// happens when the update concerns this channel's own server.
         /// </summary>
-        public void Handle(EntityUpdatedEvent<Server> message)
+        public Task HandleAsync(EntityUpdatedEvent<Server> message, CancellationToken cancellationToken)
         {
             if (Channel.Server != null &&
                 Channel.Server.Id == message.Entity.Id)
             {
                 this.ConvertServerAddressToIPv4();
             }
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityUpdatedEvent<WildRecordNaming> message)
+        public Task HandleAsync(EntityUpdatedEvent<WildRecordNaming> message, CancellationToken cancellationToken)
         {
             this.NotifyOfPropertyChange(() => this.CanStartWildRecording);
+            return Task.CompletedTask;
         }
 
         public void ValidateProfile()
@@ -475,7 +477,7 @@ namespace ElreRia.ViewModels
 
         public void GoToServerSettings()
         {
-            EventAggregator.PublishOnUIThread(new GoToServerSettingsEvent(Channel));
+            EventAggregator.PublishOnUIThreadAsync(new GoToServerSettingsEvent(Channel));
         }
 
         public void DeleteLogHistory()
@@ -874,7 +876,7 @@ namespace ElreRia.ViewModels
                     }
 
                     // If we are in the middle of recording keep recording when we turn of chunking mode
-                    ChunkingMode = (IsRecording && !IsWaitingForClipToStart) ? ChunkingMode.ChunkingRecording : ChunkingMode.Chunking;
+                    ChunkingMode = (IsRecording && !IsWaitingForClipToStart) ? ChunkingMode.ChunkingRecording : ChunkingMode.Preconfigured;
                 }
                 else if (ChunkingMode == ChunkingMode.Preconfigured)
                 {

@@ -8,13 +8,10 @@ using System.Windows;
 using System.Xml.Serialization;
 using Caliburn.Micro;
 using Microsoft.WindowsAPICodePack.Dialogs;
-using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
 using ValvaVik;
-using ElreRia.DataAccess;
 using ElreRia.Events;
 using ElreRia.Events.Repository;
 using ElreRia.LoopRecorderSOAP;
-using ElreRia.Messages;
 using ElreRia.Model;
 using ElreRia.Properties;
 using ElreRia.Utils;
@@ -540,7 +537,7 @@ namespace ElreRia.ViewModels
                     UpdateLogHistory();
                     break;
                 case DetailsList.Monitor:
-                    EventAggregator.PublishOnUIThread(new MresPLayerMonitorOpenedEvent(Channel));
+                    EventAggregator.PublishOnUIThreadAsync(new MresPLayerMonitorOpenedEvent(Channel));
                     VideoPlayerViewModel.StartRemotePlayer();
                     break;
                 case DetailsList.SdiOutput:

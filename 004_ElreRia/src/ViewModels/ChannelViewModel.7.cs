@@ -9,19 +9,14 @@ using System.Windows;
 using System.Windows.Input;
 using AutoMapper;
 using Caliburn.Micro;
-using MahApps.Metro.Controls.Dialogs;
 using ElreRia.Events;
 using ElreRia.Events.Repository;
 using ElreRia.LoopRecorderSOAP;
 using ElreRia.Model;
 using ElreRia.Properties;
 using ElreRia.Utils;
-using ElreRia.ViewModels.Dialogs;
 using ElreRia.ViewModels.Interfaces;
-using ElreRia.ViewModels.MainMenu;
-using ElreRia.ViewModels.Repository;
 using mResUILibrary.Helpers;
-using mResUILibrary.ViewModels;
 using DialogResult = System.Windows.Forms.DialogResult;
 using MessageBox = System.Windows.MessageBox;
 using MessageBoxResult = System.Windows.MessageBoxResult;
@@ -288,7 +283,7 @@ namespace ElreRia.ViewModels
             return _loopRecorderSoap.ClipCreationConfigurationWithNamePattern(configWithNamePattern);
         }
 
-        private string CreateXmlForNewClip(string filename, MresTimecode startTimecode, out List<CheckInAafAction> checkInAAfActions, bool validationOnly)
+        private string CreateXmlForNewClip(string filename, MresTimecode startTimecode, out List<CheckInAafAction> checkInAAfActions, bool validationOnly = false)
         {
             Logger.Info($"Channel {Channel.Name} - ****** NEW RECORDING *******");
             var xml = ClipCreationHelper.CreateClipConfigurationXml(
@@ -589,9 +584,9 @@ namespace ElreRia.ViewModels
                     cycle++;
 
                     // Recording SHortcut Button has been changed. Recheck the toggle button state
-                    if (_lastRecordingShortcutButton != (Key)Settings.Default.RecordingShortcutButton)
+                    if (_lastRecordingShortcutButton != Settings.Default.RecordingShortcutButton)
                     {
-                        _lastRecordingShortcutButton = (Key)Settings.Default.RecordingShortcutButton;
+                        _lastRecordingShortcutButton = Settings.Default.RecordingShortcutButton;
                         NotifyOfPropertyChange(() => IsSeamlessAvailable);
                         NotifyOfPropertyChange(() => IsChunkingAvailable);
                     }
@@ -627,7 +622,7 @@ namespace ElreRia.ViewModels
 
                         if (ShowDetails && DetailsList == DetailsList.ClipList)
                         {
-                            UpdateClipList();
+                            UpdateClipList(false);
                         }
 
                         if (ShowDetails && DetailsList == DetailsList.CameraClipList)

@@ -14,26 +14,19 @@ using Microsoft.WindowsAPICodePack.Dialogs;
 using log4net;
 using log4net.Config;
 using mResUILibrary.Helpers;
-using mResUILibrary.Resources;
 using AutoMapper;
-using ElreRia.Comparers;
 using ElreRia.Model;
+using ElreRia.Model.Interfaces;
 using ElreRia.Utils;
 using ElreRia.ViewModels.Interfaces;
 using ElreRia.Events;
-using ElreRia.Events.Clipnaming;
 using ElreRia.Events.Repository;
 using ElreRia.LoopRecorderSOAP;
 using ElreRia.Properties;
-using ElreRia.Repository;
 using ElreRia.Services;
 
 using Timer = System.Timers.Timer;
 using Window = System.Windows.Window;
-using ElreRia.BackupModel;
-using mResUILibrary.ViewModels;
-using ElreRia.Factories;
-using ToastNotifications.Messages.Error;
 using System.Runtime.Remoting.Messaging;
 
 namespace ElreRia.ViewModels
@@ -452,7 +445,7 @@ namespace ElreRia.ViewModels
                     // point and duration, overriding any values derived later in this method.
                     if(cameraInfoResponse.cameraInfo.clipName != _currentRecordingCameraClip.ClipName)
                     {
-                        OutTimecode = InTimecode + _currentRecordingCameraClip.Duration;
+                        OutTimecode = new MresTimecode(InTimecode.FrameRate, (long)(InTimecode.AbsoluteFrameCount + _currentRecordingCameraClip.Duration.AbsoluteFrameCount), InTimecode.DropFrame, InTimecode.TimecodeDate, InTimecode.FramePosition + _currentRecordingCameraClip.Duration.AbsoluteFrameCount);
 
                         ClipDuration = _currentRecordingCameraClip.Duration;
                     }

@@ -9,7 +9,6 @@ using System.Windows.Media;
 
 using Caliburn.Micro;
 
-using ElreRia.EventAgregationMessages;
 using ElreRia.Events;
 using ElreRia.Events.Repository;
 using ElreRia.LoopRecorderSOAP;
@@ -32,11 +31,8 @@ using mResUILibrary.Controls;
 
 using Xceed.Wpf.Toolkit;
 
-using MessageBox = mResUILibrary.Controls.MessageBox;
 
 using DataGrid = System.Windows.Controls.DataGrid;
-using MessageBoxButton = mResUILibrary.Services.MessageBoxButton;
-using MessageBoxResult = mResUILibrary.Services.MessageBoxResult;
 
 namespace ElreRia.ViewModels
 {
@@ -76,7 +72,6 @@ namespace ElreRia.ViewModels
 
         private bool _canShowCalendarForInTimecode;
         private bool _canShowCalendarForOutTimecode;
-        private Channel _channel;
         private MresTimecode _clipDuration;
         private string _clipIdToBeUpdated;
         private BindableCollection<IClip> _clipList;
@@ -104,16 +99,12 @@ namespace ElreRia.ViewModels
         private MresTimecode _inTimecode;
         private string _ipConvertedServerAddress;
         private bool _isClipDurationEditing;
-        private bool _isDemo;
         private bool _isInTimecodeEditing;
         private bool _isOutTimecodeEditing;
         private bool _isRecording;
         private bool _isRecordingWildcard;
-        private bool _clipHasWarnings;
-        private bool _isSelected;
         private bool _repeatedErrorLog;
 
-        private bool _isSoapCommunicationWithError;
         private bool _isStartSeamlessRecordingPressed;
         private bool _isStopRecordingPressed;
         private bool _isWaitingForClipToStart;

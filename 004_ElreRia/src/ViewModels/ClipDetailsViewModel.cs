@@ -35,7 +35,7 @@ namespace ElreRia.ViewModels
         public void CloseClipDetails()
         {
             // Closes the dialog with a true result.
-            TryClose(true);
+            TryCloseAsync(true);
         }
 
         #endregion

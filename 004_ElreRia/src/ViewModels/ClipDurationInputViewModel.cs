@@ -158,12 +158,12 @@ namespace ElreRia.ViewModels
 
         public void Accept()
         {
-            TryClose(true);
+            TryCloseAsync(true);
         }
 
         public void Cancel()
         {
-            TryClose(false);
+            TryCloseAsync(false);
         }
         // checking if can used the selected chunk size
         private bool DurationIsBiggerThanMinimumChunkingDuration()

@@ -1,3 +1,5 @@
+using System.Threading;
+using System.Threading.Tasks;
 using Caliburn.Micro;
 using ElreRia.Events;
 using ElreRia.Events.Repository;
@@ -27,7 +29,7 @@ namespace ElreRia.ViewModels
                 // HasValidationErrors depends on IsValid, so it is re-notified as well.
                 NotifyOfPropertyChange(() => HasValidationErrors);
                 // Subscribers are told on the UI thread whenever this naming's validity flips.
-                EventAggregator.PublishOnUIThread(new ClipNamingIsValidUpdatedEvent(Entity));
+                EventAggregator.PublishOnUIThreadAsync(new ClipNamingIsValidUpdatedEvent(Entity));
             }
         }
 
@@ -41,7 +43,7 @@ namespace ElreRia.ViewModels
             ChannelCounterRepository = channelCounterRepository;
         }
 
-        public void Handle(EntityUpdatedEvent<ClipnamingElement> message)
+        public Task HandleAsync(EntityUpdatedEvent<ClipnamingElement> message, CancellationToken cancellationToken)
         {
             // Every view model receives element updates for all clip namings, so only elements
             // belonging to this entity trigger a rebuild of the template items.
@@ -49,6 +51,7 @@ namespace ElreRia.ViewModels
             {
                 CreateTemplateItemViewModels();
             }
+            return Task.CompletedTask;
         }
 
         protected override bool HasEntityViewModelErrors()

@@ -2,6 +2,8 @@ namespace ElreRia.ViewModels
 {
     using System.Collections.ObjectModel;
     using System.Linq;
+    using System.Threading;
+    using System.Threading.Tasks;
 
     using Caliburn.Micro;
 
@@ -130,32 +132,37 @@ namespace ElreRia.ViewModels
         /// Lets any part of the app open an entity's page by publishing its view model. The setter
         /// already ignores an equal value, so this check is an extra guard.
         /// </summary>
-        public void Handle(EntityViewModel message)
+        public Task HandleAsync(EntityViewModel message, CancellationToken cancellationToken)
         {
             if (SelectedSetting != message)
             {
                 SelectedSetting = message;
             }
+            return Task.CompletedTask;
         }
 
-        public void Handle(GoToClipnamingSettingsEvent message)
+        public Task HandleAsync(GoToClipnamingSettingsEvent message, CancellationToken cancellationToken)
         {
             SelectedSetting = ClipnamingSettingsViewModel;
+            return Task.CompletedTask;
         }
 
-        public void Handle(GoToFolderNamingSettingsEvent message)
+        public Task HandleAsync(GoToFolderNamingSettingsEvent message, CancellationToken cancellationToken)
         {
             SelectedSetting = FolderNamingSettingsViewModel;
+            return Task.CompletedTask;
         }
 
-        public void Handle(GoToStorageSettingsEvent message)
+        public Task HandleAsync(GoToStorageSettingsEvent message, CancellationToken cancellationToken)
         {
             SelectedSetting = StorageSettingsViewModel;
+            return Task.CompletedTask;
         }
 
-        public void Handle(GoToGroupSettingsEvent message)
+        public Task HandleAsync(GoToGroupSettingsEvent message, CancellationToken cancellationToken)
         {
             SelectedSetting = GroupSettingsViewModel;
+            return Task.CompletedTask;
         }
 
         /// <summary>
@@ -186,7 +193,7 @@ namespace ElreRia.ViewModels
                     // settings interface goes through ShowSelectedViewModel instead.
                     if (_selectedSettingViewModel is BaseSettingsViewModel)
                     {
-                        ActivateItem(SelectedSetting);
+                        ActivateItemAsync(SelectedSetting);
                         return;
                     }
 
@@ -198,7 +205,7 @@ namespace ElreRia.ViewModels
 	    /// <summary>
 	    /// Runs whenever a RecordProfile is updated so the menu and record profile list bind again.
 	    /// </summary>
-	    public virtual void Handle(EntityUpdatedEvent<RecordProfile> message)
+	    public virtual Task HandleAsync(EntityUpdatedEvent<RecordProfile> message, CancellationToken cancellationToken)
 	    {
 			foreach(var item in SettingsList)
 			{
@@ -212,6 +219,7 @@ namespace ElreRia.ViewModels
 			}
 
 			NotifyOfPropertyChange(() => SettingsList);
+			return Task.CompletedTask;
 	    }
 
         public ObservableCollection<INamedViewModel> SettingsList
@@ -263,7 +271,7 @@ namespace ElreRia.ViewModels
                 if (!(ActiveItem is IStorageSettingsViewModel))
                 {
                     StorageSettingsViewModel.LoadViewModel(selectedSettingViewModel);
-                    ActivateItem(StorageSettingsViewModel);
+                    ActivateItemAsync(StorageSettingsViewModel);
                 }
                 else
                 {
@@ -275,7 +283,7 @@ namespace ElreRia.ViewModels
                 if (!(ActiveItem is IRecordProfileSettingsViewModel))
                 {
                     RecordProfileSettingsViewModel.LoadViewModel(selectedSettingViewModel);
-                    ActivateItem(RecordProfileSettingsViewModel);
+                    ActivateItemAsync(RecordProfileSettingsViewModel);
                 } 
                 else
                 {
@@ -287,7 +295,7 @@ namespace ElreRia.ViewModels
                 if (!(ActiveItem is IServerSettingsViewModel))
                 {
                     ServerSettingsViewModel.LoadViewModel(selectedSettingViewModel);
-                    ActivateItem(ServerSettingsViewModel);
+                    ActivateItemAsync(ServerSettingsViewModel);
                 }
                 else
                 {
@@ -299,7 +307,7 @@ namespace ElreRia.ViewModels
                 if (!(ActiveItem is IClipnamingSettingsViewModel))
                 {
                     ClipnamingSettingsViewModel.LoadViewModel(selectedSettingViewModel);
-                    ActivateItem(ClipnamingSettingsViewModel);
+                    ActivateItemAsync(ClipnamingSettingsViewModel);
                 }
                 else
                 {
@@ -311,7 +319,7 @@ namespace ElreRia.ViewModels
                 if (!(ActiveItem is IWildRecordNamingSettingsViewModel))
                 {
                     WildRecordNamingSettingsViewModel.LoadViewModel(selectedSettingViewModel);
-                    ActivateItem(WildRecordNamingSettingsViewModel);
+                    ActivateItemAsync(WildRecordNamingSettingsViewModel);
                 }
                 else
                 {
@@ -323,7 +331,7 @@ namespace ElreRia.ViewModels
                 if (!(ActiveItem is IMetadataProfileSettingsViewModel))
                 {
                     MetadataProfileSettingsViewModel.LoadViewModel(selectedSettingViewModel);
-                    ActivateItem(MetadataProfileSettingsViewModel);
+                    ActivateItemAsync(MetadataProfileSettingsViewModel);
                 }
                 else
                 {
@@ -335,7 +343,7 @@ namespace ElreRia.ViewModels
                 if (!(ActiveItem is IFolderNamingSettingsViewModel))
                 {
                     FolderNamingSettingsViewModel.LoadViewModel(selectedSettingViewModel);
-                    ActivateItem(FolderNamingSettingsViewModel);
+                    ActivateItemAsync(FolderNamingSettingsViewModel);
                 }
                 else
                 {
@@ -347,7 +355,7 @@ namespace ElreRia.ViewModels
                 if (!(ActiveItem is IPersonalNoteSettingsViewModel))
                 {
                     PersonalNoteSettingsViewModel.LoadViewModel(selectedSettingViewModel);
-                    ActivateItem(PersonalNoteSettingsViewModel);
+                    ActivateItemAsync(PersonalNoteSettingsViewModel);
                 }
                 else
                 {
@@ -359,7 +367,7 @@ namespace ElreRia.ViewModels
                 if (!(ActiveItem is IInterplayServerSettingsViewModel))
                 {
                     InterplayServerSettingsViewModel.LoadViewModel(selectedSettingViewModel);
-                    ActivateItem(InterplayServerSettingsViewModel);
+                    ActivateItemAsync(InterplayServerSettingsViewModel);
                 }
                 else
                 {
@@ -371,7 +379,7 @@ namespace ElreRia.ViewModels
                 if (!(ActiveItem is IFileAccelerationServerSettingsViewModel))
                 {
                     FileAccelerationServerSettingsViewModel.LoadViewModel(selectedSettingViewModel);
-                    ActivateItem(FileAccelerationServerSettingsViewModel);
+                    ActivateItemAsync(FileAccelerationServerSettingsViewModel);
                 }
                 else
                 {
@@ -383,7 +391,7 @@ namespace ElreRia.ViewModels
                 if (!(ActiveItem is IGroupSettingsViewModel))
                 {
                     GroupSettingsViewModel.LoadViewModel(selectedSettingViewModel);
-                    ActivateItem(GroupSettingsViewModel);
+                    ActivateItemAsync(GroupSettingsViewModel);
                 }
                 else
                 {

@@ -150,7 +150,7 @@ namespace ElreRia.ViewModels
                 if (RaiseSelectedEvent && IsSelected)
                 {
                     // this is used to deselect previous selected items in the tree
-                    EventAggregator.PublishOnUIThread(this);
+                    EventAggregator.PublishOnUIThreadAsync(this);
                 }
             }
         }

@@ -4,7 +4,6 @@ using ElreRia.Services.Factory.Interfaces;
 using ElreRia.Services.Repository.Interfaces;
 using ElreRia.ViewModels.Interfaces;
 using ElreRia.Views;
-using mResUILibrary.ViewModels;
 using ElreRia.Model;
 using ElreRia.Properties;
 

@@ -144,7 +144,7 @@ namespace ElreRia.ViewModels
                 Settings.Default.ValidateCredentialsController = value;
                 Settings.Default.Save();
                 // Published so other components re-read the flag right away.
-                EventAggregator.PublishOnUIThread(new ValidateCredentialsControllerUpdatedEvent());
+                EventAggregator.PublishOnUIThreadAsync(new ValidateCredentialsControllerUpdatedEvent());
             }
         }
 
@@ -278,7 +278,7 @@ namespace ElreRia.ViewModels
                 Settings.Default.Save();
                 // Other screens listen for this to refresh views that depend on tier audio
                 // mapping.
-                EventAggregator.PublishOnUIThread(new SettingsChangedEvent());
+                EventAggregator.PublishOnUIThreadAsync(new SettingsChangedEvent());
             }
         }
         public void ExportLogs()

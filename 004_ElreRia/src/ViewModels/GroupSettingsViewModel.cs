@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using Caliburn.Micro;
 using ElreRia.Model;
@@ -48,11 +50,12 @@ namespace ElreRia.ViewModels
             ((EntityViewModel<Group>) selectedSettingViewModel).SetIsSelectedFromTreeView(true);
         }
 
-        public override void Handle(Events.Repository.EntityDeletedEvent<Group> message)
+        public override Task HandleAsync(Events.Repository.EntityDeletedEvent<Group> message, CancellationToken cancellationToken)
         {
-            base.Handle(message);
+            base.HandleAsync(message, cancellationToken);
             // Deleting drops below the limit again, re-enabling adding.
             NotifyOfPropertyChange(() => BelowGroupLimit);
+            return Task.CompletedTask;
         }
 
         public bool BelowGroupLimit

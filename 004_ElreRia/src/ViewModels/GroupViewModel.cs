@@ -10,6 +10,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Media;
 using Xceed.Wpf.Toolkit;
 
@@ -124,39 +126,44 @@ namespace ElreRia.ViewModels
         /// Ignores deletions of channels that are not in this group; otherwise the channel is moved
         /// out and the collections are rebuilt from the repository.
         /// </summary>
-        public void Handle(DeleteChannelElementEvent message)
+        public Task HandleAsync(DeleteChannelElementEvent message, CancellationToken cancellationToken)
         {
             var channel = Entity.Channels.FirstOrDefault(x => x.Id == message.ChannelElement.Id);
             if (channel == null)
             {
-                return;
+                return Task.CompletedTask;
             }
             RemoveChannel(channel);
             CreateChannelCollections();
+            return Task.CompletedTask;
         }
 
         /// <summary>
         /// Any channel or server change rebuilds every collection from the repository instead of
         /// patching it, so membership and order always follow the stored data.
         /// </summary>
-        public void Handle(EntityUpdatedEvent<Channel> message)
+        public Task HandleAsync(EntityUpdatedEvent<Channel> message, CancellationToken cancellationToken)
         {
             CreateChannelCollections();
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityAddedEvent<Channel> message)
+        public Task HandleAsync(EntityAddedEvent<Channel> message, CancellationToken cancellationToken)
         {
             CreateChannelCollections();
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityDeletedEvent<Channel> message)
+        public Task HandleAsync(EntityDeletedEvent<Channel> message, CancellationToken cancellationToken)
         {
             CreateChannelCollections();
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityUpdatedEvent<Server> message)
+        public Task HandleAsync(EntityUpdatedEvent<Server> message, CancellationToken cancellationToken)
         {
             CreateChannelCollections();
+            return Task.CompletedTask;
         }
 
         #endregion Handlers
@@ -174,7 +181,7 @@ namespace ElreRia.ViewModels
 
             if (columnName == "Name")
             {
-                HasNameError = GetNameError(out errorMessage);
+                HasNameError = GetNameError(ref errorMessage);
             }
 
             return errorMessage;
@@ -223,8 +230,8 @@ namespace ElreRia.ViewModels
         {
             ChannelCollection.Clear();
             TemplateChannelViewModels.Clear();
-            CreateChannelCollections();
             SaveChannels();
+            CreateChannelCollections();
         }
 
         /// <summary>

@@ -44,7 +44,7 @@ namespace ElreRia.ViewModels
             // Setting 0 raises no notification because the field already starts at 0; the first
             // page is activated directly.
             CurrentViewIndex = 0;
-            ActivateItem(WizardViewModels[CurrentViewIndex]);
+            ActivateItemAsync(WizardViewModels[CurrentViewIndex]);
         }
 
         #endregion
@@ -124,13 +124,13 @@ namespace ElreRia.ViewModels
             ViewTransition = TransitionType.Left;
             // Increments before indexing; callers rely on CanGoToNextView, as nothing here checks
             // the bound.
-            ActivateItem(WizardViewModels[++CurrentViewIndex]);
+            ActivateItemAsync(WizardViewModels[++CurrentViewIndex]);
         }
 
         public void GoToBackView()
         {
             ViewTransition = TransitionType.Right;
-            ActivateItem(WizardViewModels[--CurrentViewIndex]);
+            ActivateItemAsync(WizardViewModels[--CurrentViewIndex]);
         }
 
         #endregion

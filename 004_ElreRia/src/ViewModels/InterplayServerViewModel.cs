@@ -293,25 +293,25 @@ namespace ElreRia.ViewModels
             switch (columnName)
             {
                 case "Name":
-                    HasNameError = GetNameError(out errorMessage);
+                    HasNameError = GetNameError(ref errorMessage);
                     break;
                 case "Server":
                     // The helper reports the field as "Hostname" rather than "Server"; the label
                     // text is what the user sees in the message.
-                    HasServerError = ErrorMessagesHelper.IsPropertyNullOrEmpty(out errorMessage, "Hostname", Server);
+                    HasServerError = ErrorMessagesHelper.IsPropertyNullOrEmpty(ref errorMessage, "Hostname", Server);
                     break;
                 case "Username":
-                    HasUsernameError = ErrorMessagesHelper.IsPropertyNullOrEmpty(out errorMessage, "Username", Username);
+                    HasUsernameError = ErrorMessagesHelper.IsPropertyNullOrEmpty(ref errorMessage, "Username", Username);
                     break;
                 case "Password":
-                    HasPasswordError = ErrorMessagesHelper.IsPropertyNullOrEmpty(out errorMessage, "Password", Password);
+                    HasPasswordError = ErrorMessagesHelper.IsPropertyNullOrEmpty(ref errorMessage, "Password", Password);
                     break;
                 case "Workgroup":
-                    HasWorkgroupError = ErrorMessagesHelper.IsPropertyNullOrEmpty(out errorMessage, "Workgroup",
+                    HasWorkgroupError = ErrorMessagesHelper.IsPropertyNullOrEmpty(ref errorMessage, "Workgroup",
                         Workgroup);
                     break;
                 case "BaseFolder":
-                    HasBaseFolderError = ErrorMessagesHelper.IsPropertyNullOrEmpty(out errorMessage, "Base Folder",
+                    HasBaseFolderError = ErrorMessagesHelper.IsPropertyNullOrEmpty(ref errorMessage, "Base Folder",
                         BaseFolder);
                     break;
             }

@@ -1,6 +1,8 @@
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
@@ -8,7 +10,6 @@ using System.Windows.Media;
 using Caliburn.Micro;
 using ElreRia.Events;
 using ElreRia.Events.Repository;
-using ElreRia.Helpers;
 using ElreRia.Model;
 using ElreRia.ViewModels.Interfaces;
 using ElreRia.Views;
@@ -223,32 +224,35 @@ namespace ElreRia.ViewModels
         /// Switches to settings, announces it, then opens the settings page for the server of the
         /// channel that raised the event.
         /// </summary>
-        public void Handle(GoToServerSettingsEvent message)
+        public Task HandleAsync(GoToServerSettingsEvent message, CancellationToken cancellationToken)
         {
             IsChannelManagerActive = false;
-            _eventAggregator.PublishOnUIThread(new SettingsIsActiveEvent());
+            _eventAggregator.PublishOnUIThreadAsync(new SettingsIsActiveEvent());
             ControllerSettingsViewModel.GoToServerSettings(message.Channel.Server);
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityUpdatedEvent<Group> message)
+        public Task HandleAsync(EntityUpdatedEvent<Group> message, CancellationToken cancellationToken)
         {
             // A fresh collection replaces the old one, so GroupCollection has to be re-announced
             // for bindings to pick up the new instance.
             this.CreateGroupCollection();
             NotifyOfPropertyChange(() => GroupCollection);
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityDeletedEvent<Group> message)
+        public Task HandleAsync(EntityDeletedEvent<Group> message, CancellationToken cancellationToken)
         {
             this.CreateGroupCollection();
             NotifyOfPropertyChange(() => GroupCollection);
+            return Task.CompletedTask;
         }
 
         /// <summary>
         /// The notifications list is refreshed before the count and colours are re-announced, so
         /// every badge property reads the same state.
         /// </summary>
-        public void Handle(NotificationsChangedEvent message)
+        public Task HandleAsync(NotificationsChangedEvent message, CancellationToken cancellationToken)
         {
             NotifyOfPropertyChange(() => AreNotificationsActive);
             _notificationsViewModel.RefreshNotifications();
@@ -256,6 +260,7 @@ namespace ElreRia.ViewModels
             NotifyOfPropertyChange(() => NotificationIconBackgroundColor);
             NotifyOfPropertyChange(() => NotificationCountTextColor);
             NotifyOfPropertyChange(() => HasUnreadNotifications);
+            return Task.CompletedTask;
         }
 
         public void ViewNotifications()
@@ -323,11 +328,11 @@ namespace ElreRia.ViewModels
             IsChannelManagerActive = !IsChannelManagerActive;
             if (IsChannelManagerActive)
             {
-                _eventAggregator.PublishOnUIThread(new ChannelManagerIsActiveEvent());
+                _eventAggregator.PublishOnUIThreadAsync(new ChannelManagerIsActiveEvent());
             }
             else
             {
-                _eventAggregator.PublishOnUIThread(new SettingsIsActiveEvent());
+                _eventAggregator.PublishOnUIThreadAsync(new SettingsIsActiveEvent());
             }
         }
 

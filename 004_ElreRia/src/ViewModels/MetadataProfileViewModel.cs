@@ -4,6 +4,8 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Linq.Expressions;
+using System.Threading;
+using System.Threading.Tasks;
 using Caliburn.Micro;
 using ElreRia.Events;
 using ElreRia.Events.Repository;
@@ -12,9 +14,7 @@ using ElreRia.Model.Interfaces;
 using ElreRia.Services.Repository.Interfaces;
 using ElreRia.Utils;
 using ElreRia.ViewModels.Interfaces;
-using ElreRia.ViewModels.Validators;
 using ElreRia.Views;
-using ElreRia.Views.Validators;
 using MediaColor = System.Windows.Media.Color;
 using Resources = ElreRia.Properties.Resources;
 using IDropTarget = mResUILibrary.IDropTarget;
@@ -192,7 +192,7 @@ namespace ElreRia.ViewModels
 		{
 		}
 
-		public void Handle(EntityAddedEvent<KeyValueMetadata> message)
+		public Task HandleAsync(EntityAddedEvent<KeyValueMetadata> message, CancellationToken cancellationToken)
 		{
 			// Events may arrive off the UI thread, and the collection is bound to the view, so
 			// changes are marshalled to the UI thread.
@@ -200,9 +200,10 @@ namespace ElreRia.ViewModels
 				{
 					KeyValueMetadataCollection.Add(CreateKeyValueMetadataViewModel(message.Entity));
 				});
+			return Task.CompletedTask;
 		}
 
-		public void Handle(EntityDeletedEvent<KeyValueMetadata> message)
+		public Task HandleAsync(EntityDeletedEvent<KeyValueMetadata> message, CancellationToken cancellationToken)
 		{
 			Execute.BeginOnUIThread(() =>
 				{
@@ -217,9 +218,10 @@ namespace ElreRia.ViewModels
 
 					ReorderKeyValueMetadataIndexes();
 				});
+			return Task.CompletedTask;
 		}
 
-		public void Handle(EntityPropertyChanged<KeyValueMetadata> message)
+		public Task HandleAsync(EntityPropertyChanged<KeyValueMetadata> message, CancellationToken cancellationToken)
 		{
 			Execute.BeginOnUIThread(() =>
 				{
@@ -238,20 +240,23 @@ namespace ElreRia.ViewModels
 						RefreshMetadataPropertyInBindableCollection(message.Entity, new[] { "ShowInMainUi" });
 					}
 				});
+			return Task.CompletedTask;
 		}
 
-		public void Handle(EntityUpdatedEvent<MetadataProfile> message)
+		public Task HandleAsync(EntityUpdatedEvent<MetadataProfile> message, CancellationToken cancellationToken)
 		{
 			// Any profile update rebuilds the whole list rather than patching single rows.
 			Execute.BeginOnUIThread(CreateKeyValueMetadataCollection);
+			return Task.CompletedTask;
 		}
 
-		public void Handle(SettingsIsActiveEvent message)
+		public Task HandleAsync(SettingsIsActiveEvent message, CancellationToken cancellationToken)
 		{
 			// Both sizes are read live from the channel manager, so they are re-raised whenever
 			// settings become active.
 			NotifyOfPropertyChange(() => MetadataProfileMainUiWidth);
 			NotifyOfPropertyChange(() => MetadataProfileMainUiHeight);
+			return Task.CompletedTask;
 		}
 
 		public bool UserMetadataIsShowInMainUi

@@ -1,4 +1,6 @@
 using System.Linq.Expressions;
+using System.Threading;
+using System.Threading.Tasks;
 using Caliburn.Micro;
 using ElreRia.Events.Repository;
 using ElreRia.Model.Interfaces;
@@ -19,14 +21,16 @@ namespace ElreRia.ViewModels
 		{
 		}
 
-		public void Handle(EntityDeletedEvent<TEntity> message)
+		public Task HandleAsync(EntityDeletedEvent<TEntity> message, CancellationToken cancellationToken)
 		{
 			ValidateEntity();
+			return Task.CompletedTask;
 		}
 
-		public void Handle(EntityUpdatedEvent<TEntity> message)
+		public Task HandleAsync(EntityUpdatedEvent<TEntity> message, CancellationToken cancellationToken)
 		{
 			ValidateEntity();
+			return Task.CompletedTask;
 		}
 
 		public bool HasNameError

@@ -51,7 +51,7 @@ namespace ElreRia.ViewModels
 		public void AddNamingElement()
 		{
 			// The event is published on the UI thread so handlers can touch bound state directly.
-			EventAggregator.PublishOnUIThread(new AddNamingElementEvent(NamingElement));
+			EventAggregator.PublishOnUIThreadAsync(new AddNamingElementEvent(NamingElement));
 		}
 
 		public bool CanAddNamingElement

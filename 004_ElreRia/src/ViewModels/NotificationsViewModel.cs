@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using Caliburn.Micro;
 using System.Collections.ObjectModel;
 using ElreRia.Events;
@@ -193,11 +195,12 @@ namespace ElreRia.ViewModels
             this.RefreshNotifications();
         }
 
-        public void Handle(NotificationsChangedEvent message)
+        public Task HandleAsync(NotificationsChangedEvent message, CancellationToken cancellationToken)
         {
             // Only the unread flag changes here; the lists are rebuilt only by a dismiss, a remove
             // or an explicit refresh.
             this.NotifyOfPropertyChange(() => this.AreNotificationsActive);
+            return Task.CompletedTask;
         }
 
         #region Notifications Pages

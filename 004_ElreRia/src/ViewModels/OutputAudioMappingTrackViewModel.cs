@@ -195,7 +195,7 @@ namespace ElreRia.ViewModels
             {
                 // Both collections are filled with the same count, so one index always names the
                 // same input track in each.
-                var track = new PlayerAudioTrackViewModel(i + 1, true, this._parent, 0, this._outputTrackIndex, isMapper: true);
+                var track = new PlayerAudioTrackViewModel(i + 1, true, this._parent, 0, this._outputTrackIndex, multiviewer: true);
                 AudioTracksCollection.Add(track);
             }
         }

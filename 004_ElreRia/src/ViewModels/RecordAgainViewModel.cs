@@ -124,12 +124,12 @@ namespace ElreRia.ViewModels
         public void Accept()
         {
             UpdateSelectedClipName();
-            TryClose(true);
+            TryCloseAsync(true);
         }
 
         public void Cancel()
         {
-            TryClose(false);
+            TryCloseAsync(false);
         }
 
         private void UpdateSelectedClipName()

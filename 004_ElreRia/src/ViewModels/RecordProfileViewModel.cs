@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using Caliburn.Micro;
@@ -280,7 +282,7 @@ namespace ElreRia.ViewModels
 			}
 		}
 
-		public void Handle(EntityAddedEvent<Tier> message)
+		public Task HandleAsync(EntityAddedEvent<Tier> message, CancellationToken cancellationToken)
 		{
 			// Tier-added events arrive for every profile; a view model is only created when the
 			// tier is already in this profile's Tiers.
@@ -290,47 +292,54 @@ namespace ElreRia.ViewModels
 				TierCollection.Add(tier);
 				ValidateRecordProfile();
 			}
+			return Task.CompletedTask;
 		}
 
-		public void Handle(EntityDeletedEvent<FolderNaming> message)
+		public Task HandleAsync(EntityDeletedEvent<FolderNaming> message, CancellationToken cancellationToken)
 		{
 			ValidateRecordProfile();
+			return Task.CompletedTask;
 		}
 
-		public void Handle(EntityDeletedEvent<InterplayServer> message)
+		public Task HandleAsync(EntityDeletedEvent<InterplayServer> message, CancellationToken cancellationToken)
 		{
 			ValidateRecordProfile();
+			return Task.CompletedTask;
 		}
 
-		public void Handle(EntityDeletedEvent<FileAccelerationServer> message)
+		public Task HandleAsync(EntityDeletedEvent<FileAccelerationServer> message, CancellationToken cancellationToken)
 		{
 			ValidateRecordProfile();
+			return Task.CompletedTask;
 		}
 
-		public void Handle(EntityDeletedEvent<Storage> message)
+		public Task HandleAsync(EntityDeletedEvent<Storage> message, CancellationToken cancellationToken)
 		{
 			ValidateRecordProfile();
+			return Task.CompletedTask;
 		}
 
-		public void Handle(EntityDeletedEvent<Target> message)
+		public Task HandleAsync(EntityDeletedEvent<Target> message, CancellationToken cancellationToken)
 		{
 			// Target deletions from every profile arrive here; the owner is found through the
 			// target's tier, and deletions belonging to other profiles are ignored.
 			if (((IRecordProfileRepository)EntityRepository).GetRecordProfileForTier(message.Entity.TierId).Id != Entity.Id)
-				return;
+				return Task.CompletedTask;
 			ValidateRecordProfile();
+			return Task.CompletedTask;
 		}
 
-		public void Handle(EntityDeletedEvent<Tier> message)
+		public Task HandleAsync(EntityDeletedEvent<Tier> message, CancellationToken cancellationToken)
 		{
 			// Unknown tier ids are ignored; a matching view model is disposed before it leaves the
 			// collection.
 			var viewModel = TierCollection.FirstOrDefault(x => x.Tier.Id == message.Entity.Id);
 			if (viewModel == null) 
-				return;
+				return Task.CompletedTask;
 			viewModel.Dispose();
 			TierCollection.Remove(viewModel);
 			ValidateRecordProfile();
+			return Task.CompletedTask;
 		}
 
 		public BindableCollection<ITierViewModel> TierCollection

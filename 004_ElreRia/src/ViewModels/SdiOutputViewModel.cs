@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Caliburn.Micro;
 using ElreRia.Model.Interfaces;
 
@@ -172,6 +173,7 @@ namespace ElreRia.ViewModels
                 // for the return value.
                 AllTracksMuted();
                 UpdateAudioTracks();
+                return Task.CompletedTask;
             });
         }
         #endregion

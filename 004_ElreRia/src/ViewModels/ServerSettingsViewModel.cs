@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using Caliburn.Micro;
 using ElreRia.Model;
@@ -63,20 +65,22 @@ namespace ElreRia.ViewModels
             foreach (var channel in ChannelRepository.GetEntities())
             {
                 channel.Clipnaming = clipnaming;
-                EventAggregator.PublishOnUIThread(new EntityUpdatedEvent<Channel>(channel));
+                EventAggregator.PublishOnUIThreadAsync(new EntityUpdatedEvent<Channel>(channel));
             }
         }
 
-        public void Handle(EntityAddedEvent<Clipnaming> message)
+        public Task HandleAsync(EntityAddedEvent<Clipnaming> message, CancellationToken cancellationToken)
         {
             ClipnamingCollection.Add(message.Entity);
             NotifyOfPropertyChange(() => IsClipnamingCollectionEmpty);
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityDeletedEvent<Clipnaming> message)
+        public Task HandleAsync(EntityDeletedEvent<Clipnaming> message, CancellationToken cancellationToken)
         {
             ClipnamingCollection.Remove(message.Entity);
             NotifyOfPropertyChange(() => IsClipnamingCollectionEmpty);
+            return Task.CompletedTask;
         }
 
         public override string Name

@@ -5,6 +5,8 @@ using ElreRia.Model;
 using ElreRia.Model.Interfaces;
 using ElreRia.Services.Repository.Interfaces;
 using ElreRia.Utils;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Media;
 
 namespace ElreRia.ViewModels
@@ -124,13 +126,14 @@ namespace ElreRia.ViewModels
 			GC.SuppressFinalize(this);
 		}
 
-		public void Handle(EntityUpdatedEvent<Server> message)
+		public Task HandleAsync(EntityUpdatedEvent<Server> message, CancellationToken cancellationToken)
 		{
 			// Only renames for this row's server; null entities are ignored.
 			if (message.Entity != null && message.Entity.Id == Server.Id)
 			{
 				NotifyOfPropertyChange(() => ServerName);
 			}
+			return Task.CompletedTask;
 		}
 
 		public void UpdateConnectionStatus(StorageExistResult storageExistResult)

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using mResUILibrary.Helpers;
@@ -161,13 +163,13 @@ namespace ElreRia.ViewModels
             }
         }
 
-        public void Handle(AddedChannelsToExistingServerEvent message)
+        public Task HandleAsync(AddedChannelsToExistingServerEvent message, CancellationToken cancellationToken)
         {
             // Every server view model receives this event, so only the server with the matching Id
             // acts on it.
             if (message.Server.Id != Entity.Id)
             {
-                return;
+                return Task.CompletedTask;
             }
 
             foreach (Channel newChannel in message.ChannelsCollection)
@@ -180,28 +182,31 @@ namespace ElreRia.ViewModels
                 channel.PropertyChanged += OnChannelServerViewModelPropertyChanged;
                 ChannelServerViewModelCollection.Add(channel);
             }
+            return Task.CompletedTask;
         }
 
-        public void Handle(ChannelHasValidationErrorsUpdatedEvent message)
+        public Task HandleAsync(ChannelHasValidationErrorsUpdatedEvent message, CancellationToken cancellationToken)
         {
             if (message.Channel.ServerId != Entity.Id) 
-                return;
+                return Task.CompletedTask;
             ValidateAllChannel();
             UpdateBorderColor();
+            return Task.CompletedTask;
         }
 
-        public void Handle(ChannelHasTapeNameChangesUpdatedEvent message)
+        public Task HandleAsync(ChannelHasTapeNameChangesUpdatedEvent message, CancellationToken cancellationToken)
         {
             // This handler has no server filter, so every server view model revalidates its tape
             // names when any channel's tape name changes.
             ValidateTapeNames();
+            return Task.CompletedTask;
         }
 
-        public void Handle(DeletedChannelsFromExistingServerEvent message)
+        public Task HandleAsync(DeletedChannelsFromExistingServerEvent message, CancellationToken cancellationToken)
         {
             if (message.Server.Id != Entity.Id)
             {
-                return;
+                return Task.CompletedTask;
             }
 
             foreach (Channel newChannel in message.ChannelsCollection)
@@ -210,7 +215,7 @@ namespace ElreRia.ViewModels
                     ChannelServerViewModelCollection.FirstOrDefault(x => x.Channel.Id == newChannel.Id);
                 if (currentChannelServerViewModel == null)
                 {
-                    return;
+                    return Task.CompletedTask;
                 }
 
                 // Unhook the handler before disposing, so the removed view model no longer raises
@@ -222,8 +227,9 @@ namespace ElreRia.ViewModels
 
                 ChannelServerViewModelCollection.Remove(currentChannelServerViewModel);
 
-                EventAggregator.PublishOnUIThread(new EntityUpdatedEvent<Channel>(newChannel));
+                EventAggregator.PublishOnUIThreadAsync(new EntityUpdatedEvent<Channel>(newChannel));
             }
+            return Task.CompletedTask;
         }
 
 

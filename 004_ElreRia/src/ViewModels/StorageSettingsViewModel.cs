@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using Caliburn.Micro;
 using ElreRia.Events;
@@ -24,9 +26,10 @@ namespace ElreRia.ViewModels
             _rejectedStoragesForMonitoring = new List<IStorage>();
         }
 
-        public void Handle(ChannelManagerIsActiveEvent eventObject)
+        public Task HandleAsync(ChannelManagerIsActiveEvent eventObject, CancellationToken cancellationToken)
         {
             PromptUserIfAnyStorageIsNotMonitored();
+            return Task.CompletedTask;
         }
 
         public override string Name
@@ -59,7 +62,7 @@ namespace ElreRia.ViewModels
             ((EntityViewModel<Storage>)selectedSettingViewModel).SetIsSelectedFromTreeView(true);
         }
 
-        public override void Handle(EntityAddedEvent<Storage> message)
+        public override Task HandleAsync(EntityAddedEvent<Storage> message, CancellationToken cancellationToken)
         {
             var storageViewModel = ViewModelFactory.CreateViewModel(message.Entity);
             // Marks storages added after startup so they can be told apart from storages that were
@@ -67,6 +70,7 @@ namespace ElreRia.ViewModels
             storageViewModel.StorageWasCreatedInThisSession = true;
 
             ViewModelCollection.Add(storageViewModel);
+            return Task.CompletedTask;
         }
 
         private void PromptUserIfAnyStorageIsNotMonitored()

@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using Caliburn.Micro;
 using ElreRia.Events;
@@ -60,13 +62,14 @@ namespace ElreRia.ViewModels
                                                                        _serverStorageConnectionRepository, _eventAggregator));
         }
 
-        public void Handle(EntityAddedEvent<Storage> message)
+        public Task HandleAsync(EntityAddedEvent<Storage> message, CancellationToken cancellationToken)
         {
             StorageStatusCollection.Add(new StorageStatusViewModel(message.Entity, _storageConsistencyManager, _storageRepository, _serverRepository,
                                                                    _serverStorageConnectionRepository, _eventAggregator));
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityDeletedEvent<Storage> message)
+        public Task HandleAsync(EntityDeletedEvent<Storage> message, CancellationToken cancellationToken)
         {
             // First throws InvalidOperationException if no entry matches the deleted storage's Id,
             // so a delete for a storage never added here fails.
@@ -75,11 +78,13 @@ namespace ElreRia.ViewModels
             // reachable.
             storageViewModel.Dispose();
             StorageStatusCollection.Remove(storageViewModel);
+            return Task.CompletedTask;
         }
 
-        public void Handle(MainWindowSizeChangedEvent message)
+        public Task HandleAsync(MainWindowSizeChangedEvent message, CancellationToken cancellationToken)
         {
             UpdateStorageColumns();
+            return Task.CompletedTask;
         }
 
         public string Name

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using Caliburn.Micro;
@@ -98,20 +99,22 @@ namespace ElreRia.ViewModels
             GC.SuppressFinalize(this);
         }
 
-        public void Handle(EntityAddedEvent<Server> message)
+        public Task HandleAsync(EntityAddedEvent<Server> message, CancellationToken cancellationToken)
         {
             // First throws unless a connection row for this server and storage already exists when
             // the event arrives.
             var serverStorageConnection = _serverStorageConnectionRepository.GetEntities().First(x => x.ServerId == message.Entity.Id && x.StorageId == Storage.Id);
             ServerStorageConnectionCollection.Add(new ServerStorageConnectionViewModel(message.Entity, Storage, serverStorageConnection, _serverStorageConnectionRepository, _eventAggregator));
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityDeletedEvent<Server> message)
+        public Task HandleAsync(EntityDeletedEvent<Server> message, CancellationToken cancellationToken)
         {
             ServerStorageConnectionCollection.Remove(viewModel => viewModel.Server.Id == message.Entity.Id);
+            return Task.CompletedTask;
         }
 
-        public void Handle(ValidateCredentialsControllerUpdatedEvent message)
+        public Task HandleAsync(ValidateCredentialsControllerUpdatedEvent message, CancellationToken cancellationToken)
         {
             if (Properties.Settings.Default.ValidateCredentialsController)
             {
@@ -128,6 +131,7 @@ namespace ElreRia.ViewModels
                     }
                 }
             }
+            return Task.CompletedTask;
         }
 
         public BindableCollection<ServerStorageConnectionViewModel> ServerStorageConnectionCollection

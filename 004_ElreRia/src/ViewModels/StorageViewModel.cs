@@ -1,6 +1,7 @@
 #region using
 
 using System;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
@@ -19,7 +20,8 @@ using ElreRia.ViewModels.Interfaces;
 
 namespace ElreRia.ViewModels
 {
-    public class StorageViewModel : NamedEntityViewModel<Storage>, IStorageViewModel
+    public class StorageViewModel : NamedEntityViewModel<Storage>, IStorageViewModel,
+        IHandle<EntityAddedEvent<Server>>, IHandle<EntityUpdatedEvent<Server>>, IHandle<EntityDeletedEvent<Server>>
     {
         private readonly IServerStorageConnectionRepository _serverStorageConnectionRepository;
         private readonly IServerRepository _serverRepository;
@@ -579,19 +581,22 @@ namespace ElreRia.ViewModels
         /// <summary>
         /// Any server add, update or delete reloads the list while keeping the selection by Id.
         /// </summary>
-        public void Handle(EntityUpdatedEvent<Server> message)
+        public Task HandleAsync(EntityUpdatedEvent<Server> message, CancellationToken cancellationToken)
         {
             PopulateServerCollection(_serverRepository);
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityDeletedEvent<Server> message)
+        public Task HandleAsync(EntityDeletedEvent<Server> message, CancellationToken cancellationToken)
         {
             PopulateServerCollection(_serverRepository);
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityAddedEvent<Server> message)
+        public Task HandleAsync(EntityAddedEvent<Server> message, CancellationToken cancellationToken)
         {
             PopulateServerCollection(_serverRepository);
+            return Task.CompletedTask;
         }
         #endregion		
     }

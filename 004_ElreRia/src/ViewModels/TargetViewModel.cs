@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using Caliburn.Micro;
@@ -830,11 +832,11 @@ namespace ElreRia.ViewModels
         }
         public void GoToFolderNamingSettings()
         {
-            EventAggregator.PublishOnUIThread(new GoToFolderNamingSettingsEvent());
+            EventAggregator.PublishOnUIThreadAsync(new GoToFolderNamingSettingsEvent());
         }
         public void GoToStorageSettings()
         {
-            EventAggregator.PublishOnUIThread(new GoToStorageSettingsEvent());
+            EventAggregator.PublishOnUIThreadAsync(new GoToStorageSettingsEvent());
         }
 
         /// <summary>
@@ -862,7 +864,7 @@ namespace ElreRia.ViewModels
         #endregion PublicMethods
 
         #region EventHandlers
-        public void Handle(EntityAddedEvent<FolderNaming> message)
+        public Task HandleAsync(EntityAddedEvent<FolderNaming> message, CancellationToken cancellationToken)
         {
             // New entries go after the existing ones, so AppendPathOnly stays first.
             AppendPathTypeCollection.Add(new AppendPathType(message.Entity));
@@ -871,13 +873,15 @@ namespace ElreRia.ViewModels
             NotifyOfPropertyChange(() => StorageFullPath);
             NotifyOfPropertyChange(() => AafFolderNameTemplate);
             NotifyOfPropertyChange(() => AafStorageFullPath);
+            return Task.CompletedTask;
         }
-        public void Handle(EntityAddedEvent<InterplayServer> message)
+        public Task HandleAsync(EntityAddedEvent<InterplayServer> message, CancellationToken cancellationToken)
         {
             AafDestinationCollection.Add(new AafDestination(message.Entity));
             NotifyOfPropertyChange(() => AafDestinationCollection);
+            return Task.CompletedTask;
         }
-        public void Handle(EntityAddedEvent<FileAccelerationServer> message)
+        public Task HandleAsync(EntityAddedEvent<FileAccelerationServer> message, CancellationToken cancellationToken)
         {
             FileAccelerationServers.Add(message.Entity);
             NotifyOfPropertyChange(() => FileAccelerationAppendPathType);
@@ -887,8 +891,9 @@ namespace ElreRia.ViewModels
             NotifyOfPropertyChange(() => IsFileAccelerationCollectionEmpty);
             NotifyOfPropertyChange(() => IsFileAccelerationVisible);
             NotifyOfPropertyChange(() => UseFileAcceleration);
+            return Task.CompletedTask;
         }
-        public void Handle(EntityAddedEvent<Storage> message)
+        public Task HandleAsync(EntityAddedEvent<Storage> message, CancellationToken cancellationToken)
         {
             Storages.Add(message.Entity);
             AafDestinationCollection.Add(new AafDestination(message.Entity));
@@ -900,8 +905,9 @@ namespace ElreRia.ViewModels
             NotifyOfPropertyChange(() => IsMaxFrameChaseDurationVisible);
             NotifyOfPropertyChange(() => AafDestinationCollection);
             NotifyOfPropertyChange(() => Storages);
+            return Task.CompletedTask;
         }
-        public void Handle(EntityDeletedEvent<FolderNaming> message)
+        public Task HandleAsync(EntityDeletedEvent<FolderNaming> message, CancellationToken cancellationToken)
         {
             // Only list entries are removed. The current selections and the target's folder
             // namings keep their references until changed.
@@ -914,14 +920,16 @@ namespace ElreRia.ViewModels
             NotifyOfPropertyChange(() => AafStorageFullPath);
             NotifyOfPropertyChange(() => StorageAppendPathIsVisible);
             NotifyOfPropertyChange(() => AafAppendPathIsVisible);
+            return Task.CompletedTask;
         }
-        public void Handle(EntityDeletedEvent<InterplayServer> message)
+        public Task HandleAsync(EntityDeletedEvent<InterplayServer> message, CancellationToken cancellationToken)
         {
             AafDestinationCollection.Remove(x => x.Id == message.Entity.Id);
             NotifyOfPropertyChange(() => AafDestinationSelected);
             NotifyOfPropertyChange(() => AafDestinationCollection);
+            return Task.CompletedTask;
         }
-        public void Handle(EntityDeletedEvent<FileAccelerationServer> message)
+        public Task HandleAsync(EntityDeletedEvent<FileAccelerationServer> message, CancellationToken cancellationToken)
         {
             FileAccelerationServers.Remove(message.Entity);
             NotifyOfPropertyChange(() => FileAccelerationAppendPathType);
@@ -931,8 +939,9 @@ namespace ElreRia.ViewModels
             NotifyOfPropertyChange(() => IsFileAccelerationCollectionEmpty);
             NotifyOfPropertyChange(() => IsFileAccelerationVisible);
             NotifyOfPropertyChange(() => UseFileAcceleration);
+            return Task.CompletedTask;
         }
-        public void Handle(EntityDeletedEvent<Storage> message)
+        public Task HandleAsync(EntityDeletedEvent<Storage> message, CancellationToken cancellationToken)
         {
             Storages.Remove(message.Entity);
             AafDestinationCollection.Remove(x => x.Id == message.Entity.Id);
@@ -945,25 +954,29 @@ namespace ElreRia.ViewModels
             NotifyOfPropertyChange(() => IsMaxFrameChaseDurationVisible);
             NotifyOfPropertyChange(() => AafStorageFullPath);
             NotifyOfPropertyChange(() => StorageFullPath);
+            return Task.CompletedTask;
         }
-        public void Handle(EntityUpdatedEvent<FolderNaming> message)
+        public Task HandleAsync(EntityUpdatedEvent<FolderNaming> message, CancellationToken cancellationToken)
         {
             RebuildAppendPathCollection();
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityUpdatedEvent<InterplayServer> message)
+        public Task HandleAsync(EntityUpdatedEvent<InterplayServer> message, CancellationToken cancellationToken)
         {
             RefreshInterplayServerNameInAafDestinationCollection(message);
             NotifyOfPropertyChange(() => AafStorageFullPath);
+            return Task.CompletedTask;
         }
-        public void Handle(EntityUpdatedEvent<FileAccelerationServer> message)
+        public Task HandleAsync(EntityUpdatedEvent<FileAccelerationServer> message, CancellationToken cancellationToken)
         {
             NotifyOfPropertyChange(() => FileAccelerationServers); 
             NotifyOfPropertyChange(() => FileAccelerationServer);
             NotifyOfPropertyChange(() => UseFileAcceleration);
             NotifyOfPropertyChange(() => FileAccelerationFullPath);
+            return Task.CompletedTask;
         }
-        public void Handle(EntityUpdatedEvent<RecordProfile> message)
+        public Task HandleAsync(EntityUpdatedEvent<RecordProfile> message, CancellationToken cancellationToken)
         {
             // The shown paths are refreshed only when this target's own record profile changes;
             // other profiles are ignored.
@@ -972,12 +985,14 @@ namespace ElreRia.ViewModels
                 NotifyOfPropertyChange(() => StorageFullPath);
                 NotifyOfPropertyChange(() => AafStorageFullPath);
             }
+            return Task.CompletedTask;
         }
-        public void Handle(EntityUpdatedEvent<Storage> message)
+        public Task HandleAsync(EntityUpdatedEvent<Storage> message, CancellationToken cancellationToken)
         {
             RefreshStorageNameInAafDestinationCollection(message);
             NotifyOfPropertyChange(() => AafStorageFullPath);
             NotifyOfPropertyChange(() => StorageFullPath);
+            return Task.CompletedTask;
         }
         #endregion EventHandlers
         /// <summary>

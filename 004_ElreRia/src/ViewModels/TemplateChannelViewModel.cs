@@ -50,7 +50,7 @@ namespace ElreRia.ViewModels
 		{
 			// Deletion is published for a listener to act on; this view model does not remove the
 			// channel itself.
-			EventAggregator.PublishOnUIThread(new DeleteChannelElementEvent(ChannelElement));
+			EventAggregator.PublishOnUIThreadAsync(new DeleteChannelElementEvent(ChannelElement));
 		}
 
 		/// <summary>

@@ -66,7 +66,7 @@ namespace ElreRia.ViewModels
 				if (_isEditable)
 				{
 					MetadataElement.Value = _friendlyStringValue;
-					EventAggregator.PublishOnUIThread(new UpdatedTemplateElementEvent(MetadataElement));
+					EventAggregator.PublishOnUIThreadAsync(new UpdatedTemplateElementEvent(MetadataElement));
 				}
 				NotifyOfPropertyChange(()=> FriendlyStringValue);
 			}
@@ -129,7 +129,7 @@ namespace ElreRia.ViewModels
 
 		public void DeleteTemplateElement()
 		{
-			EventAggregator.PublishOnUIThread(new DeleteTemplateElementEvent(MetadataElement));
+			EventAggregator.PublishOnUIThreadAsync(new DeleteTemplateElementEvent(MetadataElement));
 		}
 	}
 }

@@ -10,6 +10,8 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -381,31 +383,33 @@ namespace ElreRia.ViewModels
         /// Events for targets of other tiers are ignored, so the new target must already be in this
         /// tier's Targets when the event arrives.
         /// </summary>
-        public void Handle(EntityAddedEvent<Target> message)
+        public Task HandleAsync(EntityAddedEvent<Target> message, CancellationToken cancellationToken)
         {
             if (_tier.Targets.All(x => x.Id != message.Entity.Id))
             {
-                return;
+                return Task.CompletedTask;
             }
 
             this.TargetCollection.Add(new TargetViewModel(this.EventAggregator, this.RecordProfileRepository, this.StorageRepository, this.FolderNamingRepository, this.ChannelCounterRepository, this.InterplayServerRepository, this.FileAccelerationServerRepository, message.Entity));
+            return Task.CompletedTask;
         }
 
         /// <summary>
         /// Only targets shown here are removed; the view model is disposed before it leaves the
         /// collection.
         /// </summary>
-        public void Handle(EntityDeletedEvent<Target> message)
+        public Task HandleAsync(EntityDeletedEvent<Target> message, CancellationToken cancellationToken)
         {
             var targetToRemove = TargetCollection.FirstOrDefault(x => x.Target.Id == message.Entity.Id);
 
             if (targetToRemove == null)
             {
-                return;
+                return Task.CompletedTask;
             }
 
             targetToRemove.Dispose();
             TargetCollection.Remove(targetToRemove);
+            return Task.CompletedTask;
         }
 
         public BindableCollection<ITargetViewModel> TargetCollection
@@ -1232,7 +1236,7 @@ namespace ElreRia.ViewModels
         /// Turning the setting off disables mapping for this tier and saves it; turning it back on
         /// does not re-enable mapping.
         /// </summary>
-        public void Handle(SettingsChangedEvent message)
+        public Task HandleAsync(SettingsChangedEvent message, CancellationToken cancellationToken)
         {
             if (!Properties.Settings.Default.AllowTierAudioMapping)
             {
@@ -1243,6 +1247,7 @@ namespace ElreRia.ViewModels
             }
 
             NotifyOfPropertyChange(() => IsTierAudioMappingVisible);
+            return Task.CompletedTask;
         }
 
         #endregion

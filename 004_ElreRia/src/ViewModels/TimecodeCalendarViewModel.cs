@@ -202,12 +202,12 @@ namespace ElreRia.ViewModels
         
         public void Accept()
         {
-            TryClose(true);
+            TryCloseAsync(true);
         }
         
         public void Cancel()
         {
-            TryClose(false);
+            TryCloseAsync(false);
         }
         #endregion
 

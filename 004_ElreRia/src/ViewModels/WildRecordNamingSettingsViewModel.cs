@@ -3,6 +3,8 @@ namespace ElreRia.ViewModels
     #region Using Directives
 
     using System.Linq.Expressions;
+    using System.Threading;
+    using System.Threading.Tasks;
     using System.Windows;
 
     using Caliburn.Micro;
@@ -73,16 +75,18 @@ namespace ElreRia.ViewModels
         /// The base handler updates ViewModelCollection first, so the flag is re-evaluated only
         /// after the count has changed.
         /// </summary>
-        public override void Handle(EntityAddedEvent<WildRecordNaming> message)
+        public override Task HandleAsync(EntityAddedEvent<WildRecordNaming> message, CancellationToken cancellationToken)
         {
-            base.Handle(message);
+            base.HandleAsync(message, cancellationToken);
             NotifyOfPropertyChange(() => IsWildRecordNamingCreated);
+            return Task.CompletedTask;
         }
 
-        public override void Handle(EntityDeletedEvent<WildRecordNaming> message)
+        public override Task HandleAsync(EntityDeletedEvent<WildRecordNaming> message, CancellationToken cancellationToken)
         {
-            base.Handle(message);
+            base.HandleAsync(message, cancellationToken);
             NotifyOfPropertyChange(() => IsWildRecordNamingCreated);
+            return Task.CompletedTask;
         }
 
         #endregion

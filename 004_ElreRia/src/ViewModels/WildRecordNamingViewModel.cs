@@ -84,7 +84,7 @@ namespace ElreRia.ViewModels
             // Create viewmodels for keyvaluemetadata naming elements
             foreach (var keyValueMetadata in MetadataProfileRepository.GetKeyValueMetadataEntities().Where(x=>x.MetadataType == MetadataType.GenericLabel || x.MetadataType == MetadataType.Cam || x.MetadataType == MetadataType.Iso))
             {
-                CreateViewModelForKeyValueMetadata(keyValueMetadata);
+                KeyValueMetadataNamingElementViewModels.Add(CreateViewModelForKeyValueMetadata(keyValueMetadata));
             }
         }
 

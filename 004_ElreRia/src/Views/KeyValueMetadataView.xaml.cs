@@ -60,5 +60,19 @@ namespace ElreRia.Views
                 e.Handled = true;
             }
         }
+
+        /// <summary>
+        /// The view is built by the metadata profile's list template, so its buttons call the view
+        /// model here.
+        /// </summary>
+        private void OnResetCounterClick(object sender, RoutedEventArgs e)
+        {
+            _keyValueMetadataViewModel.ResetCounter();
+        }
+
+        private void OnDeleteClick(object sender, RoutedEventArgs e)
+        {
+            _keyValueMetadataViewModel.CanDelete();
+        }
     }
 }

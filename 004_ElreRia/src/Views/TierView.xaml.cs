@@ -35,6 +35,15 @@ namespace ElreRia.Views
         }
 
         /// <summary>
+        /// The hide button runs the same toggle as the show button, which the naming convention
+        /// binds by its name.
+        /// </summary>
+        private void OnHideAdvancedOptionsClick(object sender, RoutedEventArgs e)
+        {
+            _tierViewModel.ToggleAdvancedOptionsVisibility();
+        }
+
+        /// <summary>
         /// Setting Handled blocks the typed text, so only digits reach these boxes. Pasted text
         /// does not come through this event.
         /// </summary>

@@ -36,7 +36,7 @@ namespace ElreRia.ViewModels.PersonalNotes
             CurrentViewIndex = 0;
             // CurrentViewIndex is already 0 from the field default, so the setter raises nothing
             // here; this call is what shows the first page.
-            ActivateItem(WizardViewModels[CurrentViewIndex]);
+            ActivateItemAsync(WizardViewModels[CurrentViewIndex]);
         }
 
         public bool IsCollapsed
@@ -103,7 +103,7 @@ namespace ElreRia.ViewModels.PersonalNotes
             ViewTransition = TransitionType.Left;
             // The pre-increment updates the index (and raises its notifications) before the new
             // page is activated.
-            ActivateItem(WizardViewModels[++CurrentViewIndex]);
+            ActivateItemAsync(WizardViewModels[++CurrentViewIndex]);
         }
 
         public void GoToBackView()
@@ -111,7 +111,7 @@ namespace ElreRia.ViewModels.PersonalNotes
             ViewTransition = TransitionType.Right;
             // Relies on CanGoToBackView having kept the index above 0; at index 0 this would read
             // position -1.
-            ActivateItem(WizardViewModels[--CurrentViewIndex]);
+            ActivateItemAsync(WizardViewModels[--CurrentViewIndex]);
         }
 
         /// <summary>

@@ -2,13 +2,13 @@ using System;
 using System.Windows.Forms;
 using Caliburn.Micro;
 using mResUILibrary.Helpers;
-using ElreRia.Events.ViewModel;
 using ElreRia.Model;
 using ElreRia.Model.Interfaces;
 using ElreRia.Services.Repository.Interfaces;
 using ElreRia.Utils;
 using ElreRia.ViewModels.Interfaces;
 using DialogResult = System.Windows.Forms.DialogResult;
+using Screen = Caliburn.Micro.Screen;
 
 namespace ElreRia.ViewModels.PersonalNotes
 {

@@ -1,5 +1,7 @@
 using System.ComponentModel;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using Caliburn.Micro;
 using mResUILibrary.Helpers;
 using ElreRia.Events.Repository;
@@ -38,19 +40,20 @@ namespace ElreRia.ViewModels.PersonalNotes
                 AddNewExportPersonalNote(personalNote);
         }
 
-        public void Handle(EntityAddedEvent<PersonalNote> message)
+        public Task HandleAsync(EntityAddedEvent<PersonalNote> message, CancellationToken cancellationToken)
         {
             AddNewExportPersonalNote(message.Entity);
 
             UpdateIsValid();
             NotifyOfPropertyChange(() => CanSelectAll);
+            return Task.CompletedTask;
         }
 
         /// <summary>
         /// First throws if no entry has the deleted note's id; it relies on every repository note
         /// having been added through this class.
         /// </summary>
-        public void Handle(EntityDeletedEvent<PersonalNote> message)
+        public Task HandleAsync(EntityDeletedEvent<PersonalNote> message, CancellationToken cancellationToken)
         {
             ExportPersonalNote personalNote = ExportPersonalNoteCollection.First(x => x.PersonalNoteId == message.Entity.Id);
             // Unhooks the handler so the removed entry no longer triggers revalidation.
@@ -59,13 +62,15 @@ namespace ElreRia.ViewModels.PersonalNotes
             
             UpdateIsValid();
             NotifyOfPropertyChange(() => CanSelectAll);
+            return Task.CompletedTask;
         }
 
-        public void Handle(EntityUpdatedEvent<PersonalNote> message)
+        public Task HandleAsync(EntityUpdatedEvent<PersonalNote> message, CancellationToken cancellationToken)
         {
             // Only the title follows the rename; the selection state is kept.
             ExportPersonalNote personalNote = ExportPersonalNoteCollection.First(x => x.PersonalNoteId == message.Entity.Id);
             personalNote.Title = message.Entity.Name;
+            return Task.CompletedTask;
         }
 
         public bool CanSelectAll

@@ -1012,6 +1012,7 @@ namespace ElreRia.ViewModels.Player {
                                                           x => (x.audioChannelIndex == audioChannelIndex)),
                                                       this, true));
                 }
+                return Task.CompletedTask;
             });
         }
 

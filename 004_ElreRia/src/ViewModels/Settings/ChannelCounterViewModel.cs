@@ -2,7 +2,7 @@ using Caliburn.Micro;
 using ElreRia.Model.Interfaces;
 using ElreRia.ViewModels.Interfaces;
 
-namespace ElreRia.ViewModels.Settings
+namespace ElreRia.ViewModels
 {
   public class ChannelCounterViewModel : Screen, IChannelCounterViewModel
   {

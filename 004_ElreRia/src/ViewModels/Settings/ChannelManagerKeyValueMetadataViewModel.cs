@@ -7,7 +7,7 @@ using ElreRia.Services.Repository.Interfaces;
 using ElreRia.Utils;
 using ElreRia.ViewModels.Interfaces;
 
-namespace ElreRia.ViewModels.Settings
+namespace ElreRia.ViewModels
 {
   public class ChannelManagerKeyValueMetadataViewModel : Screen, IChannelManagerKeyValueMetadataViewModel
   {

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Caliburn.Micro;
+using ElreRia.Events;
 using ElreRia.Events.Repository;
 using ElreRia.Model;
 using ElreRia.Services;
@@ -21,7 +22,9 @@ namespace ElreRia.ViewModels
     /// minimized view. Hidden channels stay in the list but are never selected.
     /// </summary>
     public class ChannelManagerViewModel : Screen, IChannelManagerViewModel,
-        IHandle<EntityAddedEvent<Channel>>, IHandle<EntityUpdatedEvent<Channel>>, IHandle<EntityDeletedEvent<Channel>>
+        IHandle<EntityAddedEvent<Channel>>, IHandle<EntityUpdatedEvent<Channel>>, IHandle<EntityDeletedEvent<Channel>>,
+        IHandle<EntityAddedEvent<Server>>, IHandle<EntityDeletedEvent<Server>>,
+        IHandle<AddedChannelsToExistingServerEvent>, IHandle<DeletedChannelsFromExistingServerEvent>
     {
         private readonly IEventAggregator _eventAggregator;
         private readonly IChannelRepository _channelRepository;
@@ -198,6 +201,34 @@ namespace ElreRia.ViewModels
         }
 
         public Task HandleAsync(EntityDeletedEvent<Channel> message, CancellationToken cancellationToken)
+        {
+            SynchronizeChannelCollection();
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// A new server comes with its channels, and a server's channel count changes its channels:
+        /// both are announced as server events, not as channel events.
+        /// </summary>
+        public Task HandleAsync(EntityAddedEvent<Server> message, CancellationToken cancellationToken)
+        {
+            SynchronizeChannelCollection();
+            return Task.CompletedTask;
+        }
+
+        public Task HandleAsync(EntityDeletedEvent<Server> message, CancellationToken cancellationToken)
+        {
+            SynchronizeChannelCollection();
+            return Task.CompletedTask;
+        }
+
+        public Task HandleAsync(AddedChannelsToExistingServerEvent message, CancellationToken cancellationToken)
+        {
+            SynchronizeChannelCollection();
+            return Task.CompletedTask;
+        }
+
+        public Task HandleAsync(DeletedChannelsFromExistingServerEvent message, CancellationToken cancellationToken)
         {
             SynchronizeChannelCollection();
             return Task.CompletedTask;

@@ -14,9 +14,9 @@ namespace mResUILibrary
     /// <list type="bullet">
     /// <item><c>IsDragSource</c>: pressing and moving the mouse drags the item under it (for an
     /// ItemsControl) or the element's DataContext (for any other element).</item>
-    /// <item><c>IsDropTarget</c>: dragged data is offered to the <c>DropHandler</c>, or else to the
-    /// element's DataContext when that is an <see cref="IDropTarget"/>, with the gap of the list
-    /// under the mouse as <see cref="IDropInfo.InsertIndex"/>.</item>
+    /// <item><c>IsDropTarget</c>: dragged data is offered to the element's DataContext when that
+    /// is an <see cref="IDropTarget"/>, with the gap of the list under the mouse as
+    /// <see cref="IDropInfo.InsertIndex"/>.</item>
     /// </list>
     /// </summary>
     public static class DragDrop
@@ -26,9 +26,6 @@ namespace mResUILibrary
 
         public static readonly DependencyProperty IsDropTargetProperty = DependencyProperty.RegisterAttached(
             "IsDropTarget", typeof(bool), typeof(DragDrop), new PropertyMetadata(false, OnIsDropTargetChanged));
-
-        public static readonly DependencyProperty DropHandlerProperty = DependencyProperty.RegisterAttached(
-            "DropHandler", typeof(IDropTarget), typeof(DragDrop), new PropertyMetadata(null));
 
         private const string DataFormat = "mResUILibrary.DragDrop";
 
@@ -54,16 +51,6 @@ namespace mResUILibrary
         public static void SetIsDropTarget(UIElement element, bool value)
         {
             element.SetValue(IsDropTargetProperty, value);
-        }
-
-        public static IDropTarget GetDropHandler(UIElement element)
-        {
-            return (IDropTarget)element.GetValue(DropHandlerProperty);
-        }
-
-        public static void SetDropHandler(UIElement element, IDropTarget value)
-        {
-            element.SetValue(DropHandlerProperty, value);
         }
 
         private static void OnIsDragSourceChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -197,7 +184,7 @@ namespace mResUILibrary
 
         private static IDropTarget GetHandler(UIElement element)
         {
-            return GetDropHandler(element) ?? (element as FrameworkElement)?.DataContext as IDropTarget;
+            return (element as FrameworkElement)?.DataContext as IDropTarget;
         }
 
         /// <summary>

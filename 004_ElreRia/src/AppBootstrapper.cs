@@ -81,11 +81,12 @@ namespace ElreRia
         /// </summary>
         public static void RegisterServices(SimpleContainer container, Assembly assembly)
         {
-            var classes = assembly.GetTypes()
+            var types = assembly.GetTypes();
+            var classes = types
                 .Where(type => type.IsClass && !type.IsAbstract && !type.IsGenericTypeDefinition)
                 .ToList();
 
-            foreach (var service in assembly.GetTypes().Where(type => type.IsInterface && !type.IsGenericTypeDefinition))
+            foreach (var service in types.Where(type => type.IsInterface && !type.IsGenericTypeDefinition))
             {
                 var implementations = classes.Where(service.IsAssignableFrom).ToList();
                 if (implementations.Count != 1)
@@ -162,7 +163,7 @@ namespace ElreRia
             _container.GetInstance<IEventAggregator>().PublishOnCurrentThreadAsync(new AppClosingEvent());
 
             // The channel view models run polling threads until they are disposed.
-            if (_isShellDisplayed && _container.HasHandler(typeof(IChannelManagerViewModel), null))
+            if (_isShellDisplayed)
             {
                 foreach (var channelViewModel in _container.GetInstance<IChannelManagerViewModel>().ChannelCollection)
                 {

@@ -78,8 +78,6 @@ namespace ValvaVik.Memory
                 throw new ArgumentOutOfRangeException(nameof(minutes), minutes, "The minutes must be below 60.");
             if (hours > 23)
                 throw new ArgumentOutOfRangeException(nameof(hours), hours, "The hours must be below 24.");
-            if (dropFrame && !SupportsDropFrame(frameRate))
-                throw new ArgumentException("Drop frame needs a frame rate that is a multiple of 30.", nameof(dropFrame));
             if (dropFrame && IsDroppedLabel(frameRate, minutes, seconds, frames, dropFrame))
                 throw new ArgumentException("Drop-frame counting skips this label.", nameof(frames));
 

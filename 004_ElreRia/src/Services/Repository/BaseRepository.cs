@@ -92,6 +92,19 @@ namespace ElreRia.Services.Repository
             return ContextManager.Set<TEntity>();
         }
 
+        /// <summary>
+        /// Reads through a fresh context, so only what is saved in the database is returned and
+        /// changes still pending in the shared context are not included. ToList runs the query
+        /// before that context is disposed.
+        /// </summary>
+        public IEnumerable<TEntity> GetEntitiesNotPersisted()
+        {
+            using (var context = new ContextManager())
+            {
+                return context.Set<TEntity>().ToList();
+            }
+        }
+
         public virtual bool EntityNameAlreadyExists(TEntity entity)
         {
             // The entity itself is excluded by Id, so renaming an entity to its own name does not

@@ -14,17 +14,6 @@ namespace ElreRia.Services.Repository
         public CheckInAafActionRepository(IContextManager context, IEventAggregator eventAggregator)
             : base(context, eventAggregator) { }
 
-        /// <summary>
-        /// ToList runs the query before the fresh context is disposed.
-        /// </summary>
-        public IEnumerable<CheckInAafAction> GetEntitiesNotPersisted()
-        {
-            using (var context = new ContextManager())
-            {
-                return context.CheckInAafActions.ToList();
-            }
-        }
-
         public void AddRange(IEnumerable<CheckInAafAction> checkInAafActions)
         {
             ContextManager.CheckInAafActions.AddRange(checkInAafActions);

@@ -22,7 +22,10 @@ namespace ElreRia.Utils
             "#FF4C4C4C", "#FF8B1A1A", "#FFB35900", "#FF8C7A00", "#FF2E7D32", "#FF00796B", "#FF1565C0", "#FF4527A0", "#FF8E24AA", "#FF6D4C41"
         };
 
-        private static readonly string[] ChannelBackgroundColorNames =
+        /// <summary>
+        /// The names of the channel and the metadata colours alike, which come in the same hues.
+        /// </summary>
+        private static readonly string[] BackgroundColorNames =
         {
             "Grey", "Red", "Orange", "Yellow", "Green", "Teal", "Blue", "Indigo", "Purple", "Brown"
         };
@@ -30,11 +33,6 @@ namespace ElreRia.Utils
         private static readonly string[] MetadataBackgroundColors =
         {
             DefaultMetadataBackgroundColor, "#FFB71C1C", "#FFE65100", "#FFF9A825", "#FF388E3C", "#FF00897B", "#FF1E88E5", "#FF5E35B1", "#FFAB47BC", "#FF8D6E63"
-        };
-
-        private static readonly string[] MetadataBackgroundColorNames =
-        {
-            "Grey", "Red", "Orange", "Yellow", "Green", "Teal", "Blue", "Indigo", "Purple", "Brown"
         };
 
         /// <summary>
@@ -47,12 +45,12 @@ namespace ElreRia.Utils
 
         public static ObservableCollection<ColorItem> GetAvailableChannelBackgroundColors()
         {
-            return CreateColorItems(ChannelBackgroundColors, ChannelBackgroundColorNames);
+            return CreateColorItems(ChannelBackgroundColors);
         }
 
         public static ObservableCollection<ColorItem> GetAvailableMetadataBackgroundColors()
         {
-            return CreateColorItems(MetadataBackgroundColors, MetadataBackgroundColorNames);
+            return CreateColorItems(MetadataBackgroundColors);
         }
 
         /// <summary>
@@ -69,9 +67,9 @@ namespace ElreRia.Utils
             return GetChannelBackgroundGradientColor(ChannelBackgroundColors[0]);
         }
 
-        private static ObservableCollection<ColorItem> CreateColorItems(string[] colors, string[] names)
+        private static ObservableCollection<ColorItem> CreateColorItems(string[] colors)
         {
-            return new ObservableCollection<ColorItem>(colors.Select((color, index) => new ColorItem(ConvertHexStringToColor(color), names[index])));
+            return new ObservableCollection<ColorItem>(colors.Select((color, index) => new ColorItem(ConvertHexStringToColor(color), BackgroundColorNames[index])));
         }
 
         private static Color Darken(Color color)

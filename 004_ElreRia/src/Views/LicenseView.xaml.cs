@@ -1,5 +1,3 @@
-using System.Windows;
-using ElreRia.ViewModels.Interfaces;
 using mResUILibrary.Controls;
 
 namespace ElreRia.Views
@@ -15,16 +13,6 @@ namespace ElreRia.Views
         public LicenseView()
         {
             InitializeComponent();
-        }
-
-        private void OnAcceptClick(object sender, RoutedEventArgs e)
-        {
-            ((ILicenseViewModel)DataContext).Accept();
-        }
-
-        private void OnCancelClick(object sender, RoutedEventArgs e)
-        {
-            ((ILicenseViewModel)DataContext).Cancel();
         }
     }
 }

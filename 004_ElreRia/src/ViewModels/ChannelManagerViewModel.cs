@@ -22,7 +22,7 @@ namespace ElreRia.ViewModels
     /// minimized view. Hidden channels stay in the list but are never selected.
     /// </summary>
     public class ChannelManagerViewModel : Screen, IChannelManagerViewModel,
-        IHandle<EntityAddedEvent<Channel>>, IHandle<EntityUpdatedEvent<Channel>>, IHandle<EntityDeletedEvent<Channel>>,
+        IHandle<EntityAddedEvent<Channel>>, IHandle<EntityDeletedEvent<Channel>>,
         IHandle<EntityAddedEvent<Server>>, IHandle<EntityDeletedEvent<Server>>,
         IHandle<AddedChannelsToExistingServerEvent>, IHandle<DeletedChannelsFromExistingServerEvent>
     {
@@ -185,16 +185,6 @@ namespace ElreRia.ViewModels
         }
 
         public Task HandleAsync(EntityAddedEvent<Channel> message, CancellationToken cancellationToken)
-        {
-            SynchronizeChannelCollection();
-            return Task.CompletedTask;
-        }
-
-        /// <summary>
-        /// Channels removed with their server's channel count are announced as updated, so an
-        /// update also adds and removes channels.
-        /// </summary>
-        public Task HandleAsync(EntityUpdatedEvent<Channel> message, CancellationToken cancellationToken)
         {
             SynchronizeChannelCollection();
             return Task.CompletedTask;

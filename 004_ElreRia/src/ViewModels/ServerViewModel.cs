@@ -9,6 +9,7 @@ using System.Windows.Input;
 using mResUILibrary.Helpers;
 using ElreRia.Events;
 using ElreRia.Events.Repository;
+using ElreRia.LoopRecorderSOAP;
 using ElreRia.Model;
 using ElreRia.Model.Interfaces;
 using ElreRia.Services.Repository.Interfaces;
@@ -123,10 +124,10 @@ namespace ElreRia.ViewModels
         /// touch at least one channel.
         /// </summary>
         private readonly Func<IChannelServerViewModel, bool> _funcCanPauseAllChannels =
-            x => x.IsChannelSoapActive && x.IsChannelOn && x.RecorderState != ChannelStates.OFF;
+            x => x.IsChannelSoapActive && x.IsChannelOn && x.RecorderState != nsCoreState.CoreStateStopped;
 
         private readonly Func<IChannelServerViewModel, bool> _funcCanStartAllChannels =
-            x => x.IsChannelSoapActive && !x.IsChannelOn && x.RecorderState != ChannelStates.OFF;
+            x => x.IsChannelSoapActive && !x.IsChannelOn && x.RecorderState != nsCoreState.CoreStateStopped;
 
 
         public override void Dispose()

@@ -5,39 +5,22 @@ using System.Reflection;
 using AutoMapper;
 using ElreRia.Model;
 using ElreRia.Model.DTOs;
-using ElreRia.Services;
+using ElreRia.Tests.Services;
 using Xunit;
 
 namespace ElreRia.Tests.Model
 {
     /// <summary>
-    /// Runs in the collection of the import and export tests, which register the same static
-    /// mappings, so no test maps while another registers them again.
+    /// Runs in the collection that registers the program's maps once for all its tests.
     /// </summary>
-    [Collection("Program settings")]
+    [Collection(ProgramSettings.Collection)]
     public class DtoMappingTests
     {
-        private static readonly object MappingsLock = new object();
-        private static bool _mappingsRegistered;
-
         /// <summary>
         /// Values that export leaves out on purpose: validity is worked out again after import,
         /// and Changed only marks edits not yet saved.
         /// </summary>
         private static readonly string[] NotExported = { "IsValid", "Changed" };
-
-        public DtoMappingTests()
-        {
-            lock (MappingsLock)
-            {
-                if (!_mappingsRegistered)
-                {
-                    Mapper.Reset();
-                    AutoMapperConfiguration.RegisterMappings();
-                    _mappingsRegistered = true;
-                }
-            }
-        }
 
         public static IEnumerable<object[]> ExportedEntities => new[]
         {

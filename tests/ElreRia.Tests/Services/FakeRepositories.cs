@@ -159,11 +159,23 @@ namespace ElreRia.Tests.Services
 
         public void InitializeAllChannelCounters(IChannel channel) => ChannelsInitialized.Add(channel);
 
+        public void SetCounter(IKeyValueMetadata keyValueMetadata, IChannel channel, int counter)
+        {
+            AddEntity(new ChannelCounter { KeyValueMetadataId = keyValueMetadata.Id, ChannelId = channel.Id, Counter = counter });
+        }
+
+        /// <summary>
+        /// The counter set for the channel and metadata, or 0 when none is.
+        /// </summary>
+        public int GetNextChannelCounterValue(IKeyValueMetadata keyValueMetadata, IChannel channel)
+        {
+            return Entities.FirstOrDefault(x => x.ChannelId == channel.Id && x.KeyValueMetadataId == keyValueMetadata.Id)?.Counter ?? 0;
+        }
+
         public void DeleteAllChannelCountersFor(IChannel channel) => throw new NotSupportedException();
         public void InitializeAllChannelCounters(IKeyValueMetadata keyValueMetadata) => throw new NotSupportedException();
         public void DeleteAllChannelCountersFor(IKeyValueMetadata keyValueMetadata) => throw new NotSupportedException();
         public void IncrementAllChannelCounterFor(IChannel channel) => throw new NotSupportedException();
-        public int GetNextChannelCounterValue(IKeyValueMetadata keyValueMetadata, IChannel channel) => throw new NotSupportedException();
         public void ResetAllChannelCounterFor(IKeyValueMetadata keyValueMetadata) => throw new NotSupportedException();
     }
 

@@ -18,23 +18,8 @@ namespace ElreRia.Tests.Services
     [Collection(ProgramSettings.Collection)]
     public class ImportExportDatabaseManagerTests : IDisposable
     {
-        private static readonly object MappingsLock = new object();
-        private static bool _mappingsRegistered;
         private readonly string _path = Path.GetTempFileName();
         private readonly FakeRepositories _repositories = new FakeRepositories();
-
-        public ImportExportDatabaseManagerTests()
-        {
-            lock (MappingsLock)
-            {
-                if (!_mappingsRegistered)
-                {
-                    Mapper.Reset();
-                    AutoMapperConfiguration.RegisterMappings();
-                    _mappingsRegistered = true;
-                }
-            }
-        }
 
         public void Dispose()
         {

@@ -6,7 +6,8 @@ namespace ElreRia.Tests.Services
 {
     /// <summary>
     /// The program's user settings (a class internal to it), read and written by name. Tests that
-    /// depend on them share one collection, so they don't run at the same time.
+    /// depend on them, or on the program's maps, share one collection, so they don't run at the
+    /// same time.
     /// </summary>
     internal static class ProgramSettings
     {
@@ -18,7 +19,7 @@ namespace ElreRia.Tests.Services
     }
 
     [CollectionDefinition(ProgramSettings.Collection)]
-    public class ProgramSettingsCollection
+    public class ProgramSettingsCollection : ICollectionFixture<ProgramMappings>
     {
     }
 }

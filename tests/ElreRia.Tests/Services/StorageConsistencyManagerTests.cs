@@ -4,7 +4,6 @@ using System.Threading;
 using Caliburn.Micro;
 using ElreRia.Model;
 using ElreRia.Services;
-using Microsoft.Win32;
 using Xunit;
 
 namespace ElreRia.Tests.Services
@@ -20,15 +19,7 @@ namespace ElreRia.Tests.Services
 
         public StorageConsistencyManagerTests()
         {
-            // The controller's id is Windows' id of the installation, which Mono's registry lacks.
-            if (Type.GetType("Mono.Runtime") == null)
-                return;
-            using (var baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
-            using (var key = baseKey.CreateSubKey(@"SOFTWARE\Microsoft\Cryptography"))
-            {
-                if (key.GetValue("MachineGuid") == null)
-                    key.SetValue("MachineGuid", Guid.NewGuid().ToString("D"));
-            }
+            MonoMachineGuid.Ensure();
         }
 
         /// <summary>

@@ -1,8 +1,7 @@
-using System;
 using ElreRia.Model.Interfaces;
 using ElreRia.SystemInfoSOAP;
+using ElreRia.Tests.Services;
 using ElreRia.Utils;
-using Microsoft.Win32;
 using Xunit;
 using Storage = ElreRia.Model.Storage;
 
@@ -12,17 +11,7 @@ namespace ElreRia.Tests.Soap
     {
         public SystemInfoHelperTests()
         {
-            // The controller's id is Windows' id of the installation. Mono's registry has none, so
-            // one is given to it here, as Windows would have it.
-            if (Type.GetType("Mono.Runtime") == null)
-                return;
-
-            using (var baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64))
-            using (var key = baseKey.CreateSubKey(@"SOFTWARE\Microsoft\Cryptography"))
-            {
-                if (key.GetValue("MachineGuid") == null)
-                    key.SetValue("MachineGuid", Guid.NewGuid().ToString("D"));
-            }
+            MonoMachineGuid.Ensure();
         }
 
         private static Storage CreateStorage(StorageType storageType)

@@ -2,6 +2,7 @@ using System.Linq;
 using System.Xml.Linq;
 using ElreRia.Model;
 using ElreRia.Model.Interfaces;
+using ElreRia.Tests.Services;
 using ElreRia.Utils;
 using ValvaVik.Media;
 using Xunit;
@@ -10,7 +11,7 @@ namespace ElreRia.Tests.Utils
 {
     public class ClipCreationHelperTests
     {
-        private readonly InMemoryChannelCounterRepository _counters = new InMemoryChannelCounterRepository();
+        private readonly FakeChannelCounterRepository _counters = new FakeChannelCounterRepository();
         private readonly Channel _channel = new Channel { Name = "CAM1", ChannelNumber = "2", TapeName = "TAPE", Server = new Server { ServerAddress = "recorder-host" } };
         private readonly RecordProfile _profile = new RecordProfile { Name = "HD" };
         private readonly Tier _proxyTier = new Tier { Index = 0, Name = "Proxy", Kind = MEncodingKind.EncodingKind_H264Streaming };

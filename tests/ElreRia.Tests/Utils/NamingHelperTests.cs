@@ -1,5 +1,6 @@
 using ElreRia.Model;
 using ElreRia.Model.Interfaces;
+using ElreRia.Tests.Services;
 using ElreRia.Utils;
 using Xunit;
 
@@ -7,7 +8,7 @@ namespace ElreRia.Tests.Utils
 {
     public class NamingHelperTests
     {
-        private readonly InMemoryChannelCounterRepository _counters = new InMemoryChannelCounterRepository();
+        private readonly FakeChannelCounterRepository _counters = new FakeChannelCounterRepository();
         private readonly Channel _channel = new Channel { Name = "CAM1", TapeName = "TAPE", RecordProfile = new RecordProfile { Name = "HD Profile" } };
 
         private static TElement Element<TElement>(int index, MetadataType type, string value = null, MetadataValueType valueType = MetadataValueType.Fixed,

@@ -3,6 +3,7 @@ using Caliburn.Micro;
 using ElreRia.Events;
 using ElreRia.Model;
 using ElreRia.Tests.Services;
+using ElreRia.Tests.ViewModels.Naming;
 using ElreRia.ViewModels;
 using Xunit;
 
@@ -50,8 +51,7 @@ namespace ElreRia.Tests.ViewModels.Settings
             var settings = ProgramSettings.Default;
             var stored = settings["AllowTierAudioMapping"];
             var eventAggregator = new EventAggregator();
-            var codecs = new MessageCollector<SettingsChangedEvent>();
-            eventAggregator.SubscribeOnPublishedThread(codecs);
+            var codecs = new EventRecorder<SettingsChangedEvent>(eventAggregator);
             try
             {
                 var viewModel = new GeneralSettingsViewModel(null, eventAggregator);

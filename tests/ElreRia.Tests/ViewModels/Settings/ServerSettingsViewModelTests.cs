@@ -5,6 +5,7 @@ using ElreRia.Events.Repository;
 using ElreRia.Model;
 using ElreRia.Model.Interfaces;
 using ElreRia.Tests.Services;
+using ElreRia.Tests.ViewModels.Naming;
 using ElreRia.ViewModels;
 using Xunit;
 
@@ -45,8 +46,7 @@ namespace ElreRia.Tests.ViewModels.Settings
         {
             var channels = new[] { new Channel(), new Channel() };
             _channels.ImportEntityCollection(channels, false);
-            var updates = new MessageCollector<EntityUpdatedEvent<Channel>>();
-            _eventAggregator.SubscribeOnPublishedThread(updates);
+            var updates = new EventRecorder<EntityUpdatedEvent<Channel>>(_eventAggregator);
             var clipnaming = new Clipnaming();
 
             _page.ApplyClipnamingToAll(clipnaming);

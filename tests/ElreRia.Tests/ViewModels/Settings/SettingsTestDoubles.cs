@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Threading;
-using System.Threading.Tasks;
 using Caliburn.Micro;
 using ElreRia.Model;
 using ElreRia.Model.Interfaces;
@@ -131,19 +129,5 @@ namespace ElreRia.Tests.ViewModels.Settings
         public void AddNewEntity() => throw new NotSupportedException();
         public void ShowEntityViewModel(IScreen selectedSettingViewModel) => throw new NotSupportedException();
         public void LoadViewModel(IScreen selectedSettingViewModel) => throw new NotSupportedException();
-    }
-
-    /// <summary>
-    /// Keeps the messages of one type the event aggregator delivers.
-    /// </summary>
-    internal class MessageCollector<TMessage> : IHandle<TMessage>
-    {
-        public List<TMessage> Messages { get; } = new List<TMessage>();
-
-        public Task HandleAsync(TMessage message, CancellationToken cancellationToken)
-        {
-            Messages.Add(message);
-            return Task.CompletedTask;
-        }
     }
 }

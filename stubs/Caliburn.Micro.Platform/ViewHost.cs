@@ -17,7 +17,6 @@ namespace Caliburn.Micro
         /// </summary>
         public ViewHost()
         {
-            Focusable = false;
             IsTabStop = false;
             DataContextChanged += OnDataContextChanged;
         }

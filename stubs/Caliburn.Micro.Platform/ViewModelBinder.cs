@@ -12,7 +12,7 @@ namespace Caliburn.Micro
 {
     /// <summary>
     /// Sets the view's DataContext, binds its named elements to the view model's members of the same name
-    /// and attaches the view to the view model, so that the view model's <c>GetView()</c>,
+    /// (once per view and view model) and attaches the view to the view model, so that the view model's <c>GetView()</c>,
     /// <c>OnViewAttached</c> and <c>OnViewLoaded</c> work.
     /// </summary>
     public static class ViewModelBinder
@@ -22,7 +22,9 @@ namespace Caliburn.Micro
         /// </summary>
         public static void Bind(object viewModel, DependencyObject view, object context)
         {
-            if (view is FrameworkElement element)
+            // A view shown again for the same view model keeps the conventions it has: bound twice, a
+            // button would run its method twice per click.
+            if (view is FrameworkElement element && element.ReadLocalValue(FrameworkElement.DataContextProperty) != viewModel)
             {
                 element.DataContext = viewModel;
                 BindNamedElements(viewModel, element);

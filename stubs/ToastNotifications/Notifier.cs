@@ -12,18 +12,19 @@ namespace ToastNotifications
     /// </summary>
     public sealed class Notifier
     {
-        private readonly NotifierConfiguration _configuration = new NotifierConfiguration();
-        private readonly Dispatcher _dispatcher;
+        private readonly Action<NotifierConfiguration> _configureAction;
+        private NotifierConfiguration _configuration;
+        private Dispatcher _dispatcher;
         private NotificationsWindow _window;
         private DispatcherTimer _lifetimeTimer;
 
         /// <summary>
-        /// Creates the notifier; <paramref name="configureAction"/> fills in its configuration.
+        /// Creates the notifier; <paramref name="configureAction"/> fills in its configuration on its
+        /// first use, when what it reads (such as the window to anchor to) exists.
         /// </summary>
         public Notifier(Action<NotifierConfiguration> configureAction)
         {
-            configureAction(_configuration);
-            _dispatcher = _configuration.Dispatcher ?? Dispatcher.CurrentDispatcher;
+            _configureAction = configureAction;
         }
 
         /// <summary>
@@ -31,6 +32,7 @@ namespace ToastNotifications
         /// </summary>
         public void ClearMessages()
         {
+            Configure();
             _dispatcher.Invoke(() => Remove(_configuration.LifetimeSupervisor.RemoveAll()));
         }
 
@@ -39,6 +41,7 @@ namespace ToastNotifications
         /// </summary>
         public void ClearMessages(string message)
         {
+            Configure();
             _dispatcher.Invoke(() => Remove(_configuration.LifetimeSupervisor.RemoveWhere(n => n.GetMessage() == message)));
         }
 
@@ -47,6 +50,7 @@ namespace ToastNotifications
         /// </summary>
         internal void Notify(NotificationBase notification)
         {
+            Configure();
             _dispatcher.Invoke(() =>
             {
                 EnsureWindow();
@@ -60,6 +64,19 @@ namespace ToastNotifications
 
                 _window.UpdatePosition();
             });
+        }
+
+        private void Configure()
+        {
+            if (_configuration != null)
+            {
+                return;
+            }
+
+            var configuration = new NotifierConfiguration();
+            _configureAction(configuration);
+            _dispatcher = configuration.Dispatcher ?? Dispatcher.CurrentDispatcher;
+            _configuration = configuration;
         }
 
         private void EnsureWindow()

@@ -5,5 +5,12 @@ namespace ElreRia.Model
     /// </summary>
     public class WildRecordNaming : BaseNaming<WildRecordElement>
     {
+        /// <summary>
+        /// The naming text: its template elements joined, empty while it has none.
+        /// </summary>
+        public override string ToString()
+        {
+            return string.Join(string.Empty, GetTemplateCollection());
+        }
     }
 }

@@ -88,8 +88,7 @@ namespace ElreRia.ViewModels
 	        EventAggregator.Subscribe(this);
 
 
-	        // The menu order is the order of these Add calls. The wild record naming page is kept
-	        // for navigation but never added, so it has no menu entry.
+	        // The menu order is the order of these Add calls.
 	        SettingsList = new BindableCollection<INamedViewModel>();
 
 	        SettingsList.Add(ServerSettingsViewModel);
@@ -99,6 +98,7 @@ namespace ElreRia.ViewModels
             SettingsList.Add(MetadataProfileSettingsViewModel);
             SettingsList.Add(ClipnamingSettingsViewModel);
             SettingsList.Add(FolderNamingSettingsViewModel);
+            SettingsList.Add(WildRecordNamingSettingsViewModel);
             SettingsList.Add(InterplayServerSettingsViewModel);
             SettingsList.Add(PersonalNoteSettingsViewModel);
             SettingsList.Add(ImportExportSettingsViewModel);

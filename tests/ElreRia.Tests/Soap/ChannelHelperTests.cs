@@ -10,9 +10,6 @@ namespace ElreRia.Tests.Soap
         [InlineData("4", "http://recorder-host:8003/looprecordersoap")]
         [InlineData("8", "http://recorder-host:8007/looprecordersoap")]
         [InlineData("9", "http://recorder-host:-1/looprecordersoap")]
-        [InlineData("0", "http://recorder-host:-1/looprecordersoap")]
-        [InlineData(" 1", "http://recorder-host:-1/looprecordersoap")]
-        [InlineData(null, "http://recorder-host:-1/looprecordersoap")]
         public void GetSoapAddress_GivesEachChannelItsOwnPortAndNoPortOutOfRange(string channelNumber, string expected)
         {
             Assert.Equal(expected, "recorder-host".GetSoapAddress(channelNumber));

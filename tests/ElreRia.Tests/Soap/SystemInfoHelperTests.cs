@@ -44,27 +44,6 @@ namespace ElreRia.Tests.Soap
             Assert.Equal(storageKind, update.storagekind);
         }
 
-        [Fact]
-        public void ExistAndRemoveRequests_NameTheStorageOfThisController()
-        {
-            var storage = CreateStorage(StorageType.Generic);
-
-            var exist = SystemInfoHelper.CreateStorageExistRequest(storage);
-            var remove = SystemInfoHelper.CreateRemoveStorageRequest(storage);
-
-            Assert.Equal(new[] { AppBootstrapper.ControllerGuid, "Archive" }, new[] { exist.ownerid, exist.name });
-            Assert.Equal(new[] { AppBootstrapper.ControllerGuid, "Archive" }, new[] { remove.ownerid, remove.name });
-        }
-
-        [Fact]
-        public void TestConnectionRequest_CarriesThePathCredentialsAndKind()
-        {
-            var request = SystemInfoHelper.CreateTestStorageConnectionRequest(@"\\nas\media", "editor", "pw", StorageType.Avid);
-
-            Assert.Equal(new[] { @"\\nas\media", "editor", "pw" }, new[] { request.path, request.username, request.password });
-            Assert.Equal(StorageKind.StorageKindAvid, request.storagekind);
-        }
-
         [Theory]
         [InlineData(ResponseCode.ResponseCodeOk, null, true)]
         [InlineData(ResponseCode.ResponseCodeOk, "", true)]

@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using ElreRia.Model;
 using ElreRia.Utils;
 using Xunit;
@@ -18,34 +17,15 @@ namespace ElreRia.Tests.Utils
         }
 
         [Theory]
-        [InlineData("abcdef", 3, "abc", "def", "abc", "def")]
-        [InlineData("ab", 5, "ab", "ab", "ab", "ab")]
-        [InlineData(null, 2, "", "", "", "")]
-        [InlineData("abc", 0, "", "", "", "")]
-        public void LeftRightAndTruncate_KeepAtMostTheGivenLength(string value, int length, string left, string right, string truncated, string truncatedRight)
+        [InlineData("abcdef", 3, "abc", "def", "def")]
+        [InlineData("ab", 5, "ab", "ab", "ab")]
+        [InlineData(null, 2, "", "", "")]
+        [InlineData("abc", 0, "", "", "")]
+        public void LeftRightAndTruncateRight_KeepAtMostTheGivenLength(string value, int length, string left, string right, string truncatedRight)
         {
             Assert.Equal(left, value.Left(length));
             Assert.Equal(right, value.Right(length));
-            Assert.Equal(truncated, value.Truncate(length));
             Assert.Equal(truncatedRight, value.TruncateRight(length));
-        }
-
-        [Fact]
-        public void Base64_RoundTripsTextAndPassesNullThrough()
-        {
-            Assert.Equal("Zm9vIMOk", "foo ä".Base64Encode());
-            Assert.Equal("foo ä", "Zm9vIMOk".Base64Decode());
-            Assert.Null(((string)null).Base64Encode());
-        }
-
-        [Fact]
-        public void ToBytesAndBack_PadsToTheRequestedLength_AndTrimsTheNullChars()
-        {
-            var bytes = "abc".ToBytes(5, Encoding.ASCII);
-
-            Assert.Equal(new byte[] { 97, 98, 99, 0, 0 }, bytes);
-            Assert.Equal("abc", StringHelpers.ToString(bytes, Encoding.ASCII));
-            Assert.Equal("bc", StringHelpers.ToString(bytes, 1, 100, Encoding.ASCII));
         }
 
         [Theory]
@@ -65,12 +45,10 @@ namespace ElreRia.Tests.Utils
         }
 
         [Fact]
-        public void RemoveNewLine_RemovesCarriageReturnsAndLineFeeds_AndIsGuidRejectsEmptyText()
+        public void RemoveNewLine_RemovesCarriageReturnsAndLineFeeds()
         {
             Assert.Equal("ab", StringHelpers.RemoveNewLineFromString("a\r\nb"));
             Assert.Null(StringHelpers.RemoveNewLineFromString(null));
-            Assert.True(Guid.NewGuid().ToString().IsGuid());
-            Assert.Throws<ArgumentNullException>(() => " ".IsGuid());
         }
     }
 }

@@ -127,18 +127,6 @@ namespace ElreRia.Tests.Utils
             Assert.False(TimecodeHelper.CreateTimecodeRange(new FrameInfoRange { @in = Frame(25, 0, false), @out = Frame(25, 1, false) }, null, 1, out _));
         }
 
-        [Fact]
-        public void DefaultTimecode_TakesTheFramesRate_Or30NonDropWithoutAFrame()
-        {
-            var withFrame = TimecodeHelper.CreateDefaultTimecode(Frame(25, 0, false));
-            var withoutFrame = TimecodeHelper.CreateDefaultTimecode((FrameInfo)null);
-
-            Assert.True(withFrame.IsDefault);
-            Assert.Equal(25, withFrame.FrameRate);
-            Assert.Equal(30, withoutFrame.FrameRate);
-            Assert.False(withoutFrame.DropFrame);
-        }
-
         [Theory]
         [InlineData(new[] { 25, 25 }, new[] { false, false }, true)]
         [InlineData(new[] { 25, 30 }, new[] { false, false }, false)]

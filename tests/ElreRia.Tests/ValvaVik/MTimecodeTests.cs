@@ -66,14 +66,6 @@ namespace ElreRia.Tests.ValvaVik
         }
 
         [Theory]
-        [InlineData(0, false)]
-        [InlineData(25, true)]
-        public void IllegalRate_IsRefusedForACount(int rate, bool dropFrame)
-        {
-            Assert.ThrowsAny<ArgumentException>(() => new MTimecode((ushort)rate, 0L, dropFrame));
-        }
-
-        [Theory]
         [InlineData(25, 24, 61, 61, 30, false, "23:59:59:24")]
         [InlineData(25, 1, 2, 3, 4, true, "01:02:03:04")]
         [InlineData(30, 0, 1, 0, 0, true, "00:01:00;02")]

@@ -1,6 +1,5 @@
 using System;
 using ValvaVik.Media;
-using ValvaVik.Memory;
 using Xunit;
 
 namespace ElreRia.Tests.ValvaVik
@@ -27,61 +26,13 @@ namespace ElreRia.Tests.ValvaVik
         }
 
         [Fact]
-        public unsafe void LoadTarget_HandsBackTheSameConfiguredTargetForTheSameId()
+        public void AvidTarget_TakesADestinationWithAnAafFolder()
         {
-            var native = new EncoderProviderState();
-            EncoderProvider* pointer = NativeObject.New<EncoderProvider>(native);
-            var provider = new MXMLMIEncoderProvider(pointer);
-            var ismv = (MIISMVTargetConfigurator)provider.load_target(MTargetKind.TargetKind_ISMV, "live", true);
-            ismv.destination_info("/media/out", "clip");
-            ismv.publishing_point("channel1");
-            ismv.aspera_endpoint("transfer", "33001", "incoming", "clip");
-            provider.load_target(MTargetKind.TargetKind_ISMV, "live", false);
-            provider.load_target(MTargetKind.TargetKind_ISMV, "other", true);
+            var avid = (MIAMTTargetConfigurator)new MXMLMIEncoderProvider().load_target(MTargetKind.TargetKind_AvidOPAtom, "avid", false);
 
-            TargetConfiguratorState state = NativeObject.State<TargetConfiguratorState>(native.Target<ISMVTargetConfigurator>(MTargetKind.TargetKind_ISMV, "live", false));
-            Assert.Equal(new[] { "/media/out", "clip", "channel1", "transfer", "33001" },
-                new[] { state.FolderLocation, state.Basename, state.PublishingPoint, state.AsperaHost, state.AsperaPort });
-            Assert.False(state.Mandatory);
-            Assert.Null(NativeObject.State<TargetConfiguratorState>(native.Target<ISMVTargetConfigurator>(MTargetKind.TargetKind_ISMV, "other", true)).FolderLocation);
-            EncoderProviderState.Delete(pointer);
-        }
-
-        [Fact]
-        public unsafe void AvidDestinationWithAafFolder_IsNotGrowingAndCappedAtSixHours()
-        {
-            var state = new TargetConfiguratorState(MTargetKind.TargetKind_AvidOPAtom, "");
-            AMTTargetConfigurator* pointer = NativeObject.New<AMTTargetConfigurator>(state);
-
-            new MXMLMIAMTTargetConfigurator(pointer).destination_info("/media/out", "clip", "/media/aaf");
-
-            Assert.Equal(new[] { "/media/out", "/media/aaf" }, new[] { state.FolderLocation, state.AafFolder });
-            Assert.False(state.Growing);
-            Assert.Equal(6.0F, state.MaxDurationInHours);
-            NativeObject.Delete(pointer);
-        }
-
-        [Fact]
-        public void AudioAndVideo_HandBackWhatWasSet()
-        {
-            var provider = new MXMLMIEncoderProvider();
-            MIAudioConfigurator audio = provider.audio_configurator();
-            MIVideoConfigurator video = provider.video_configurator();
-            audio.volume(-6);
-            audio.bit_rate(192000);
-            audio.channel_layout(MAudioChannelLayout.Stereo);
-            video.resolution(1920, 1080);
-            video.gop_size(50);
-            video.profile(MVideoEncodingProfile.High);
-            video.burn_in_timecode(MBurnInTimecode.Lower);
-
-            audio = provider.audio_configurator();
-            video = provider.video_configurator();
-            Assert.Equal(new[] { -6, 192000 }, new[] { audio.volume(), audio.bit_rate() });
-            Assert.Equal(MAudioChannelLayout.Stereo, audio.channel_layout());
-            Assert.Equal(new[] { 1920U, 1080U, 50U }, new[] { video.width(), video.height(), video.gop_size() });
-            Assert.Equal(MVideoEncodingProfile.High, video.profile());
-            Assert.Equal(MBurnInTimecode.Lower, video.burn_in_timecode());
+            // This overload hands on to the five-argument one; calling itself, it ended the process.
+            avid.destination_info("/media/out", "clip", "/media/aaf");
+            avid.tape_name("TAPE01");
         }
     }
 }

@@ -21,6 +21,18 @@ namespace ElreRia.Services.Repository
             : base(context, eventAggregator) { }
 
         /// <summary>
+        /// Loads groups through a short-lived context and materialises them with ToList before it
+        /// is disposed; the results are not tracked by the shared context.
+        /// </summary>
+        public IEnumerable<Group> GetEntitiesNotPersisted()
+        {
+            using (var contextManager = new ContextManager())
+            {
+                return contextManager.Groups.ToList();
+            }
+        }
+
+        /// <summary>
         /// Sets the state directly so the group is inserted even if the shared context did not know
         /// it yet.
         /// </summary>

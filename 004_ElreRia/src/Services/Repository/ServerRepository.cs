@@ -57,6 +57,16 @@ namespace ElreRia.Services.Repository
             EventAggregator.PublishOnUIThreadAsync(new EntityAddedEvent<Server>(entity));
         }
 
+        public IEnumerable<Server> GetEntitiesNotPersisted()
+        {
+            // Uses a separate context so only the servers stored in the database are returned.
+            using (ContextManager context = new ContextManager())
+            {
+                // ToList runs the query before the separate context is disposed.
+                return context.Servers.ToList();
+            }
+        }
+
         public override void ImportEntityCollection(IEnumerable<Server> entities, bool deletePreviousEntities)
         {
             if (deletePreviousEntities)

@@ -17,6 +17,18 @@ namespace ElreRia.Services.Repository
             ServerStorageConnectionRepository = serverStorageConnectionRepository;
         }
 
+        /// <summary>
+        /// Reads through a fresh context, so changes still pending in the shared context are not
+        /// included. ToList runs the query before that context is disposed.
+        /// </summary>
+        public IEnumerable<Storage> GetEntitiesNotPersisted()
+        {
+            using(var context = new ContextManager())
+            {
+                return context.Storages.ToList();
+            }
+        }
+
         public override void AddEntity(Storage entity)
         {
             ContextManager.Entry(entity).State = EntityState.Added;

@@ -8,7 +8,7 @@ using ElreRia.ViewModels;
 using ElreRia.ViewModels.Interfaces;
 using Xunit;
 
-namespace ElreRia.Tests.ViewModels.Naming
+namespace ElreRia.Tests.ViewModels.Settings
 {
     public class GroupSettingsTests
     {

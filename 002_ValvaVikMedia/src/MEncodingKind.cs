@@ -72,5 +72,6 @@ public enum MEncodingKind
     EncodingKind_MpegDash,
     EncodingKind_MpegDashViaHls,
     EncodingKind_OP1A,
-    EncodingKind_DNxHDHR_LBxBVBRCustomWithCustomBandwidthEncodingSettings
+    EncodingKind_DNxHDHR_LBxBVBRCustomWithCustomBandwidthEncodingSettings,
+    EncodingKind_Devices
 }

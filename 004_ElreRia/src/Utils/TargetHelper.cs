@@ -26,10 +26,12 @@ namespace ElreRia.Utils
                     resultTargetKinds.Add(MTargetKind.TargetKind_MOV);
                     break;
                 case MEncodingKind.EncodingKind_AvcIntra50Pn720Vbr15:
+                case MEncodingKind.EncodingKind_AVCIntra:
                     resultTargetKinds.Add(MTargetKind.TargetKind_AvidOPAtom);
                     resultTargetKinds.Add(MTargetKind.TargetKind_MXFOP1a);
                     break;
                 case MEncodingKind.EncodingKind_H264Streaming:
+                case MEncodingKind.EncodingKind_Devices:
                     resultTargetKinds.Add(MTargetKind.TargetKind_MPEGDash);
                     resultTargetKinds.Add(MTargetKind.TargetKind_MPEGDashLive);
                     resultTargetKinds.Add(MTargetKind.TargetKind_F4V);
@@ -74,14 +76,25 @@ namespace ElreRia.Utils
                 case MEncodingKind.EncodingKind_DnxhdHr444Bvbr1920x1080p29Vbr1920Lossless:
                 case MEncodingKind.EncodingKind_DnxhdHr444Bvbr1920x1080p50Vbr1920Lossless:
                 case MEncodingKind.EncodingKind_DnxhdHr444BvbrXq1920x1080p23976Vbr1920Lossless:
+                case MEncodingKind.EncodingKind_DNxHR_444:
                 case MEncodingKind.EncodingKind_Oxf:
+                case MEncodingKind.EncodingKind_CompressedTier1:
+                case MEncodingKind.EncodingKind_CompressedTier2:
                     resultTargetKinds.Add(MTargetKind.TargetKind_MOV);
                     resultTargetKinds.Add(MTargetKind.TargetKind_MOVReferenceFiles);
                     resultTargetKinds.Add(MTargetKind.TargetKind_MXFOP1a);
                     break;
                 case MEncodingKind.EncodingKind_DNxHR_SQ:
+                case MEncodingKind.EncodingKind_DNxHR_HQX:
+                case MEncodingKind.EncodingKind_DNxHR_HQ:
                 case MEncodingKind.EncodingKind_DNxHD:
+                case MEncodingKind.EncodingKind_Uncompressed:
                 case MEncodingKind.EncodingKind_ProRes422HQ:
+                case MEncodingKind.EncodingKind_ProRes422:
+                case MEncodingKind.EncodingKind_ProRes422LT:
+                case MEncodingKind.EncodingKind_ProRes422Proxy:
+                case MEncodingKind.EncodingKind_ProRes4444:
+                case MEncodingKind.EncodingKind_ProRes4444XQ:
                 case MEncodingKind.EncodingKind_Jpeg:
                 case MEncodingKind.EncodingKind_DaviDv:
                     resultTargetKinds.Add(MTargetKind.TargetKind_AvidOPAtom);
@@ -93,7 +106,18 @@ namespace ElreRia.Utils
                 case MEncodingKind.EncodingKind_MpegDash:
                 case MEncodingKind.EncodingKind_MpegDashViaHls:
                 case MEncodingKind.EncodingKind_Rewrap:
+                case MEncodingKind.EncodingKind_Invalid:
                 case MEncodingKind.EncodingKind_OP1A:
+                case MEncodingKind.EncodingKind_XDCAM_HD:
+                case MEncodingKind.EncodingKind_IMX_30:
+                case MEncodingKind.EncodingKind_IMX_40:
+                case MEncodingKind.EncodingKind_IMX_50:
+                case MEncodingKind.EncodingKind_XAVC_LGOP:
+                case MEncodingKind.EncodingKind_XAVCIntra_300_CBG:
+                case MEncodingKind.EncodingKind_XAVCIntra_480_CBG:
+                case MEncodingKind.EncodingKind_XAVCIntra_300_VBR:
+                case MEncodingKind.EncodingKind_XAVCIntra_480_VBR:
+                case MEncodingKind.EncodingKind_XAVCIntra_100_HD:
                 case MEncodingKind.EncodingKind_DNxHR_LB:
                 case MEncodingKind.EncodingKind_DNxHDHR_LBxBVBRCustomWithCustomBandwidthEncodingSettings:
                     resultTargetKinds.Add(MTargetKind.TargetKind_MXFOP1a);

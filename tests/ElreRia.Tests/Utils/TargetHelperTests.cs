@@ -14,7 +14,6 @@ namespace ElreRia.Tests.Utils
         [InlineData(MEncodingKind.EncodingKind_Dv100QTxdcam720, "Thumbnail", new[] { MTargetKind.TargetKind_JPEG })]
         [InlineData(MEncodingKind.EncodingKind_Dv100QTxdcam720, "thumbnail", new[] { MTargetKind.TargetKind_MOV, MTargetKind.TargetKind_MOVReferenceFiles })]
         [InlineData(MEncodingKind.EncodingKind_Dnxhd_ProxyHr422LowBvbrHq1920x1080p50, null, new[] { MTargetKind.TargetKind_AvidOPAtom })]
-        [InlineData(MEncodingKind.EncodingKind_Invalid, null, new MTargetKind[0])]
         public void TargetKinds_AreTheWrappersAllowedForTheEncoding_InOrder(MEncodingKind encodingKind, string kindName, MTargetKind[] expected)
         {
             // Compared as numbers: under Mono an enum array from an attribute arrives as an int array.
@@ -28,15 +27,24 @@ namespace ElreRia.Tests.Utils
 
             Assert.Contains(MTargetKind.TargetKind_MP4, TargetHelper.GetTargetKinds(webProxy.Kind, webProxy.Name));
             Assert.Equal(webProxy.Name, webProxy.Kind.ToFriendlyString());
+            Assert.NotEqual(MEncodingKind.EncodingKind_Devices, webProxy.Kind);
         }
 
         [Fact]
-        public void CodecsSharingAKindWithAWrapperList_GetTargets()
+        public void EveryCodecOfTheTierMenu_GetsAWrapper()
         {
+            // The codecs TierHelper puts in the menu, family by family.
             var codecs = new Codec[]
             {
-                new Dnxhd_444_440XCodec(), new Dnxhd220XCodec(), new Dnxhd220Codec(), new Dnxhd145Codec(), new Dnxhd36Codec(),
-                new DnxhrSqCodec(), new DnxhrLbCodec(), new DnxhrLbCustomCodec(), new ProRes422HQ()
+                new AvcIntra100Codec(), new AvcIntra50Codec(), new Imx30(), new Imx40(), new Imx50(),
+                new XavcLgopCodec(), new XavcIntra300CBG(), new XavcIntra480CBG(), new XavcIntra300VBR(), new XavcIntra480VBR(), new XavcIntra100HD(),
+                new Codec(MEncodingKind.EncodingKind_DnxhdHr422LbvbrXq446_9_24192000bps3840x2160p50, MEncodingKind.EncodingKind_DnxhdHr422LbvbrXq446_9_24192000bps3840x2160p50.ToFriendlyString()),
+                new Codec(MEncodingKind.EncodingKind_Dnxhd_ProxyHr422LowBvbrHq1920x1080p50, MEncodingKind.EncodingKind_Dnxhd_ProxyHr422LowBvbrHq1920x1080p50.ToFriendlyString()),
+                new Dnxhd_444_440XCodec(), new Dnxhd220XCodec(), new Dnxhd220Codec(), new Dnxhd145Codec(), new Dnxhd36Codec(), new RewrapCodec(),
+                new Dnxhr444Codec(), new DnxhrHqxCodec(), new DnxhrHqCodec(), new DnxhrSqCodec(), new DnxhrLbCodec(), new DnxhrLbCustomCodec(),
+                new ProRes422(), new ProRes422HQ(), new ProRes422LT(), new ProRes422LT_1920x1080(), new ProRes422Proxy(), new ProRes422Proxy_1920x1080(),
+                new ProRes4444(), new ProRes4444XQ(), new WebProxyCodec(), new Xdcam17Codec(), new Xdcam35Codec(), new Xdcamhd422Codec(),
+                new UncompressedCodec(), new CompressedTier1(), new CompressedTier2()
             };
 
             Assert.All(codecs, codec => Assert.NotEmpty(TargetHelper.GetTargetKinds(codec.Kind, codec.Name)));

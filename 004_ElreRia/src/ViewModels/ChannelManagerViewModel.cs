@@ -42,7 +42,7 @@ namespace ElreRia.ViewModels
         public ChannelManagerViewModel(IEventAggregator eventAggregator, IChannelRepository channelRepository,
             IServerRepository serverRepository, IRecordProfileRepository recordProfileRepository,
             IWildRecordNamingRepository wildRecordNamingRepository, IChannelCounterRepository channelCounterRepository,
-            ICheckInAafManager checkInAafManager, IWindowManager windowManager)
+            ICheckInAafManager checkInAafManager, IWindowManager windowManager, IMetadataProfileRepository metadataProfileRepository)
         {
             _eventAggregator = eventAggregator;
             _channelRepository = channelRepository;
@@ -53,6 +53,7 @@ namespace ElreRia.ViewModels
             _checkInAafManager = checkInAafManager;
             _windowManager = windowManager;
             ChannelCollection = new BindableCollection<IChannelViewModel>();
+            ChannelManagerMetadataProfileViewModel = new ChannelManagerMetadataProfileViewModel(_eventAggregator, metadataProfileRepository, _channelCounterRepository, true);
             SynchronizeChannelCollection();
             _eventAggregator.SubscribeOnPublishedThread(this);
         }
@@ -159,6 +160,11 @@ namespace ElreRia.ViewModels
         {
             get { return SelectedChannels.Any(x => x.CanStopRecording); }
         }
+
+        /// <summary>
+        /// The metadata values shown under the channels, which the operator can set there.
+        /// </summary>
+        public IChannelManagerMetadataProfileViewModel ChannelManagerMetadataProfileViewModel { get; private set; }
 
         /// <summary>
         /// The size of the metadata panel under the channels, as the view lays it out (0 before

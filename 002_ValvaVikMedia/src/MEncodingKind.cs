@@ -72,6 +72,5 @@ public enum MEncodingKind
     EncodingKind_MpegDash,
     EncodingKind_MpegDashViaHls,
     EncodingKind_OP1A,
-    EncodingKind_DNxHDHR_LBxBVBRCustomWithCustomBandwidthEncodingSettings,
-    EncodingKind_Devices
+    EncodingKind_DNxHDHR_LBxBVBRCustomWithCustomBandwidthEncodingSettings
 }

@@ -31,7 +31,6 @@ namespace ElreRia.Utils
                     resultTargetKinds.Add(MTargetKind.TargetKind_MXFOP1a);
                     break;
                 case MEncodingKind.EncodingKind_H264Streaming:
-                case MEncodingKind.EncodingKind_Devices:
                     resultTargetKinds.Add(MTargetKind.TargetKind_MPEGDash);
                     resultTargetKinds.Add(MTargetKind.TargetKind_MPEGDashLive);
                     resultTargetKinds.Add(MTargetKind.TargetKind_F4V);

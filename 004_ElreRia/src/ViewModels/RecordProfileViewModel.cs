@@ -355,7 +355,7 @@ namespace ElreRia.ViewModels
 
 		public void AddNewTier()
 		{
-			// New tiers start as the H264 Web Proxy codec, not Devices. The view model is not added here;
+			// New tiers start as the H264 Web Proxy codec. The view model is not added here;
 			// Handle(EntityAddedEvent<Tier>) adds it.
 			Tier tier = new Tier { Kind = MEncodingKind.EncodingKind_H264Streaming, KindName = MEncodingKind.EncodingKind_H264Streaming.ToFriendlyString() };
 			((IRecordProfileRepository)EntityRepository).AddTierToRecordProfile(Entity, tier);

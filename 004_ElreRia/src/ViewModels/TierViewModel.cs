@@ -107,7 +107,8 @@ namespace ElreRia.ViewModels
             }
         }
 
-        public bool IsDevicesCodecSelected { get { return Kind == MEncodingKind.EncodingKind_Devices; } }
+        // Devices is the web proxy codec's kind, EncodingKind_H264Streaming.
+        public bool IsDevicesCodecSelected { get { return Kind == MEncodingKind.EncodingKind_H264Streaming; } }
         /// <summary>
         /// Depends on both Kind and Codec, so a change to either must notify it.
         /// </summary>
@@ -843,9 +844,9 @@ namespace ElreRia.ViewModels
         private void UpdateCodecMenuItemSelected()
         {
             var menuItem = CodecMenuCollection.First();
-            // "Devices" is shown as the friendly name of MEncodingKind.EncodingKind_Devices; any other codec
+            // "Devices" is shown as the friendly name of MEncodingKind.EncodingKind_H264Streaming; any other codec
             // shows its own name.
-            menuItem.Header = KindName == "Devices" ? MEncodingKind.EncodingKind_Devices.ToFriendlyString() : KindName;
+            menuItem.Header = KindName == "Devices" ? MEncodingKind.EncodingKind_H264Streaming.ToFriendlyString() : KindName;
         }
 
         private void RemoveCodecMenuClickHandlers()
@@ -874,7 +875,7 @@ namespace ElreRia.ViewModels
         private void CreateMultiLevelCodecCollection()
         {
             CodecMenuCollection = new BindableCollection<MenuItem>();
-            ParentMenuItem videoResolutionMenuItem = new ParentMenuItem(KindName == "Devices" ? MEncodingKind.EncodingKind_Devices.ToFriendlyString() : KindName);
+            ParentMenuItem videoResolutionMenuItem = new ParentMenuItem(KindName == "Devices" ? MEncodingKind.EncodingKind_H264Streaming.ToFriendlyString() : KindName);
 
             ParentMenuItem avcIntraMenuItem = TierHelper.CreateAvcIntraCodecOptions();
             videoResolutionMenuItem.Items.Add(avcIntraMenuItem);
@@ -992,8 +993,8 @@ namespace ElreRia.ViewModels
                     }
 
                     // A stored KindName of "Devices" matches the codec whose name is the friendly
-                    // string of MEncodingKind.EncodingKind_Devices, the same mapping the menu header uses.
-                    if (childMenuItem.Codec.Name != KindName && !(KindName == "Devices" && childMenuItem.Codec.Name == MEncodingKind.EncodingKind_Devices.ToFriendlyString()))
+                    // string of MEncodingKind.EncodingKind_H264Streaming, the same mapping the menu header uses.
+                    if (childMenuItem.Codec.Name != KindName && !(KindName == "Devices" && childMenuItem.Codec.Name == MEncodingKind.EncodingKind_H264Streaming.ToFriendlyString()))
                     {
                         continue;
                     }

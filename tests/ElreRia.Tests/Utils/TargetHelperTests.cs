@@ -27,7 +27,6 @@ namespace ElreRia.Tests.Utils
 
             Assert.Contains(MTargetKind.TargetKind_MP4, TargetHelper.GetTargetKinds(webProxy.Kind, webProxy.Name));
             Assert.Equal(webProxy.Name, webProxy.Kind.ToFriendlyString());
-            Assert.NotEqual(MEncodingKind.EncodingKind_Devices, webProxy.Kind);
         }
 
         [Fact]

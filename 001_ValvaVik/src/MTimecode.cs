@@ -163,7 +163,12 @@ namespace ValvaVik
             return this;
          }
 
+         TimecodeImpl old_ = impl_;
          impl_ = new TimecodeImpl(timecode);
+         if (old_ != null)
+         {
+            old_.Dispose();
+         }
 
          // Returning this lets assignments be chained.
          return this;

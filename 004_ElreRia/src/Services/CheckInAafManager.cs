@@ -85,8 +85,8 @@ namespace ElreRia.Services
                             continue;
                         }
 
-                        // A growing job is checked in at most once until the next deletion batch
-                        // clears this set; after that it can be checked in again.
+                        // A growing job is checked in at most once; its id leaves this set when
+                        // the job itself is deleted.
                         if (checkInAafAction.IsGrowing && !_checkInGrowingAafActionsCheckedIn.Contains(checkInAafAction.Id))
 						{
 							mResSoapClient = CreateSoapClient(checkInAafAction);
@@ -183,7 +183,18 @@ namespace ElreRia.Services
 		{
 			if (mResSoapClient != null)
 			{
-				((IDisposable)mResSoapClient).Dispose();
+				try
+				{
+					((IDisposable)mResSoapClient).Dispose();
+				}
+				catch (CommunicationException)
+				{
+					mResSoapClient.Abort();
+				}
+				catch (TimeoutException)
+				{
+					mResSoapClient.Abort();
+				}
 			}
 		}
 
@@ -195,14 +206,21 @@ namespace ElreRia.Services
 				{
 					Logger.Info($"Preparing to delete aaf actions...");
 					
-                    // Deletion runs later on the UI thread, and clearing the growing set lets
-                    // growing jobs check in again.
+                    // Deletion runs later on the UI thread on a snapshot of the queued jobs; only
+                    // those jobs leave the queue and the growing set.
+                    var actionsToDelete = _checkInAafActionsToBeDeleted.ToList();
                     Execute.OnUIThreadAsync(() =>
                     {
-                        CheckInAafActionRepository.DeleteAllEntities(_checkInAafActionsToBeDeleted);
-                        _checkInAafActionsToBeDeleted.Clear();
+                        CheckInAafActionRepository.DeleteAllEntities(actionsToDelete);
+                        foreach (var deletedAction in actionsToDelete)
+                        {
+                            _checkInAafActionsToBeDeleted.Remove(deletedAction);
+                        }
                         Logger.Info($"Deleted aaf actions...");
-						_checkInGrowingAafActionsCheckedIn.Clear();
+						foreach (var deletedAction in actionsToDelete)
+						{
+							_checkInGrowingAafActionsCheckedIn.Remove(deletedAction.Id);
+						}
 						return Task.CompletedTask;
                     });
 				}

@@ -186,6 +186,7 @@ namespace ElreRia.Services
             {
                 DeleteDatabase();
                 ContextManager.Database.Delete();
+                ContextManager.Database.Create();
 
                 // The constraint toggling around the column rebuild must stay paired. If the first
                 // statement runs and a later one throws, constraints stay disabled.

@@ -1,5 +1,6 @@
 using System;
 using System.Data.Entity;
+using System.Linq;
 using ElreRia.Model;
 using ElreRia.Services.Repository.Interfaces;
 using ElreRia.Utils;
@@ -50,9 +51,21 @@ namespace ElreRia.Services.Repository
             }
             catch (Exception ex)
             {
-                // Pending changes stay tracked after a failure and are tried again by the next
-                // SaveChanges on this shared context.
+                // Pending changes are discarded after a failure so they are not tried again by the
+                // next SaveChanges on this shared context.
                 Logger.Error("Error saving to Database: ", ex);
+                foreach (var entry in ChangeTracker.Entries().ToList())
+                {
+                    if (entry.State == EntityState.Added)
+                    {
+                        entry.State = EntityState.Detached;
+                    }
+                    else if (entry.State == EntityState.Modified || entry.State == EntityState.Deleted)
+                    {
+                        entry.CurrentValues.SetValues(entry.OriginalValues);
+                        entry.State = EntityState.Unchanged;
+                    }
+                }
             }
         }
     }

@@ -157,9 +157,10 @@ namespace ElreRia.Services.Repository
             List<Channel> deletedChannels = new List<Channel>();
             for (int i = 0; i < numberChannelsToBeRemoved; i++)
             {
-                // ChannelNumber is a string, so the order is by text: "9" sorts above "10", and
-                // channel 9 is removed before channel 10.
-                Channel channel = server.Channels.OrderByDescending(x => x.ChannelNumber).First();
+                // ChannelNumber is a string, so the order is by length and then by text: "10" sorts
+                // above "9", and channel 10 is removed before channel 9.
+                Channel channel = server.Channels.OrderByDescending(x => x.ChannelNumber.Length)
+                    .ThenByDescending(x => x.ChannelNumber).First();
                 deletedChannels.Add(channel);
                 ContextManager.Channels.Remove(channel);
             }
@@ -189,10 +190,10 @@ namespace ElreRia.Services.Repository
         {
             int index = 0;
             // Numbers channels from 0 across all servers in server Index order. Within each server
-            // the order is by ChannelNumber as text.
+            // the order is by ChannelNumber's length and then its text, so "9" comes before "10".
             foreach (Server server in GetEntities())
             {
-                foreach (Channel channel in server.Channels.OrderBy(x => x.ChannelNumber))
+                foreach (Channel channel in server.Channels.OrderBy(x => x.ChannelNumber.Length).ThenBy(x => x.ChannelNumber))
                 {
                     channel.Index = index;
                     index++;

@@ -22,8 +22,8 @@ namespace ElreRia.Services
         private readonly Thread _storageConsistencyThread;
         private readonly IStorageRepository _storageRepository;
         /// <summary>
-        /// Written by the background thread and read by GetStorageSpaceInfo on other threads with
-        /// no lock, so readers can see it mid-update.
+        /// Written by the background thread and read by GetStorageSpaceInfo on other threads; both
+        /// sides lock on the dictionary itself.
         /// </summary>
         private readonly Dictionary<Guid, StorageSpaceInfo> _storageSpaceDictionary;
         public IEventAggregator EventAggregator { get; }
@@ -153,10 +153,13 @@ namespace ElreRia.Services
         /// </summary>
         public StorageSpaceInfo GetStorageSpaceInfo(Guid storageId)
         {
-            if (!_storageSpaceDictionary.ContainsKey(storageId))
-                return null;
+            lock (_storageSpaceDictionary)
+            {
+                if (!_storageSpaceDictionary.ContainsKey(storageId))
+                    return null;
 
-            return _storageSpaceDictionary[storageId];
+                return _storageSpaceDictionary[storageId];
+            }
         }
 
         /// <summary>
@@ -255,7 +258,10 @@ namespace ElreRia.Services
                 // A storage deleted from the repository (null) keeps its cached entry; only
                 // storages still present but no longer monitored are removed.
                 if (storage != null && !storage.IsMonitored)
-                    _storageSpaceDictionary.Remove(storageSpaceInfo.Key);
+                {
+                    lock (_storageSpaceDictionary)
+                        _storageSpaceDictionary.Remove(storageSpaceInfo.Key);
+                }
             }
         }
 
@@ -307,17 +313,20 @@ namespace ElreRia.Services
 
         private void UpdateSpaceStorageDictionary(Model.Storage storage, StorageExistResponse response)
         {
-            if (!_storageSpaceDictionary.ContainsKey(storage.Id))
+            lock (_storageSpaceDictionary)
             {
-                _storageSpaceDictionary.Add(storage.Id, new StorageSpaceInfo(response.storage.freespace, response.storage.totalspace, response.storage.lastconnectedtimestamp, response.storage.isconnected));
-                return;
-            }
+                if (!_storageSpaceDictionary.ContainsKey(storage.Id))
+                {
+                    _storageSpaceDictionary.Add(storage.Id, new StorageSpaceInfo(response.storage.freespace, response.storage.totalspace, response.storage.lastconnectedtimestamp, response.storage.isconnected));
+                    return;
+                }
 
-            // Older or equal timestamps are ignored, so a slow server cannot replace newer figures
-            // with stale ones; for example, a reply stamped 100 leaves an entry stamped 120
-            // unchanged.
-            if (response.storage.lastconnectedtimestamp > _storageSpaceDictionary[storage.Id].LastConnectedTimestamp)
-                _storageSpaceDictionary[storage.Id] = new StorageSpaceInfo(response.storage.freespace, response.storage.totalspace, response.storage.lastconnectedtimestamp, response.storage.isconnected);
+                // Older or equal timestamps are ignored, so a slow server cannot replace newer figures
+                // with stale ones; for example, a reply stamped 100 leaves an entry stamped 120
+                // unchanged.
+                if (response.storage.lastconnectedtimestamp > _storageSpaceDictionary[storage.Id].LastConnectedTimestamp)
+                    _storageSpaceDictionary[storage.Id] = new StorageSpaceInfo(response.storage.freespace, response.storage.totalspace, response.storage.lastconnectedtimestamp, response.storage.isconnected);
+            }
         }
 
         /// <summary>

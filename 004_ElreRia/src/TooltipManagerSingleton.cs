@@ -36,8 +36,8 @@ public sealed class TooltipManagerSingleton
         public void HideTooltips()
         {
             
-            // Adding a key that already exists throws, so HideTooltips called twice without
-            // ShowTooltips in between fails.
-            Application.Current.Resources.Add(typeof(ToolTip), _hiddenTooltipsStyle);
+            // Assigning through the indexer replaces any existing entry, so calling HideTooltips
+            // again while tooltips are hidden is a no-op.
+            Application.Current.Resources[typeof(ToolTip)] = _hiddenTooltipsStyle;
         }
     }

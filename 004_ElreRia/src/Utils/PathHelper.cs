@@ -149,7 +149,7 @@ namespace ElreRia.Utils
                 string basePath;
                 string root = "";
                 // A path starting with the separator has no drive root; otherwise everything up to
-                // the first ':' is taken as root, so ':' in later folders is still replaced.
+                // a ':' in the first segment is taken as root, so ':' in later folders is still replaced.
                 if (path.IndexOf(pathSeparator.ToString(), StringComparison.Ordinal) == 0)
                 {
                     basePath = path.Substring(0, (path.Length - filename.Length));
@@ -157,10 +157,15 @@ namespace ElreRia.Utils
                 }
                 else
                 {
-                    // Without any ':', IndexOf returns -1, the root is empty and the base path
-                    // starts at position 0.
-                    root = path.Substring(0, (path.IndexOf(":", StringComparison.Ordinal) + 1));
-                    basePath = path.Substring((path.IndexOf(":", StringComparison.Ordinal) + 1), (path.Length - (path.IndexOf(":", StringComparison.Ordinal) + 1) - filename.Length));
+                    // Without a ':' in the first segment, the index is -1, the root is empty and
+                    // the base path starts at position 0.
+                    var colonIndex = path.IndexOf(":", StringComparison.Ordinal);
+                    if (colonIndex > path.IndexOf(pathSeparator))
+                    {
+                        colonIndex = -1;
+                    }
+                    root = path.Substring(0, (colonIndex + 1));
+                    basePath = path.Substring((colonIndex + 1), (path.Length - (colonIndex + 1) - filename.Length));
                 }
 
                 foreach (var c in invalidChars)

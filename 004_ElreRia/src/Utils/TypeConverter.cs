@@ -80,7 +80,7 @@ namespace ElreRia.Utils
                 }
                 else if (typeof(T) == typeof(Color))
                 {
-                    var argb = value.ConvertTo<uint>();
+                    var argb = value is int ? unchecked((uint) (int) value) : value.ConvertTo<uint>();
                     var b = (byte) (argb & 0xFF);
                     var g = (byte) ((argb >> 8) & 0xFF);
                     var r = (byte) ((argb >> 16) & 0xFF);

@@ -83,9 +83,9 @@ namespace ElreRia.ViewModels
                 _channel = channel;
                 _loopRecorderSoap = new LoopRecorderSOAPPortTypeClient(soapEndpoint, soapAddress);
 
-                // Thread.Name can be assigned only once, so it is not reassigned when the name is
-                // unchanged.
-                if (_updateCriticalErrorsThread.Name != "Channel Critical Errors Thread -" + _channel.Name)
+                // Thread.Name can be assigned only once, so it is assigned only while it is still
+                // unset.
+                if (_updateCriticalErrorsThread.Name == null)
                 {
                     _updateCriticalErrorsThread.Name = "Channel Critical Errors Thread -" + _channel.Name;
                 }
@@ -297,11 +297,11 @@ namespace ElreRia.ViewModels
 
             foreach (var error in recorderInfoResponse.errors)
             {
-                // All() is true on an empty list. A reported error is added only when every
-                // existing entry is a signal error with different text.
-                if (!oldCriticalErrors.Any() || oldCriticalErrors.All(x => x.ErrorMessage != error && x.ErrorMessage.ToLower().Contains("signal error")))
+                // All() is true on an empty list. A reported error is added only when no
+                // existing entry has the same text.
+                if (!oldCriticalErrors.Any() || oldCriticalErrors.All(x => x.ErrorMessage != error))
                 {
-                    if (oldCriticalErrors.All(x => x.ErrorMessage != error && x.ErrorMessage.ToLower().Contains("signal error")))
+                    if (oldCriticalErrors.All(x => x.ErrorMessage != error))
                     {
                         CriticalErrorCollection.Insert(0, new ChannelErrorCriticalError(DateTime.Now, error, CoreInfoSources.CoreInfoSourcesCore));
                         ShowChannelErrorNotification(error, CoreInfoSources.CoreInfoSourcesCore, "");

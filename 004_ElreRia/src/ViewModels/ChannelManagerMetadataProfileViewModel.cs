@@ -47,13 +47,18 @@ namespace ElreRia.ViewModels
 
         public Task HandleAsync(EntityAddedEvent<KeyValueMetadata> message, CancellationToken cancellationToken)
         {
+            if (message.Entity.IsReadOnly)
+                return Task.CompletedTask;
+
             KeyValueMetadataCollection.Add(CreateChannelManagerKeyValueMetadataViewModel(message.Entity));
+            NotifyOfPropertyChange(() => IsVisible);
             return Task.CompletedTask;
         }
 
         public Task HandleAsync(EntityDeletedEvent<KeyValueMetadata> message, CancellationToken cancellationToken)
         {
             KeyValueMetadataCollection.Remove(x => x.KeyValueMetadata == message.Entity);
+            NotifyOfPropertyChange(() => IsVisible);
             return Task.CompletedTask;
         }
 

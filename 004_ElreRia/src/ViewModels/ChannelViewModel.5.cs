@@ -162,13 +162,11 @@ namespace ElreRia.ViewModels
 
         /// <summary>
         /// Compares row by row against the last mapping received from the server. A null stored
-        /// mapping always counts as changed. The row count is taken from the new array, so if the
-        /// stored mapping has fewer rows, indexing it throws; UpdateSdiSettings catches that and
-        /// logs it. Extra stored rows are not compared.
+        /// mapping always counts as changed. A different row count also counts as changed.
         /// </summary>
         public bool AudioMappingInfoChanged(int[][] audioMappingInfo)
         {
-            if (_lastAudioMappingInfoFromSoap == null)
+            if (_lastAudioMappingInfoFromSoap == null || _lastAudioMappingInfoFromSoap.Length != audioMappingInfo.Length)
             {
                 return true;
             }
@@ -264,7 +262,7 @@ namespace ElreRia.ViewModels
                     multiviewerIndex = _multiviewerIndex
                 });
                 this.IsSdiAvailable = sdiSettings.sdiAvailable;
-                if (sdiSettings.unavailableOutputs != null && UnavailableOutputsChanged(sdiSettings.unavailableOutputs))
+                if (this.SdiOutputViewModel != null && sdiSettings.unavailableOutputs != null && UnavailableOutputsChanged(sdiSettings.unavailableOutputs))
                 {
                     _unavailableOutputs = new List<int>(sdiSettings.unavailableOutputs);
                     UpdateAvailableOutputs();
@@ -627,7 +625,7 @@ namespace ElreRia.ViewModels
         /// <summary>
         /// This runs on a background thread. It does nothing, apart from logging a warning, when no
         /// clip is recording. The stop request is sent before the local flags change. An exception
-        /// from the SOAP call is not caught and ends the thread.
+        /// from the SOAP call is not caught here and is left to the caller.
         /// </summary>
         public void ExecuteForceStopCameraClip(CameraClipInfo clip)
         {
@@ -659,7 +657,14 @@ namespace ElreRia.ViewModels
             // The force stop runs on a separate thread so the SOAP call does not block the UI.
             new System.Threading.Thread(() => {
                 // Run on Background thread
-                ExecuteForceStopCameraClip(clip);
+                try
+                {
+                    ExecuteForceStopCameraClip(clip);
+                }
+                catch (Exception e)
+                {
+                    Logger.Error($"Channel {Name} - Error while force stopping camera clip: ", e);
+                }
             }).Start();
 
         }

@@ -47,6 +47,15 @@ namespace ElreRia.ViewModels
         private void OnValidateProfileBackgroundOnRunWorkerCompleted(object sender,
             RunWorkerCompletedEventArgs runWorkerCompletedEventArgs)
         {
+            if (runWorkerCompletedEventArgs.Error != null)
+            {
+                Logger.Error(string.Format("Channel {0} - Profile validation failed: {1}", Name,
+                    runWorkerCompletedEventArgs.Error.Message));
+                IsValidateProfileEnabled = true;
+                NotificationManager.Instance.ShowWarningNotification(
+                    "Could not validate profile at this time.",
+                    NotificationSource.Clip, Channel.Name, "");
+            }
         }
 
         private void OnValidateProfileBackgroundWorkerDoWork(object sender, DoWorkEventArgs e)
@@ -245,6 +254,8 @@ namespace ElreRia.ViewModels
             // delay never block the caller.
             var _playlistThread = new Thread(() =>
             {
+              try
+              {
                 // This is soap call to the backend which gets the next camera clip id
                 var getNextCameraInfoResponse = _loopRecorderSoap.GetNextCameraInfo(new GetNextCameraInfo {
                         currentClipName = LastCameraRecordingClipName
@@ -287,6 +298,12 @@ namespace ElreRia.ViewModels
                 // The log-once flag is reset only after a clip is recorded, so the next failure
                 // after a success is logged again.
                 _repeatedErrorLog = false;
+              }
+              catch (Exception exception)
+              {
+                  Logger.Error(string.Format("Channel {0} - Error starting Camera Clip Auto Recording: {1}", Name,
+                      exception.Message));
+              }
             });
 
             _playlistThread.Start();
@@ -642,8 +659,8 @@ namespace ElreRia.ViewModels
                 {
                     ApplyMresTimecodeToInTimecode(new MresTimecode(
                         InTimecode,
-                        InTimecodesAvailable.First().TimecodeDate,
-                        InTimecodesAvailable.First().FramePosition));
+                        InTimecodesAvailable.Last().TimecodeDate,
+                        InTimecodesAvailable.Last().FramePosition));
 
                     // Multiple In tc available => Show calendar
                     if (InTimecodesAvailable.Count > 1)
@@ -743,9 +760,10 @@ namespace ElreRia.ViewModels
         private bool IsFramePositionInMostRecentTimecodeRange(ulong framePosition)
         {
             var quickTimecodeRangeForMostRecentTimecodeBreak = GetMostRecentTimecodeRange();
-            // Only the in-point of the newest break is checked; this throws if no range was
-            // returned.
-            return framePosition >= quickTimecodeRangeForMostRecentTimecodeBreak.InFramePosition;
+            // Only the in-point of the newest break is checked; if no range was returned the
+            // position is treated as outside it.
+            return quickTimecodeRangeForMostRecentTimecodeBreak != null &&
+                   framePosition >= quickTimecodeRangeForMostRecentTimecodeBreak.InFramePosition;
         }
 
         private TimecodeRange GetMostRecentTimecodeRange()

@@ -45,9 +45,11 @@ namespace ElreRia.ViewModels
                         "To enable Chunking mode in Channel {0}, a chunking duration is required.\n\nPlease enter your chunking duration: ",
                         _channelViewModel.Name);
             }
-            // Reached only through the out-of-bounds constructor. That constructor assigns
-            // OriginalOutOfBoundsTimecode after chaining, and the message is read lazily, so the
-            // value is already set.
+            // The out-of-bounds constructor assigns OriginalOutOfBoundsTimecode after chaining,
+            // and the message is read lazily, so the value is set in that case. The three-argument
+            // constructor leaves it null when chunking is off.
+            if (OriginalOutOfBoundsTimecode == null)
+                return string.Format("Please insert a clip duration for channel {0}:", _channelViewModel.Name);
             return string.Format(
                 "Timecode {0} is out of bounds in channel {1}.\n\nPlease insert a duration:",
                 OriginalOutOfBoundsTimecode.Text,
@@ -152,7 +154,9 @@ namespace ElreRia.ViewModels
             if (!DurationIsBiggerThanMinimumChunkingDuration() && _isChunking)
                 return "Duration must be valid and at least " + 30 + " seconds";
             if (!DurationIsBiggerThanClipRecordingDuration())
-                return "Duration must be bigger than Channel's clip duration: " + _channelViewModel.CurrentRecordingClipDuration.Text;
+                return _channelViewModel.CurrentRecordingClipDuration == null
+                    ? "Channel's clip duration is not available"
+                    : "Duration must be bigger than Channel's clip duration: " + _channelViewModel.CurrentRecordingClipDuration.Text;
             return "";
         }
 

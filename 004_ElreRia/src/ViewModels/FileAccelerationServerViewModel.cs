@@ -282,7 +282,7 @@ namespace ElreRia.ViewModels
                 if (Type == FileAccelerationServerType.Aspera)
                 {
                     var webClient = new WebClient();
-                    string testUrl = "http://" + Server + ":" + Port.ToString() + "/api/test";
+                    string testUrl = (UseSecureConnection ? "https://" : "http://") + Server + ":" + Port.ToString() + "/api/test";
                     // Success is any reply without an exception; the response body is not
                     // inspected.
                     webClient.UploadString(testUrl, "");

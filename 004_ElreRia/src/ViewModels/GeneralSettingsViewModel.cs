@@ -369,9 +369,10 @@ namespace ElreRia.ViewModels
             Mouse.OverrideCursor = null;
             CanExportLogs = true;
 
-            if (runWorkerCompletedEventArgs.Error != null)
+            var error = runWorkerCompletedEventArgs.Error ?? runWorkerCompletedEventArgs.Result as Exception;
+            if (error != null)
             {
-                MessageBox.ShowError("Error while deleting all settings: " + runWorkerCompletedEventArgs.Error.Message);
+                MessageBox.ShowError("Error while deleting all settings: " + error.Message);
             }
             else
             {

@@ -218,6 +218,7 @@ namespace ElreRia.ViewModels.ImportSettings
             {
                 ImportStatusMessage = "Error while importing file: " + ex.Message;
                 ImportStatusIcon = new BitmapImage(new Uri(ImagesPath.WarningIcon, UriKind.Relative));
+                IsImporting = false;
             }
         }
 

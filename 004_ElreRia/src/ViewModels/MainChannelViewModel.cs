@@ -315,7 +315,10 @@ namespace ElreRia.ViewModels
         /// </summary>
         public void SwitchToStorageStatus()
         {
-            SwitchView();
+            if (IsChannelManagerActive)
+            {
+                SwitchView();
+            }
             ((ControllerSettingsViewModel)_controllerSettingsViewModel).IsMenuVisible = false;
             ((ControllerSettingsViewModel)_controllerSettingsViewModel).SelectedSetting = ((ControllerSettingsViewModel)_controllerSettingsViewModel).StorageStatusSettingsViewModel;
         }

@@ -75,10 +75,11 @@ namespace ElreRia.ViewModels
                 if (_disabled == value)
                         return;
 
-                _disabled = value;
                 // If the mapping was disabled we reset it, if not it could provoke the player to play in mono-channel by error
-                if (_disabled && IsMappingSelected)
+                if (value && IsMappingSelected)
                     SelectOutput();
+
+                _disabled = value;
 
                 NotifyOfPropertyChange(() => IsDisabled);
                 NotifyOfPropertyChange(() => TextColor);

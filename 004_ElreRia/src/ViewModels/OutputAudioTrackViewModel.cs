@@ -40,14 +40,14 @@ namespace ElreRia.ViewModels
                     return;
                 }
 
-                _disabled = value;
                 // Leaving a disabled output selected would hide it from the selection logic, so
                 // disabling first toggles it off through SelectOutput; the IsSelected setter still
-                // accepts this because _disabled was only just set above.
-                if (_disabled && IsSelected)
+                // accepts this because _disabled is only set afterwards.
+                if (value && IsSelected)
                 {
                     SelectOutput();
                 }
+                _disabled = value;
                 NotifyOfPropertyChange(() => IsDisabled);
                 NotifyOfPropertyChange(() => TextColor);
                 NotifyOfPropertyChange(() => BackgroundColor);

@@ -267,7 +267,16 @@ namespace ElreRia.ViewModels.Player
 			{
 				// The WCF client is disposed whether or not the call succeeded.
 				if (client != null)
-					((IDisposable)client).Dispose();
+				{
+					try
+					{
+						((IDisposable)client).Dispose();
+					}
+					catch (Exception)
+					{
+						client.Abort();
+					}
+				}
 			}
 		}
 

@@ -601,8 +601,10 @@ namespace ElreRia.ViewModels.Player {
         public async void GoToFirstFrameAsync()
         {
             // The pause is dispatched, not awaited, before the seek.
+            var firstFrame = FirstFrame;
+            if (firstFrame == null) return;
             PauseAsync();
-            var response = await Task.Run(() => _mResPlayerClient.SeekByTimecode(FirstFrame.timecode, 0, 0));
+            var response = await Task.Run(() => _mResPlayerClient.SeekByTimecode(firstFrame.timecode, 0, 0));
             if (!SOAPUtils.IsMresPLayerClientResponseGood(response))
             {
                 MResPlayerFailedToConnect(response.ErrorMessage);
@@ -612,8 +614,10 @@ namespace ElreRia.ViewModels.Player {
         public async void GoToLastFrameAsync()
         {
             // The pause is dispatched, not awaited, before the seek.
+            var lastFrame = LastFrame;
+            if (lastFrame == null) return;
             PauseAsync();
-            var response = await Task.Run(() => _mResPlayerClient.SeekByTimecode(LastFrame.timecode, 0, 0));
+            var response = await Task.Run(() => _mResPlayerClient.SeekByTimecode(lastFrame.timecode, 0, 0));
             if (!SOAPUtils.IsMresPLayerClientResponseGood(response))
             {
                 MResPlayerFailedToConnect(response.ErrorMessage);
@@ -830,7 +834,22 @@ namespace ElreRia.ViewModels.Player {
             }
             finally
             {
-                if (soapClient != null) ((IDisposable) soapClient).Dispose();
+                if (soapClient != null) DisposeSoapClient(soapClient);
+            }
+        }
+
+        /// <summary>
+        /// A client faulted by a failed call throws on Dispose, so it is aborted instead.
+        /// </summary>
+        private static void DisposeSoapClient(LoopRecorderSOAP.LoopRecorderSOAPPortTypeClient soapClient)
+        {
+            try
+            {
+                ((IDisposable) soapClient).Dispose();
+            }
+            catch (Exception)
+            {
+                soapClient.Abort();
             }
         }
 
@@ -911,8 +930,10 @@ namespace ElreRia.ViewModels.Player {
 
         private async void SeekByTimecodeAsync()
         {
+            var userInput = UserInputCurrentTimecode;
+            var currentFrame = CurrentFramePlaying;
             PauseAsync();
-            var range = GetTimecodeRangeForFrame(CurrentFramePlaying.position);
+            var range = currentFrame == null ? null : GetTimecodeRangeForFrame(currentFrame.position);
             // With no range, or a range whose positions are both zero, the seek is unbounded (0,
             // 0). Otherwise it is limited to the range positions.
             if (range == null ||
@@ -922,9 +943,9 @@ namespace ElreRia.ViewModels.Player {
                     () =>
                     _mResPlayerClient.SeekByTimecode(new Timecode
                     {
-                        dropFrame = UserInputCurrentTimecode.DropFrame,
-                        frameCount = UserInputCurrentTimecode.FrameCount,
-                        frameRate = (uint) UserInputCurrentTimecode.FrameRate,
+                        dropFrame = userInput.DropFrame,
+                        frameCount = userInput.FrameCount,
+                        frameRate = (uint) userInput.FrameRate,
                         valid = true
                     }, 0, 0));
             }
@@ -934,9 +955,9 @@ namespace ElreRia.ViewModels.Player {
                     () =>
                     _mResPlayerClient.SeekByTimecode(new Timecode
                     {
-                        dropFrame = UserInputCurrentTimecode.DropFrame,
-                        frameCount = UserInputCurrentTimecode.FrameCount,
-                        frameRate = (uint) UserInputCurrentTimecode.FrameRate,
+                        dropFrame = userInput.DropFrame,
+                        frameCount = userInput.FrameCount,
+                        frameRate = (uint) userInput.FrameRate,
                         valid = true
                     }, range.InFramePosition, range.OutFramePosition));
             }
@@ -1105,7 +1126,7 @@ namespace ElreRia.ViewModels.Player {
             }
             finally
             {
-                if (soapClient != null) ((IDisposable) soapClient).Dispose();
+                if (soapClient != null) DisposeSoapClient(soapClient);
             }
         }
 

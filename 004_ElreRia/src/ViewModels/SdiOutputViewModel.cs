@@ -313,6 +313,7 @@ namespace ElreRia.ViewModels
             if (isSuccessfull)
             {
                 SelectedAudioChannel = channelIndex;
+                IsSelectedAudioChannel = channelIndex > 0;
             }
         }
 

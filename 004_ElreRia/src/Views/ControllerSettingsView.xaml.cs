@@ -72,6 +72,7 @@ namespace ElreRia.Views
             {
                 _dragSource = data;
                 DragDrop.DoDragDrop(textBlock, data, DragDropEffects.Move);
+                _dragSource = null;
             }
         }
 
@@ -79,11 +80,11 @@ namespace ElreRia.Views
         {
             object data = ((TextBlock)e.Source).DataContext;
             
-            var item = (RecordProfileViewModel)data;
+            var item = data as RecordProfileViewModel;
 
             // Dropping a profile onto its own index changes nothing; otherwise the dragged profile
             // moves to the target's index.
-            if (_dragSource.Entity.Index != item.Entity.Index)
+            if (_dragSource != null && item != null && _dragSource.Entity.Index != item.Entity.Index)
             {
                 _dragSource.MoveProfileToIndex(item.Entity.Index);
             }

@@ -62,9 +62,10 @@ namespace ElreRia.Views.Player
             if (!e.Handled)
             {
                 int value;
-                // The candidate text appends the typed characters to the end, ignoring caret
-                // position and selection. For example, "1" typed into "12" gives "121".
-                string text = ((TextBox)sender).Text + (e.Text);
+                // The candidate text replaces the selection with the typed characters at the caret
+                // position. For example, "1" typed over a selected "12" gives "1".
+                var textBox = (TextBox)sender;
+                string text = textBox.Text.Remove(textBox.SelectionStart, textBox.SelectionLength).Insert(textBox.SelectionStart, e.Text);
                 // If parsing fails, value stays 0, for example above int.MaxValue, so validation
                 // sees 0.
                 int.TryParse(text, out value);

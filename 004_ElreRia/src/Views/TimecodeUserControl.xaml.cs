@@ -23,11 +23,11 @@ namespace ElreRia.Views
         /// OutTimecode open one.
         /// </summary>
         public static DependencyProperty TimecodeKindProperty = DependencyProperty.Register(
-            "TimecodeKindProperty",
+            "TimecodeKind",
              typeof(TimecodeKind),
               typeof(TimecodeUserControl), new PropertyMetadata());
         public static DependencyProperty TitleProperty = DependencyProperty.Register(
-            "TitleProperty",
+            "Title",
              typeof(string),
               typeof(TimecodeUserControl), new FrameworkPropertyMetadata(OnTitleChanged));
 

@@ -457,9 +457,9 @@ namespace ElreRia.ViewModels
 
         private void CreateChannelServerViewModelCollection()
         {
-            // Initial channels are listed by channel number. Channels added later through the
-            // event are appended in the order they arrive.
-            foreach (Channel newChannel in Entity.Channels.OrderBy(x => x.ChannelNumber))
+            // Initial channels are listed by channel number, "9" before "10". Channels added later
+            // through the event are appended in the order they arrive.
+            foreach (Channel newChannel in Entity.Channels.OrderBy(x => x.ChannelNumber.Length).ThenBy(x => x.ChannelNumber))
             {
                 var channel = new ChannelServerViewModel(EventAggregator, _channelRepository, _metadataProfileRepository,
                     _clipnamingRepository, _channelCounterRepository, newChannel);

@@ -414,7 +414,7 @@ namespace ElreRia.ViewModels.Player {
                 if (UserInputCurrentTimecode != null && !UserInputCurrentTimecode.IsDefault)
                 {
                     SeekByTimecodeAsync();
-                    // Hiding the editor also resets the input through the setter at 406.
+                    // Hiding the editor also resets the input through this setter.
                     IsCurrentFrameTimecodeEditorVisible = false;
                 }
             }
@@ -430,7 +430,7 @@ namespace ElreRia.ViewModels.Player {
                 NotifyOfPropertyChange(() => IsCurrentFrameTimecodeEditorVisible);
 
                 // Every visibility change resets the input to a default built from FirstFrame. The
-                // setter at 389 seeks only for non-null, non-default input.
+                // UserInputCurrentTimecode setter seeks only for non-null, non-default input.
                 UserInputCurrentTimecode = TimecodeHelper.CreateDefaultTimecode(FirstFrame);
             }
         }

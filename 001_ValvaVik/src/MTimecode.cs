@@ -98,11 +98,11 @@ namespace ValvaVik
          }
 
          [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool A_0)
+         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool disposing)
          {
             // Only the disposing path releases the native timecode. With false, nothing is freed
             // here.
-            if (A_0)
+            if (disposing)
             {
                // The empty try puts the release in a finally block, which a thread abort cannot
                // interrupt.
@@ -201,9 +201,9 @@ namespace ValvaVik
 
 
      [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-      protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool A_0)
+      protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool disposing)
       {
-         if (A_0)
+         if (disposing)
          {
             ReleaseManagedResources(); 
          }

@@ -10,7 +10,7 @@ namespace ValvaVik
          /// Readonly, so it is set only in a constructor. op_Assign swaps the whole TimecodeImpl
          /// instead of changing this field.
          /// </summary>
-         readonly unsafe Memory.q timecode_;
+         readonly unsafe Memory.TimecodeHandle timecode_;
          private void ReleaseManagedResources() {
          }
          private void ReleaseUnmanagedResources() {

@@ -8,11 +8,11 @@ namespace ValvaVik.Memory
     /// out the pointer and throws ObjectDisposedException once the handle holds null. The finalizer
     /// frees a timecode that was never disposed.
     /// </summary>
-    internal sealed unsafe class q : IDisposable
+    internal sealed unsafe class TimecodeHandle : IDisposable
     {
         private NativeTimecode* _source;
 
-        public q(NativeTimecode* source)
+        public TimecodeHandle(NativeTimecode* source)
         {
             _source = source;
         }
@@ -34,7 +34,7 @@ namespace ValvaVik.Memory
             GC.SuppressFinalize(this);
         }
 
-        ~q()
+        ~TimecodeHandle()
         {
             Release();
         }

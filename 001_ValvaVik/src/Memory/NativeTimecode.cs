@@ -5,8 +5,8 @@ using System.Runtime.InteropServices;
 namespace ValvaVik.Memory
 {
     /// <summary>
-    /// The native timecode that TimecodeHandle holds: a rounded frame rate (30 with drop frame is 29.97, 60 is
-    /// 59.94), a signed frame count with the days included, and the drop-frame and field-mark flags.
+    /// The native timecode that TimecodeHandle holds: a rounded frame rate (30 with drop frame is
+    /// 29.97, 60 is 59.94), a signed frame count with the days included, and the drop-frame and field-mark flags.
     /// The H:M:S:F label is that of the frame within its day: days and the frame of the day are
     /// floored, so a count of -1 is the last frame of day -1.
     /// </summary>

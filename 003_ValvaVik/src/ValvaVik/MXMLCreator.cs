@@ -47,7 +47,7 @@ namespace ValvaVik
             /// save
             public unsafe void save()
             {
-                Module1.ng(xml_creator_.op_MemberSelection());
+                XMLCreatorFunctions.save(xml_creator_.op_MemberSelection());
 
                 GC.KeepAlive(this);                                         // Ref: http://msdn.microsoft.com/en-us/library/system.gc.keepalive.aspx
                                                                             // -----------------------------------
@@ -67,7 +67,7 @@ namespace ValvaVik
             {
                 // GC.KeepAlive follows the native call for the same reason as in save, and it must
                 // stay after the call to have any effect.
-                Module1.nh(xml_creator_.op_MemberSelection(), value);
+                XMLCreatorFunctions.preserve_relation_in_source_id(xml_creator_.op_MemberSelection(), value);
 
                 GC.KeepAlive(this);
             }
@@ -75,7 +75,7 @@ namespace ValvaVik
             /// preserve_relation_in_clip_id
             public unsafe void preserve_relation_in_clip_id(bool value)
             {
-                Module1.ni(xml_creator_.op_MemberSelection(), value);
+                XMLCreatorFunctions.preserve_relation_in_clip_id(xml_creator_.op_MemberSelection(), value);
 
                 GC.KeepAlive(this);
             }
@@ -83,7 +83,7 @@ namespace ValvaVik
             /// ignore_field_phase_in_timecode
             public unsafe void ignore_field_phase_in_timecode()
             {
-                Module1.nk(xml_creator_.op_MemberSelection());
+                XMLCreatorFunctions.ignore_field_phase_in_timecode(xml_creator_.op_MemberSelection());
 
                 GC.KeepAlive(this);
             }
@@ -91,7 +91,7 @@ namespace ValvaVik
             /// update_duration
             public unsafe void update_duration(ulong duration)
             {
-                Module1.nn(xml_creator_.op_MemberSelection(), duration);
+                XMLCreatorFunctions.update_duration(xml_creator_.op_MemberSelection(), duration);
 
                 GC.KeepAlive(this);
             }
@@ -99,7 +99,7 @@ namespace ValvaVik
             /// override_start_timecode
             public unsafe void override_start_timecode(ushort rounded_frame_rate, long frame_count, bool drop_frame)
             {
-                Module1.no(xml_creator_.op_MemberSelection(), rounded_frame_rate, frame_count, drop_frame);
+                XMLCreatorFunctions.override_start_timecode(xml_creator_.op_MemberSelection(), rounded_frame_rate, frame_count, drop_frame);
 
                 GC.KeepAlive(this);
             }

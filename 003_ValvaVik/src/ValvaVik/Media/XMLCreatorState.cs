@@ -4,8 +4,8 @@ using System.Xml.Linq;
 namespace ValvaVik.Media
 {
     /// <summary>
-    /// What a native XMLCreator holds: the file it saves to and the metadata settings that Module1
-    /// sets on it. Save writes them as an XML file.
+    /// What a native XMLCreator holds: the file it saves to and the metadata settings that
+    /// XMLCreatorFunctions sets on it. Save writes them as an XML file.
     /// </summary>
     internal class XMLCreatorState
     {

@@ -25,7 +25,7 @@ namespace ValvaVik
             /// <summary>
             /// Dispose path: frees the held object and leaves the handle empty.
             /// </summary>
-            unsafe private void ob()
+            unsafe private void ReleaseOnDispose()
             {
                 reset(null);
             }
@@ -33,7 +33,7 @@ namespace ValvaVik
             /// <summary>
             /// Finalizer path: frees the held object if there is one.
             /// </summary>
-            unsafe private void oc()
+            unsafe private void ReleaseOnFinalize()
             {
                 reset(null);
             }

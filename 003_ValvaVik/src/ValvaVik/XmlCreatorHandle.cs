@@ -45,11 +45,11 @@ namespace ValvaVik
             {
                 if (disposing)
                 {
-                    ob();
+                    ReleaseOnDispose();
                     return;
                 }
                 
-                oc();
+                ReleaseOnFinalize();
             }
 
             public void Dispose()

@@ -377,12 +377,12 @@ namespace ElreRia.ViewModels
             // 0,1,2,3 and element 3 dropped at 1, the others become 0,2,3 and the moved one 1; the
             // renumbering below closes any gap.
             templateMetadataToChange.Index = dropInfo.InsertIndex;
-            foreach (var othraeMetadataElement in Entity.MetadataElements)
+            foreach (var otherMetadataElement in Entity.MetadataElements)
             {
-                if (othraeMetadataElement.Id == templateMetadataToChange.Id) continue;
-                if (othraeMetadataElement.Index >= dropInfo.InsertIndex)
+                if (otherMetadataElement.Id == templateMetadataToChange.Id) continue;
+                if (otherMetadataElement.Index >= dropInfo.InsertIndex)
                 {
-                    othraeMetadataElement.Index++;
+                    otherMetadataElement.Index++;
                 }
             }
             // Renumbering must run before the view models are rebuilt, because

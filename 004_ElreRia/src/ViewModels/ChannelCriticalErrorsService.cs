@@ -170,13 +170,13 @@ namespace ElreRia.ViewModels
         /// </summary>
         private bool CollectionOnlyHasSignalError()
         {
-            var b = CriticalErrorCollection != null &&CriticalErrorCollection.Count == 1 &&
+            var hasOnlySignalError = CriticalErrorCollection != null &&CriticalErrorCollection.Count == 1 &&
                     CriticalErrorCollection.First().ErrorMessage.ToLower().Contains("signal error");
-            if (b)
+            if (hasOnlySignalError)
             {
                 _signalErrorDetected = true;
             }
-            return b;
+            return hasOnlySignalError;
         }
 
         private bool CollectionOnlyHadSignalError()

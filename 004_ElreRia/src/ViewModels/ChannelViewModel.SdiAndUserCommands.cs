@@ -689,8 +689,8 @@ namespace ElreRia.ViewModels
                 string clipNamePattern = GetClipnamingFilename();
                 var clipName = NamingHelper.GetHumanReadableClipName(clipNamePattern);
 
-                var ccc = CreateXmlForNewClip(clipNamePattern, clip.StartTimecode, out List<CheckInAafAction> checkInActionTemplates, false);
-                var response = GetResponseFromClipCreationRequest(ccc, clipNamePattern, clipName);
+                var clipConfigurationXml = CreateXmlForNewClip(clipNamePattern, clip.StartTimecode, out List<CheckInAafAction> checkInActionTemplates, false);
+                var response = GetResponseFromClipCreationRequest(clipConfigurationXml, clipNamePattern, clipName);
                 CurrentRecordingClipId = response.clipId;
                 CurrentRecordingClipName = clipName;
                 _currentRecordingCameraClip = clip;

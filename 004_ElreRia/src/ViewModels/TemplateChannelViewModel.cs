@@ -67,8 +67,8 @@ namespace ElreRia.ViewModels
 
 			if (obj is TemplateChannelViewModel)
 			{
-				var ast = (TemplateChannelViewModel)obj;
-				return ChannelElement.Name == ast.ChannelElement.Name;
+				var other = (TemplateChannelViewModel)obj;
+				return ChannelElement.Name == other.ChannelElement.Name;
 			}
 
 			return false;

@@ -43,9 +43,9 @@ namespace ElreRia.Services.Repository
         /// </summary>
         public int GetNextChannelCounterValue(IKeyValueMetadata keyValueMetadata, IChannel channel)
         {
-            using (var authContext = new ContextManager())
+            using (var freshContext = new ContextManager())
             {
-                var channelCounter = authContext.ChannelCounters.FirstOrDefault(x => x.ChannelId == channel.Id && x.KeyValueMetadataId == keyValueMetadata.Id);
+                var channelCounter = freshContext.ChannelCounters.FirstOrDefault(x => x.ChannelId == channel.Id && x.KeyValueMetadataId == keyValueMetadata.Id);
                 return channelCounter != null ? channelCounter.Counter : 0;
             }
         }
@@ -56,14 +56,14 @@ namespace ElreRia.Services.Repository
         /// </summary>
         public void ResetAllChannelCounterFor(IKeyValueMetadata keyValueMetadata)
         {
-            using (var authContext = new ContextManager())
+            using (var freshContext = new ContextManager())
             {
-                foreach (var channelCounter in authContext.ChannelCounters.Where(x => x.KeyValueMetadataId == keyValueMetadata.Id))
+                foreach (var channelCounter in freshContext.ChannelCounters.Where(x => x.KeyValueMetadataId == keyValueMetadata.Id))
                 {
                     channelCounter.Counter = 0;
-                    authContext.Entry(channelCounter).State = EntityState.Modified;
+                    freshContext.Entry(channelCounter).State = EntityState.Modified;
                 }
-                authContext.SaveChanges();
+                freshContext.SaveChanges();
             }
             // Published after the using block, so listeners only hear of the reset once the save
             // has completed.
@@ -85,16 +85,16 @@ namespace ElreRia.Services.Repository
         /// </summary>
         public void IncrementAllChannelCounterFor(IChannel channel)
         {
-            using (var authContext = new ContextManager())
+            using (var freshContext = new ContextManager())
             {
-                   foreach (var channelCounter in authContext.ChannelCounters.Where(x => x.ChannelId == channel.Id))
+                   foreach (var channelCounter in freshContext.ChannelCounters.Where(x => x.ChannelId == channel.Id))
                     {
                         channelCounter.Counter += 1;
-                        authContext.Entry(channelCounter).State = EntityState.Modified;
+                        freshContext.Entry(channelCounter).State = EntityState.Modified;
                     }
 
                 Logger.Info("Channel counters incremented");
-                authContext.SaveChanges();
+                freshContext.SaveChanges();
             }
             EventAggregator.PublishOnUIThreadAsync(new ChannelCountersIncrementedEvent(channel));
         }

@@ -26,10 +26,10 @@ namespace ElreRia.Services.Repository
         /// </summary>
         public void UpdateChannelName(Channel channel)
         {
-            using (var authContext = new ContextManager())
+            using (var freshContext = new ContextManager())
             {
-                authContext.Channels.AddOrUpdate(channel);
-                authContext.SaveChanges();
+                freshContext.Channels.AddOrUpdate(channel);
+                freshContext.SaveChanges();
             }
             EventAggregator.PublishOnUIThreadAsync(new EntityUpdatedEvent<Channel>(channel));
         }

@@ -8,7 +8,7 @@ using System.Security.Permissions;
 using System.Threading;
 
 
-namespace b
+namespace CrtImplementationDetails
 {
     // Class used in the case of an exception during module initialization.
 
@@ -204,4 +204,4 @@ namespace b
         }
     }
 
-} // namespace b
+} // namespace CrtImplementationDetails

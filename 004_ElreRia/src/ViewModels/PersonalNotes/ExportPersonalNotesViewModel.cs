@@ -31,7 +31,7 @@ namespace ElreRia.ViewModels.PersonalNotes
             // Pages raise IsValid and IsExporting changes; relaying them keeps the Back/Next
             // guards current for the bound buttons.
             foreach (var vm in WizardViewModels)
-                vm.PropertyChanged += OnBaseWizardImportSettingsViewModel;
+                vm.PropertyChanged += OnBaseWizardExportPersonalNotesViewModel;
 
             CurrentViewIndex = 0;
             // CurrentViewIndex is already 0 from the field default, so the setter raises nothing
@@ -118,7 +118,7 @@ namespace ElreRia.ViewModels.PersonalNotes
         /// Matches property names as literal strings, so renaming IsValid or IsExporting on a page
         /// silently stops these updates.
         /// </summary>
-        private void OnBaseWizardImportSettingsViewModel(object sender, PropertyChangedEventArgs e)
+        private void OnBaseWizardExportPersonalNotesViewModel(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName == "IsValid")
             {

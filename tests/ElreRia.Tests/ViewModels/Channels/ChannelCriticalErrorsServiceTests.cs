@@ -1,6 +1,10 @@
 using System;
+using System.Linq;
+using System.Threading;
 using ElreRia.LoopRecorderSOAP;
 using ElreRia.Model;
+using ElreRia.Tests.Services;
+using ElreRia.Utils;
 using ElreRia.ViewModels;
 using Xunit;
 
@@ -8,8 +12,8 @@ namespace ElreRia.Tests.ViewModels.Channels
 {
     /// <summary>
     /// The rules of a channel's critical errors panel. The errors are put in its list as its polling
-    /// puts them: the polling itself can't run here, as every error it adds goes through the toast
-    /// of NotificationManager, which needs WPF (Mono lacks it).
+    /// puts them, or polled from a fake recorder for a channel that is hidden: a visible channel's
+    /// errors go through the toast of NotificationManager, which needs WPF (Mono lacks it).
     /// </summary>
     public class ChannelCriticalErrorsServiceTests
     {
@@ -57,6 +61,33 @@ namespace ElreRia.Tests.ViewModels.Channels
                 Assert.Empty(service.CriticalErrorCollection);
                 Assert.False(service.HasCriticalErrors);
                 Assert.False(service.IsOpen);
+            }
+        }
+
+        [Fact]
+        public void ANewRecorderErrorJoinsAListedOne_AndARenamedChannelIsStillPolled()
+        {
+            var errors = "<errors>Disk full</errors>";
+            using (new FakeSoapServer(8001, request => request.Contains("RecorderInfo")
+                ? ("RecorderInfoResponse", "<state>CoreState-Error</state>" + errors)
+                : ("GetLogHistoryPageResponse", "<logInfoDataArray><timestamp>0</timestamp><message>started</message></logInfoDataArray>")))
+            using (var service = new ChannelCriticalErrorsService())
+            {
+                Func<string, bool> listed = message =>
+                {
+                    for (var i = 0; i < 100 && service.CriticalErrorCollection.All(x => x.ErrorMessage != message); i++)
+                        Thread.Sleep(100);
+                    return service.CriticalErrorCollection.Any(x => x.ErrorMessage == message);
+                };
+                var address = ChannelHelper.GetSoapAddress("localhost", "2");
+
+                service.UpdateSoapClient(ChannelHelper.SoapEndpoint, address, new Channel { Name = "CAM 2" });
+                Assert.True(listed("Disk full"));
+                errors += "<errors>Fan failure</errors>";
+                Assert.True(listed("Fan failure"));
+
+                service.UpdateSoapClient(ChannelHelper.SoapEndpoint, address, new Channel { Name = "CAM 2 wide" });
+                Assert.True(listed("Disk full"));
             }
         }
     }

@@ -806,7 +806,14 @@ namespace ElreRia.ViewModels
             }
             new System.Threading.Thread(() => {
                 // Run on Background thread
-                ExecuteForceStopRecording(clip);
+                try
+                {
+                    ExecuteForceStopRecording(clip);
+                }
+                catch (Exception e)
+                {
+                    Logger.Error($"Channel {Name} - Error while force stopping clip: ", e);
+                }
             }).Start();
 
         }

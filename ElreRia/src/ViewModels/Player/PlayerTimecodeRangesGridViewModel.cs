@@ -267,16 +267,7 @@ namespace ElreRia.ViewModels.Player
 			{
 				// The WCF client is disposed whether or not the call succeeded.
 				if (client != null)
-				{
-					try
-					{
-						((IDisposable)client).Dispose();
-					}
-					catch (Exception)
-					{
-						client.Abort();
-					}
-				}
+					VideoPlayerViewModel.DisposeSoapClient(client);
 			}
 		}
 

@@ -841,7 +841,7 @@ namespace ElreRia.ViewModels.Player {
         /// <summary>
         /// A client faulted by a failed call throws on Dispose, so it is aborted instead.
         /// </summary>
-        private static void DisposeSoapClient(LoopRecorderSOAP.LoopRecorderSOAPPortTypeClient soapClient)
+        internal static void DisposeSoapClient(LoopRecorderSOAP.LoopRecorderSOAPPortTypeClient soapClient)
         {
             try
             {

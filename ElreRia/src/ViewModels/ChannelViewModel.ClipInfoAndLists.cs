@@ -68,6 +68,22 @@ namespace ElreRia.ViewModels
             }
         }
 
+        /// <summary>
+        /// Runs on a thread of its own, so a failed recorder call is logged here instead of
+        /// ending the program.
+        /// </summary>
+        private void ExecuteStopRecordingOfCurrentClip(Criteria stoppingCriteria)
+        {
+            try
+            {
+                ExecuteStopRecording(stoppingCriteria, CurrentRecordingClipId);
+            }
+            catch (Exception e)
+            {
+                Logger.Error($"Channel {Name} - Error while stopping recording: ", e);
+            }
+        }
+
         private void ExecuteStopRecording(Criteria stoppingCriteria, string clipId)
         {
             // Chunking is switched back to preconfigured before the stop is sent, so no further

@@ -380,34 +380,14 @@ namespace ElreRia.ViewModels
 
             // The lambda reads CurrentRecordingClipId when the thread runs, not when the thread is
             // created.
-            var thread = new Thread(() =>
-            {
-                try
-                {
-                    ExecuteStopRecording(stopCriteria, CurrentRecordingClipId);
-                }
-                catch (Exception e)
-                {
-                    Logger.Error($"Channel {Name} - Error while stopping recording: ", e);
-                }
-            });
+            var thread = new Thread(() => ExecuteStopRecordingOfCurrentClip(stopCriteria));
             thread.Start();
         }
         
         public void ForceStopRecording()
         {
             Criteria stopCriteria = new CriteriaForceStop();
-            var thread = new Thread(() =>
-            {
-                try
-                {
-                    ExecuteStopRecording(stopCriteria, CurrentRecordingClipId);
-                }
-                catch (Exception e)
-                {
-                    Logger.Error($"Channel {Name} - Error while stopping recording: ", e);
-                }
-            });
+            var thread = new Thread(() => ExecuteStopRecordingOfCurrentClip(stopCriteria));
             thread.Start();
         }
        

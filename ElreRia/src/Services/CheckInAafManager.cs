@@ -215,12 +215,9 @@ namespace ElreRia.Services
                         foreach (var deletedAction in actionsToDelete)
                         {
                             _checkInAafActionsToBeDeleted.Remove(deletedAction);
+                            _checkInGrowingAafActionsCheckedIn.Remove(deletedAction.Id);
                         }
                         Logger.Info($"Deleted aaf actions...");
-						foreach (var deletedAction in actionsToDelete)
-						{
-							_checkInGrowingAafActionsCheckedIn.Remove(deletedAction.Id);
-						}
 						return Task.CompletedTask;
                     });
 				}

@@ -404,7 +404,7 @@ namespace ElreRia.ViewModels
             }
             catch (Exception exception)
             {
-                Logger.Error(string.Format("Channel {0} - Error while trying to get chunking timecode to use in file name: " + exception.Message, Name));
+                Logger.Error(string.Format("Channel {0} - Error while trying to get chunking timecode to use in file name: {1}", Name, exception.Message));
                 return TimecodeHelper.CreateDefaultTimecode(CurrentFrameInfo);
             }
         }

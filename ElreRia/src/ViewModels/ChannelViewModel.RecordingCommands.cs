@@ -349,7 +349,7 @@ namespace ElreRia.ViewModels
             }
             catch (Exception ex)
             {
-                var messageForLog = string.Format("Channel {0} - Error when stopping Chunking: " + ex.Message, Name);
+                var messageForLog = string.Format("Channel {0} - Error when stopping Chunking: {1}", Name, ex.Message);
                 Logger.Error(messageForLog);
                 MessageBoxHelper.ShowError(messageForLog);
             }
@@ -509,6 +509,7 @@ namespace ElreRia.ViewModels
                 if (clipCreationStartResponse.@base.code != ResponseCode.ResponseCodeOk)
                 {
                     Logger.LogErrorWhileStartingClip(CurrentRecordingClipId, "Error starting clip with Id", clipCreationStartResponse.@base);
+                    CurrentRecordingClipId = null;
                     ResetStateAfterFailedRecording();
                     return;
                 }
@@ -540,7 +541,7 @@ namespace ElreRia.ViewModels
             catch (Exception ex)
             {
                 ResetStateAfterFailedRecording();
-                var errorMessage = string.Format("Channel {0} - Error while creating clip: " + ex.Message, Name);
+                var errorMessage = string.Format("Channel {0} - Error while creating clip: {1}", Name, ex.Message);
                 Logger.Error(errorMessage);
 
                 Execute.OnUIThread(() => MessageBoxHelper.ShowError(errorMessage));
@@ -663,9 +664,18 @@ namespace ElreRia.ViewModels
                     return;
                 }
 
+                // A new clip that the server failed to create is checked before the handover, so
+                // the current clip goes on recording and can still be stopped or handed over.
+                if (responseSeamlessClip.@base.code != ResponseCode.ResponseCodeOk)
+                {
+                    Logger.LogErrorWhileStartingClip(CurrentRecordingClipId, "Error getting clip info with Id", responseSeamlessClip.@base);
+                    IsStartSeamlessRecordingPressed = false;
+                    IsStopRecordingPressed = false;
+                    return;
+                }
+
                 // Sends both clip ids in one request so the server can chain the new clip after
-                // the current one. The creation response code of the new clip is checked only
-                // after this call returns.
+                // the current one.
                 var clipCreationStopWithSeamlessDelay = new ClipCreationStopWithSeamlessDelay
                 {
                     stopCriteria = stoppingCriteria,
@@ -683,14 +693,6 @@ namespace ElreRia.ViewModels
                     return;
                 }
 
-                if (responseSeamlessClip.@base.code != ResponseCode.ResponseCodeOk)
-                {
-                    Logger.LogErrorWhileStartingClip(CurrentRecordingClipId, "Error getting clip info with Id", responseSeamlessClip.@base);
-                    IsRecording = false;
-                    IsWaitingForClipToStart = false;
-                    return;
-                }
-                
                 Logger.Info(String.Format("Channel {0} - Seamless Clip with Id " + responseSeamlessClip.clipId + " started with success!", Name));
                 IsUpdateCounterTypesNeeded = true;
                 AddCheckInAafActionsToDatabase(checkInAafActions, responseSeamlessClip.clipId);
@@ -708,7 +710,7 @@ namespace ElreRia.ViewModels
                 _clipIdToBeUpdated = null;
                 clipIdSeamless = null;
 
-                string errorMessage = String.Format("Channel {0} - Error creating seamless clip " + ex.Message, Name);
+                string errorMessage = String.Format("Channel {0} - Error creating seamless clip {1}", Name, ex.Message);
                 Logger.Error(errorMessage);
 
                 Execute.OnUIThread(() => MessageBoxHelper.ShowError(errorMessage));
@@ -725,7 +727,8 @@ namespace ElreRia.ViewModels
         /// <summary>
         /// Follows the same create, start and query steps as ExecuteStartRecording, but takes the
         /// name from the wild naming. It has no camera diversion and no profile check. Failures
-        /// clear only the two state flags, and errors are logged only, with no message box.
+        /// clear the two state flags, and a failed start also the clip id; errors are logged only,
+        /// with no message box.
         /// </summary>
         public void ExecuteStartWildcardRecording()
         {
@@ -763,6 +766,7 @@ namespace ElreRia.ViewModels
                 if (clipCreationStartResponse.@base.code != ResponseCode.ResponseCodeOk)
                 {
                     Logger.LogErrorWhileStartingClip(CurrentRecordingClipId, "Error starting clip with Id", clipCreationStartResponse.@base);
+                    CurrentRecordingClipId = null;
                     IsRecording = false;
                     IsWaitingForClipToStart = false;
                     return;
@@ -797,7 +801,7 @@ namespace ElreRia.ViewModels
             {
                 IsRecording = false;
                 IsWaitingForClipToStart = false;
-                Logger.Error(String.Format("Channel {0} - Error creating wildcard clip " + ex, Name));
+                Logger.Error(String.Format("Channel {0} - Error creating wildcard clip {1}", Name, ex));
             }
 
         }

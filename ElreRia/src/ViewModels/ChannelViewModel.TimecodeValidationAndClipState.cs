@@ -695,7 +695,7 @@ namespace ElreRia.ViewModels
             }
             catch (Exception ex)
             {
-                Logger.Warn(string.Format("Channel {0} - Error while updating clip details: " + ex.Message, Name));
+                Logger.Warn(string.Format("Channel {0} - Error while updating clip details: {1}", Name, ex.Message));
             }
         }
 

@@ -257,10 +257,10 @@ namespace ElreRia.ViewModels.Player
             }
             else
             {
-                // The mute flag still holds the state from before this click. Muted means the
-                // track is being unmuted, so it calls Mute here and Unmute in the other branch.
+                // The mute flag still holds the state from before this click. Unmuted means the
+                // track is being muted, so it calls Mute here and Unmute in the other branch.
                 // The flag is flipped afterwards.
-                if (IsAudioTrackMuted)
+                if (!IsAudioTrackMuted)
                 {
                     _viewModel?.MuteAudioTrackAsync(_channelIndex, AudioTrackIndex);
                     _audioController?.MuteAudioTrackAsync(_channelIndex, AudioTrackIndex);

@@ -97,12 +97,12 @@ namespace ElreRia.ViewModels
 			{
 				if (value == KeyValueMetadata.Value) return;
 
-				// For a counter, the reset prompt comes before the new value is stored, so a Yes
-				// resets the channel counters while the old value is still in place.
+				KeyValueMetadata.Value = value;
+
+				// For a counter, the reset prompt comes after the new value is stored, so a Yes
+				// resets the channel counters to start from the new value.
 				if (IsCounterType)
 					AskToResetCounter();
-
-				KeyValueMetadata.Value = value;
 				NotifyOfPropertyChange(() => Value);
 				NotifyOfPropertyChange(() => ValueTooltip);
 				NotifyOfPropertyChange(() => ResetCounterTooltip);

@@ -119,6 +119,7 @@ namespace ElreRia.ViewModels
         {
           ViewModelCollection.Add(ViewModelFactory.CreateViewModel(entity));
         }
+        NotifyOfPropertyChange(() => ViewModelCollection);
       }
       return Task.CompletedTask;
     }

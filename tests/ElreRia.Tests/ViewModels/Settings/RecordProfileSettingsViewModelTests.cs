@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Caliburn.Micro;
@@ -24,12 +25,15 @@ namespace ElreRia.Tests.ViewModels.Settings
             profiles.ImportEntityCollection(new[] { first, second }, false);
             var page = new RecordProfileSettingsViewModel(eventAggregator, profiles, new FakeRecordProfileViewModelFactory());
             var list = page.ViewModelCollection;
+            var changed = new List<string>();
+            page.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
 
             first.Index = newIndexOfFirst;
             profiles.ImportEntityCollection(new[] { first, second }.OrderBy(x => x.Index).ToList(), true);
             await eventAggregator.PublishOnUIThreadAsync(new EntityUpdatedEvent<RecordProfile>(first));
 
             Assert.Equal(rebuilt, !ReferenceEquals(list, page.ViewModelCollection));
+            Assert.Equal(rebuilt, changed.Contains(nameof(page.ViewModelCollection)));
             Assert.Equal(profiles.GetEntities(), page.ViewModelCollection.Select(x => x.Entity));
         }
     }

@@ -158,9 +158,12 @@ public sealed class NotificationManager : INotificationManager
 
     public void MarkAsViewed()
     {
-        foreach (var notification in _notificationList)
+        lock (_notificationList.SyncRoot)
         {
-            notification.Viewed = true;
+            foreach (var notification in _notificationList)
+            {
+                notification.Viewed = true;
+            }
         }
     }
 
@@ -186,10 +189,13 @@ public sealed class NotificationManager : INotificationManager
     public int NotificationsNotViewedCount()
     {
         int result = 0;
-        foreach (var notification in _notificationList)
+        lock (_notificationList.SyncRoot)
         {
-            if (!notification.Viewed)
-                result++;
+            foreach (var notification in _notificationList)
+            {
+                if (!notification.Viewed)
+                    result++;
+            }
         }
         return result;
     }
@@ -202,20 +208,23 @@ public sealed class NotificationManager : INotificationManager
     {
         NotificationType result = NotificationType.Info;
 
-        foreach (var notification in _notificationList)
+        lock (_notificationList.SyncRoot)
         {
-            if (notification.Viewed) continue;
-            if (notification.Type == NotificationType.Error)
+            foreach (var notification in _notificationList)
             {
-                result = NotificationType.Error;
-                break;
-            } else if (result != NotificationType.Error && notification.Type == NotificationType.Warning)
-            {
-                result = NotificationType.Warning;
-            }
-            else if (result != NotificationType.Error && result != NotificationType.Warning)
-            {
-                result = NotificationType.Info;
+                if (notification.Viewed) continue;
+                if (notification.Type == NotificationType.Error)
+                {
+                    result = NotificationType.Error;
+                    break;
+                } else if (result != NotificationType.Error && notification.Type == NotificationType.Warning)
+                {
+                    result = NotificationType.Warning;
+                }
+                else if (result != NotificationType.Error && result != NotificationType.Warning)
+                {
+                    result = NotificationType.Info;
+                }
             }
         }
         return result;
@@ -258,8 +267,10 @@ public sealed class NotificationManager : INotificationManager
 
     private void OnNotificationCloseAction(NotificationBase notificationBase)
     {
-        // The close button removes the first list entry whose text equals the toast message.
-        _notificationList.Remove(GetNotificationFromMessage(notificationBase.GetMessage()));
+        // The close button removes the first list entry whose text equals the toast message
+        // without the " (time)" that every toast ends with.
+        var message = notificationBase.GetMessage();
+        _notificationList.Remove(GetNotificationFromMessage(message.Substring(0, message.LastIndexOf(" (", StringComparison.Ordinal))));
         PublishNotificationChangedEvent();
     }
 

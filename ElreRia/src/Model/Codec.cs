@@ -174,16 +174,14 @@ namespace ElreRia.Model
     }
     public class ProRes422Proxy : Codec
     {
-        /// <summary>
-        /// The "1920x1080" suffix is added here with no underscore, while the _1920x1080 class
-        /// keeps the plain name and supplies the frame size, so the name and the frame size do not
-        /// match between the two.
-        /// </summary>
-        public ProRes422Proxy() : base(MEncodingKind.EncodingKind_ProRes422Proxy, MEncodingKind.EncodingKind_ProRes422Proxy.ToFriendlyString() + "1920x1080") { }
+        public ProRes422Proxy() : base(MEncodingKind.EncodingKind_ProRes422Proxy, MEncodingKind.EncodingKind_ProRes422Proxy.ToFriendlyString()) { }
     }
+    /// <summary>
+    /// The name ends in "1920x1080" with no underscore, as stored tiers name this entry.
+    /// </summary>
     public class ProRes422Proxy_1920x1080: Codec
     {
-        public ProRes422Proxy_1920x1080() : base(MEncodingKind.EncodingKind_ProRes422Proxy, MEncodingKind.EncodingKind_ProRes422Proxy.ToFriendlyString()) { }
+        public ProRes422Proxy_1920x1080() : base(MEncodingKind.EncodingKind_ProRes422Proxy, MEncodingKind.EncodingKind_ProRes422Proxy.ToFriendlyString() + "1920x1080") { }
         public static string Width => "1920";
         public static string Height => "1080";
     }
